@@ -1,0 +1,216 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using Directory = System.IO.Directory;
+using File = System.IO.File;
+
+namespace WLMMigrator
+{
+    public partial class MainWindow : Form
+    {
+        private async void BtnConvert_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Int32 intCurrentSrcDirectoryLen = strSourceDirectory.Length;
+                string strLastSrcDirectory = string.Empty;
+                Int32 intDirectoryCount = 0;
+                Int32 intBackSlash;
+
+                for (int i1 = 0; i1 < srcMboxFiles.Count; i1++)
+                {
+                    try
+                    {
+                        if (bAbortConversion) break;
+
+                        try
+                        {
+                            if (strWLMMailFolder.Length == 0)
+                            {
+                                intBackSlash = srcMboxFiles[i1].ToString().IndexOf(@"\", 0x3);
+                                if (intBackSlash != -1)
+                                {
+                                    string strBeforeMail = srcMboxFiles[i1].ToString().Substring(0, intBackSlash + 0);
+                                    strSourceDirectory = strBeforeMail;
+                                    intCurrentSrcDirectoryLen = strSourceDirectory.Length;
+                                    strBeforeMail = null;
+                                }
+                                else
+                                {
+                                    strSourceDirectory = srcMboxFiles[i1].ToString().Substring(0, 3);
+                                    intCurrentSrcDirectoryLen = strSourceDirectory.Length;
+                                }
+                            }
+                        }
+                        catch { }
+
+                        string strDstMainParentDirectory = string.Empty;
+                        intBackSlash = srcMboxFiles[i1].ToString().LastIndexOf('\\');
+                        if (intBackSlash != -1)
+                        {
+                            strDstMainParentDirectory = srcMboxFiles[i1].ToString().Substring(intBackSlash + 1);
+                            ceMailAccount = srcMboxFiles[i1].ToString().Substring(0, intBackSlash + 0);
+                            string CEMailID = ceMailAccount;
+                            if (CEMailID.Length > 40)
+                            {
+                                CEMailID = CEMailID.Remove(0, CEMailID.Length - 40);
+                                CEMailID = "..." + CEMailID;
+                            }
+                            ceMailAccount = CEMailID;
+                            intBackSlash = strDstMainParentDirectory.ToString().LastIndexOf('.');
+                            if (intBackSlash != -1) strDstMainParentDirectory = strDstMainParentDirectory.ToString().Substring(0, intBackSlash + 0);
+                            CEMailID = null;
+                        }
+
+
+                        string strDstDirectory = string.Empty;
+
+                        string strFileName;
+
+                        string strSrcDirectory = string.Empty;
+
+                        intBackSlash = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (intBackSlash != -1)
+                        {
+                            strSrcDirectory = strSourceDirectory.ToString().Substring(intBackSlash + 1);
+
+                            strDstDirectory = strSrcDirectory;
+
+                            try
+                            {
+                                strDstDirectory = txtLocationOfConvertedMails.Text + @"\" + strDstDirectory;
+
+                                if (!Directory.Exists(strDstDirectory))
+                                {
+                                    DirectoryInfo dstDirectory = Directory.CreateDirectory(strDstDirectory);
+                                    dstDirectory = null;
+                                }
+                            }
+                            catch { }
+
+                        }
+                        else
+                        {
+                            strDstDirectory = txtLocationOfConvertedMails.Text;
+                        }
+
+
+                        if (intCurrentSrcDirectoryLen == 3) intCurrentSrcDirectoryLen = 2;
+                        if (intCurrentSrcDirectoryLen + 1 < (srcMboxFiles[i1].ToString()).Length)
+                        {
+                            string strFolderPath = (srcMboxFiles[i1].ToString()).Substring(intCurrentSrcDirectoryLen + 1);
+
+                            intBackSlash = strSourceDirectory.ToString().LastIndexOf('\\');
+                            if (intBackSlash != -1)
+                            {
+                                while (intBackSlash != -1)
+                                {
+                                    intBackSlash = strFolderPath.IndexOf('\\');
+                                    if (intBackSlash != -1)
+                                    {
+                                        string strDstMainDest = strFolderPath.Substring(0, intBackSlash + 0);
+                                        if (Directory.Exists(strDstDirectory + @"\" + strDstMainDest) == false)
+                                        {
+                                            strDstDirectory = strDstDirectory + @"\" + strDstMainDest;
+                                            DirectoryInfo dstDirectory = Directory.CreateDirectory(strDstDirectory);
+                                            dstDirectory = null;
+                                        }
+                                        else strDstDirectory = strDstDirectory + @"\" + strDstMainDest;
+                                        strFolderPath = strFolderPath.Remove(0, intBackSlash + 1);
+                                        strDstMainDest = null;
+                                    }
+                                    else
+                                    {
+                                        break;
+                                    }
+                                }
+                            }
+                            strFolderPath = null;
+
+                        }
+
+
+                        strFileName = string.Empty;
+
+                        intBackSlash = srcMboxFiles[i1].ToString().LastIndexOf('\\');
+
+                        if (intBackSlash != -1)
+                        {
+                            strFileName = srcMboxFiles[i1].ToString().Substring(0, intBackSlash + 0);
+                            if (strFileName == strLastSrcDirectory || strLastSrcDirectory.Length == 0)
+                            {
+                                intDirectoryCount++;
+                            }
+                            else intDirectoryCount = 1;
+                            strLastSrcDirectory = strFileName;
+                        }
+                        else intDirectoryCount = i1;
+
+
+                        await ReadFolderStructure(intDirectoryCount, 1, null, strDstDirectory, srcFoldersList[i1].ToString(), "", null, null, null, null, srcMboxFiles[i1].ToString());
+
+
+                        strDstMainParentDirectory = null;
+                        strDstDirectory = null;
+                        strSrcDirectory = null;
+                        strFileName = null;
+                    }
+                    catch { }
+                }
+
+                string strMailCount = String.Empty;
+                if (bAbortConversion) strMailCount = "Messages converted to Outlook process queue and waiting for completion...";
+                else strMailCount = "Conversion is in-progress...";
+
+
+                strMailCount = strMailCount + "\n\n" + "Destination Mail(s) : " + txtLocationOfConvertedMails.Text.Trim();
+
+
+                try
+                {
+                    string strDestination = "Destination Mail(s) : " + txtLocationOfConvertedMails.Text.Trim();
+                    IncludeFolderName(strDestination);
+                    if (bAbortConversion) IncludeFolderName("Messages converted to Outlook process queue");
+                    else IncludeFolderName("Conversion is complete ! ! !");
+                    strDestination = null;
+                }
+                catch { }
+
+                string strLastDestinationFolder = txtLocationOfConvertedMails.Text;
+
+                runningstatus();
+
+
+                TopMostMessageBox.Show(strMailCount, strTitleName);
+                if (bTotalAttachmentsSaved)
+                {
+                    strMailCount = "Note : \n\n- All the attachments are saved to a particular folder.\nSource Folder Location : ";
+                    DialogResult strResult4 = TopMostMessageBox.Show(strMailCount, strTitleName);
+
+                }
+
+
+                String strOutputMailLogPath = strTemp + @"\Outlook_Migration_Log.xlsm";
+                if (File.Exists(strOutputMailLogPath))
+                {
+                    Process.Start("explorer", strOutputMailLogPath);
+                }
+                if (Directory.Exists(strLastDestinationFolder))
+                {
+                    Process.Start("explorer", strLastDestinationFolder);
+                }
+
+
+                strLastSrcDirectory = null;
+                strMailCount = null;
+                strLastDestinationFolder = null;
+                strOutputMailLogPath = null;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+    }
+}

@@ -1,0 +1,777 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace WLMMigrator
+{
+    public partial class MainWindow : Form
+    {
+        private void c18de7f4eef9d40ef2192108ddd240190(
+            string strRootDirectory,
+            TreeNode parentTreeNode)
+        {
+            try
+            {
+                string strDir = string.Empty;
+                strDir = string.Empty;
+                string[] arrSubDirs =
+                    Directory.GetDirectories(
+                        strRootDirectory,
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30441),
+                        SearchOption.TopDirectoryOnly);
+
+                for (int i = 0; i < arrSubDirs.Length; i++)
+                {
+                    if (cc68e036e941e2b3f1c6a2a6f75df672e)
+                    {
+                        break;
+                    }
+                    strDir = arrSubDirs[i];
+
+                    try
+                    {
+                        if (strDir.IndexOf(
+                                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30448),
+                                0) == -1)
+                        {
+                            string strFolderDisplayName = string.Empty;
+                            int posFolder = strDir.ToString().LastIndexOf('\\');
+                            if (posFolder != -1)
+                            {
+                                strFolderDisplayName = strDir.ToString().Substring(posFolder + 1);
+                            }
+
+                            string strItemDisplayName = string.Empty;
+
+                            try
+                            {
+                                string[] arrDataFiles =
+                                    Directory.GetFiles(
+                                        strDir,
+                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30465),
+                                        SearchOption.TopDirectoryOnly);
+                                if (arrDataFiles.Length != 0)
+                                {
+                                    string strDataFile = arrDataFiles[0];
+                                    string[] dataItems = File.ReadAllLines(strDataFile);
+                                    foreach (string dataItem in dataItems)
+                                    {
+                                        string strDataString = dataItem;
+                                        int startPos = strDataString.IndexOf(
+                                            A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30488),
+                                            0);
+                                        if (startPos != -1)
+                                        {
+                                            int endPos = strDataString.IndexOf(
+                                                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30537),
+                                                startPos);
+                                            if (endPos != -1)
+                                            {
+                                                strDataString = strDataString.Substring(startPos, endPos - startPos);
+                                                strDataString = strDataString.Replace(
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30580),
+                                                    "");
+                                                strItemDisplayName = strDataString;
+                                            }
+                                            break;
+                                        }
+                                    }
+                                }
+                            }
+                            catch
+                            {
+                            }
+
+                            try
+                            {
+                                string[] arrdirs =
+                                    Directory.GetFiles(strDir,
+                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30441),
+                                        SearchOption.AllDirectories);
+                                if (arrdirs.Length != 0)
+                                {
+                                    string curdir = string.Empty;
+                                    bool foldderexists = false;
+                                    for (int j = 0; j < arrdirs.Length; j++)
+                                    {
+                                        if (cc68e036e941e2b3f1c6a2a6f75df672e)
+                                        {
+                                            break;
+                                        }
+
+                                        curdir = arrdirs[j];
+                                        if (curdir.ToLower()
+                                                .EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30641)) ||
+                                            curdir.ToLower()
+                                                .EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30650)) ||
+                                            curdir.ToLower()
+                                                .EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30661)))
+                                        {
+                                            foldderexists = true;
+                                            break;
+                                        }
+                                    }
+
+                                    TreeNode childTreeNode = null;
+                                    if (foldderexists)
+                                    {
+                                        if (!curdir.ToLower()
+                                                .EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30661)))
+                                        {
+                                            arrdirs =
+                                                Directory.GetFiles(
+                                                    strDir,
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30668),
+                                                    SearchOption.TopDirectoryOnly);
+                                            string displayName = string.Empty;
+                                            if (strItemDisplayName.Length > 0)
+                                            {
+                                                displayName = strItemDisplayName;
+                                            }
+                                            else
+                                            {
+                                                displayName =
+                                                    strFolderDisplayName +
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(952) +
+                                                    arrdirs.Length +
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(15953);
+                                            }
+
+                                            int itemType = 6;
+                                            if (strFolderDisplayName.ToLower().Trim().Contains(
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4089)) ||
+                                                strFolderDisplayName.ToLower().Trim().Contains(
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30681)) ||
+                                                strFolderDisplayName.ToLower().Trim().Contains(
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30700)) ||
+                                                strFolderDisplayName.ToLower().Trim().Contains(
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30739)) ||
+                                                strFolderDisplayName.ToLower().Trim().Contains(
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30780)) ||
+                                                strFolderDisplayName.ToLower().Trim().Contains(
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30799)) ||
+                                                strFolderDisplayName.ToLower().Trim().Contains(
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30818)))
+                                            {
+                                                itemType = 3;
+                                            }
+                                            else
+                                            {
+                                                if (strFolderDisplayName.ToLower().Trim().Contains(
+                                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26631)) ||
+                                                    strFolderDisplayName.ToLower().Trim().Contains(
+                                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30835)) ||
+                                                    strFolderDisplayName.ToLower().EndsWith(
+                                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30856)))
+                                                {
+                                                    itemType = 2;
+                                                }
+                                                else if (strFolderDisplayName.ToLower().Trim().Contains(
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26557)))
+                                                {
+                                                    itemType = 4;
+                                                }
+                                                else if (strFolderDisplayName.ToLower().Trim().Contains(
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26597)))
+                                                {
+                                                    itemType = 5;
+                                                }
+                                                else if (strFolderDisplayName.ToLower().Trim().Contains(
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22582)))
+                                                {
+                                                    itemType = 8;
+                                                }
+                                                else if (strFolderDisplayName.ToLower().Trim().Contains(
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26610)) ||
+                                                         strFolderDisplayName.ToLower().Trim().Contains(
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26698)))
+                                                {
+                                                    itemType = 17;
+                                                }
+                                                else if (strFolderDisplayName.ToLower().Trim().Contains(
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26687)))
+                                                {
+                                                    itemType = 13;
+                                                }
+                                                else if (strFolderDisplayName.ToLower().Trim().Contains(
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26659)))
+                                                {
+                                                    itemType = 18;
+                                                }
+                                            }
+
+                                            if (strItemDisplayName.Length > 0)
+                                            {
+                                                this.c17b69eb897861f2b232c7e8f34d0c06c
+                                                    .Invoke(
+                                                        new Add(this.Add1),
+                                                        new object[]
+                                                        {
+                                                            parentTreeNode,
+                                                            displayName,
+                                                            22, 22
+                                                        });
+                                            }
+                                            else
+                                            {
+                                                this.c17b69eb897861f2b232c7e8f34d0c06c
+                                                    .Invoke(
+                                                        new Add(this.Add1),
+                                                        new object[]
+                                                        {
+                                                            parentTreeNode,
+                                                            displayName,
+                                                            itemType,
+                                                            itemType
+                                                        });
+                                            }
+
+                                            childTreeNode = this.c5576c03d834c13076e5bb70ebee65b96;
+                                            childTreeNode.Tag =
+                                                strDir +
+                                                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957);
+                                        }
+
+                                        c18de7f4eef9d40ef2192108ddd240190(strDir, childTreeNode);
+                                    }
+                                }
+                            }
+                            catch
+                            {
+                            }
+                        }
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        public static partial class TopMostMessageBox
+        {
+            public static DialogResult Show(string message)
+            {
+                return Show(message, String.Empty, MessageBoxButtons.OK);
+            }
+            public static DialogResult Show(string message, string title)
+            {
+                return Show(message, title, MessageBoxButtons.OK);
+            }
+        }
+
+        private void c2a073c3a94ed9a9b53b928b7ca19d977()
+        {
+            try
+            {
+                if (!this.c17b69eb897861f2b232c7e8f34d0c06c
+                        .InvokeRequired)
+                {
+                    if (!c4c905590ff0f22f3d7378d91b50bf82e && this.c05e248f2df3754cfdf39ab24e2c33d8a.Checked &&
+                        this.c532a75350a13bf25c7f2de09354da315)
+                    {
+                        this.c308e9b4b3f29a4d5f56376a59eb6f669--;
+                        this.c3a8df6c9f09770d826425264967a911d(
+                            this.c308e9b4b3f29a4d5f56376a59eb6f669);
+                    }
+                    else
+                    {
+                        this.c026472e12dbe629e439e7332ac172160.Visible
+                            = false;
+                        this.cc68e036e941e2b3f1c6a2a6f75df672e = false;
+                        this.c4204b90fd27338cf8097793bb0c64b27
+                            .Visible = false;
+                        this.c17b69eb897861f2b232c7e8f34d0c06c.Sort();
+                        if (this.c17b69eb897861f2b232c7e8f34d0c06c.Nodes
+                                .Count > 0)
+                        {
+                            this.c3715a2db29abaa645ba8421ad02fecd4
+                                =
+                                this.c17b69eb897861f2b232c7e8f34d0c06c
+                                    .Nodes[0].FullPath;
+                            this.c17b69eb897861f2b232c7e8f34d0c06c
+                                    .SelectedNode
+                                =
+                                this.c17b69eb897861f2b232c7e8f34d0c06c
+                                    .Nodes[0];
+                            bool focused
+                                =
+                                this.c17b69eb897861f2b232c7e8f34d0c06c
+                                    .Focus();
+                            if (this.c05e248f2df3754cfdf39ab24e2c33d8a
+                                    .Checked)
+                            {
+                                try
+                                {
+                                    this.c17b69eb897861f2b232c7e8f34d0c06c
+                                        .SelectedNode.Expand();
+                                    TreeNode firstNode
+                                        =
+                                        this.c17b69eb897861f2b232c7e8f34d0c06c
+                                            .SelectedNode
+                                            .FirstNode;
+                                    firstNode
+                                        .Expand();
+                                }
+                                catch
+                                {
+                                }
+                            }
+                            else
+                            {
+                                this.c17b69eb897861f2b232c7e8f34d0c06c
+                                    .ExpandAll();
+                            }
+                        }
+                        else
+                        {
+                            this.c3715a2db29abaa645ba8421ad02fecd4
+                                =
+                                this.strSourceDirectory;
+                            this.c17b69eb897861f2b232c7e8f34d0c06c
+                                .ExpandAll();
+                            this.c17b69eb897861f2b232c7e8f34d0c06c
+                                .Focus();
+                        }
+                    }
+                }
+                else
+                {
+                    var invoker
+                        =
+                        new MethodInvoker(
+                            this
+                                .c2a073c3a94ed9a9b53b928b7ca19d977);
+                    this.Invoke(
+                        invoker);
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        private void c1ee5d46cd97cd7804e36098b74b77327(object sender,
+            DoWorkEventArgs e)
+        {
+            try
+            {
+                this.FillTree();
+            }
+            catch
+            {
+            }
+        }
+
+        private void c908273289d326322cecbbf0548c93d79(object sender,
+            DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0 &&
+                e.ColumnIndex == 2)
+            {
+                this.cbdbba61c054314a031914071d94186f8.Tag =
+                    e.RowIndex;
+                this.cbdbba61c054314a031914071d94186f8.Show(Cursor.Position);
+            }
+        }
+
+        private void cfaf7ee8b87e7003222cb90a15e9438dc(object sender, EventArgs e)
+        {
+            bool allInvalid = true;
+            this.c7d2d04fc02590d12ff0be92061c4c556.Clear();
+            foreach (DataGridViewRow
+                row in
+                this.c44d6acc2d32aa53f8c50c3388027e043.Rows)
+            {
+                try
+                {
+                    string itemPath =
+                        row.Cells[1].Value.ToString();
+                    try
+                    {
+                        int pos =
+                            itemPath
+                                .IndexOf(
+                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(952), 0);
+                        if (pos != -1)
+                        {
+                            itemPath =
+                                itemPath
+                                    .Remove(0, pos + 1);
+                            itemPath =
+                                itemPath
+                                    .Replace(
+                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30877), "");
+                            itemPath =
+                                itemPath
+                                    .Replace(
+                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(15953), "");
+                        }
+                    }
+                    catch
+                    {
+                    }
+
+                    this.c7d2d04fc02590d12ff0be92061c4c556.Add(
+                        itemPath);
+                    if (
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4082) !=
+                        itemPath)
+                    {
+                        allInvalid = false;
+                    }
+                }
+                catch
+                {
+                }
+            }
+
+            if (allInvalid)
+            {
+                string message =
+                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30880);
+                MessageBoxButtons buttons
+                    =
+                    MessageBoxButtons.OK;
+                MessageBox.Show(
+                    message,
+                    cac51f461c27248f6115e0af6743e1d07,
+                    buttons,
+                    MessageBoxIcon.Exclamation);
+            }
+            else
+            {
+                this.c44d5fc2a6857d57651394ec38054c620.Enabled = false;
+                this.c0a0e20b00bdc04fbd2f37704c0e68995.SelectedIndex = 0;
+                if (31 == this.cfd76752793a86b690bcc4dd8196575ed)
+                {
+                    this.c6dcd64e8a2a0ce7fdb9b3aef73bb6790();
+                }
+                else if (32 == this.cfd76752793a86b690bcc4dd8196575ed ||
+                         33 == this.cfd76752793a86b690bcc4dd8196575ed)
+                {
+                    this.cdeb23a0ef809210096cc9d0ab0a5a2ec();
+                }
+            }
+        }
+
+        private void c136de0746130ea1138a53940d8fbea1b(object sender, EventArgs e)
+        {
+            this.c0a0e20b00bdc04fbd2f37704c0e68995.SelectedIndex = 0;
+            this.ca81fe68e6f8f535c7efa63fdc8e62274.Visible = false;
+            this.c53795f66712f8fcfa2fe626918eb5380.Visible = false;
+            this.c53795f66712f8fcfa2fe626918eb5380.Text = string.Empty;
+            this.ce87b9d978d444b1a92638eebad806b48 =
+                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3534);
+            this.c532b048dba7182c120aa8e7a59dcfa7b.Enabled = false;
+            this.c532b048dba7182c120aa8e7a59dcfa7b.Visible = false;
+            this.c7d111c2827716ce8e5d885458b47c1a6.Visible = false;
+            this.cb8b7246d095c99821fe38ee76db85892.Visible = false;
+            this.cb24b5238a132a4a48526900c0ebfc941.Visible = false;
+            this.c4cf5d730fb8ca6b09aab19e9e100d09a.Visible = false;
+            this.c3fcbc5fd140e0149adc5a5e44b811f36.Visible = true;
+            this.c8d405ab338bf5b961073fbba37f4c8b8.Visible = true;
+            if (31 == this.cfd76752793a86b690bcc4dd8196575ed)
+            {
+                this.ccc3c9ecd2aa2474b486bb7e8b70a2725
+                    .Visible = false;
+                this.ca3858e11950f318bd855f312c5ed1881
+                    .Visible = false;
+            }
+            else
+            {
+                this.ccc3c9ecd2aa2474b486bb7e8b70a2725
+                    .Visible = true;
+                this.ca3858e11950f318bd855f312c5ed1881
+                    .Visible = true;
+            }
+
+            this.c8d405ab338bf5b961073fbba37f4c8b8.Enabled = true;
+            this.ca3858e11950f318bd855f312c5ed1881.Enabled = true;
+            this.cc5698b7e3a04e17fb6acfeb159df2afa.Enabled = true;
+            this.cc784c61e2176b43144f25a52ceec396d.Enabled = true;
+            this.c3c7d994d67a84cbf165507ce28ff2a07.Text =
+                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
+        }
+
+        private void c253158ebf5d65816378d0dab0afdab65(object sender, EventArgs e)
+        {
+            string selectedTabText =
+                this.c0a0e20b00bdc04fbd2f37704c0e68995.SelectedTab.Text
+                    .Trim();
+            if (selectedTabText ==
+                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(620))
+            {
+                this.c3c7d994d67a84cbf165507ce28ff2a07.Text =
+                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(649);
+                if ((32 == this.cfd76752793a86b690bcc4dd8196575ed ||
+                        31 == this.cfd76752793a86b690bcc4dd8196575ed)
+                    || 33 ==
+                    this.cfd76752793a86b690bcc4dd8196575ed)
+                {
+                    if (true == this.cf4ceec9eaef128b1fcd44c3f9436b59a
+                            .Checked)
+                    {
+                        this.c3c7d994d67a84cbf165507ce28ff2a07.Text =
+                            A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
+                    }
+                }
+            }
+        }
+
+        private void cbc6897195fedfe6984abfcc00c512c57(object sender, EventArgs e)
+        {
+            if (true == this.cf4ceec9eaef128b1fcd44c3f9436b59a.Checked)
+                this.c3c7d994d67a84cbf165507ce28ff2a07
+                        .Text =
+                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
+            else
+                this.c3c7d994d67a84cbf165507ce28ff2a07
+                        .Text =
+                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(605);
+        }
+        private void cb3c14b1a819eb1404bc4c40357a099dd( object sender, EventArgs e)
+        {
+            if (this.cdeb7d94c095b12adb677a3b8c441bb75.Checked)
+                this.ca3d0393c6c7fa6638fe2696fcaf19de5.Enabled = true;
+            else
+                this.ca3d0393c6c7fa6638fe2696fcaf19de5.Enabled = false;
+        }
+        private void ccdc462912cdd315c72011166aec8cce7( object sender, EventArgs e)
+        {
+            this.cf5d110804705c8717926374d77d8f402 =
+                this.ca3d0393c6c7fa6638fe2696fcaf19de5.SelectedIndex;
+        }
+
+        private void ca8b3fcd91f347a9a4379c2e9193a9324(object sender, EventArgs e)
+        {
+            this.c10df4340e77868828f9982aaf12e3752
+                .Enabled = false;
+            this.c0a1d2fd4bb270974d7a15d9526a03fe2
+                .Enabled = false;
+            this.cef1742a4c1ef3b09621496533b9b19bc.Text = this
+                .cd5df8e5f6ca6a36ee39c9a561707340f.Text;
+            this.c4c905590ff0f22f3d7378d91b50bf82e = false;
+            this.strSourceDirectory = this.cd5df8e5f6ca6a36ee39c9a561707340f
+                .Text;
+        }
+
+        private void ccf4aa122c6d33fa0f8170c0df5416e66(object sender, EventArgs e)
+        {
+            this.c10df4340e77868828f9982aaf12e3752.Enabled = true;
+            this.c0a1d2fd4bb270974d7a15d9526a03fe2.Enabled = true;
+            this.cef1742a4c1ef3b09621496533b9b19bc.Text =
+                string.Empty;
+            this.strSourceDirectory =
+                string.Empty;
+        }
+
+        private void c6759f89f1ac7be799e2707721186ad1c(object sender, EventArgs e)
+        {
+            if (this.cfd76752793a86b690bcc4dd8196575ed == 0)
+            {
+                string timeStamp;
+                if (true == this.c866fb2a7a4439a9656f69fc6754a3fa3
+                        .Checked)
+                {
+                    this.cb24b5238a132a4a48526900c0ebfc941
+                        .Text = string.Empty;
+                    this.c038665390eccd5fdbbf163885d3c16f2
+                        .SelectedPath = string.Empty;
+                    timeStamp =
+                        DateTime.Now.ToString(
+                            A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22593));
+                    string fileName
+                        =
+                        this.c09f0ec62fa81fae808a9b28858922c18
+                        + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3531)
+                        +
+                        timeStamp;
+                    this.cadb08bb9e34ccedadb373a87264a69d1
+                            .FileName =
+                        fileName;
+                    string outputPath =
+                        System.Environment.GetFolderPath(
+                            System.Environment.SpecialFolder.Desktop);
+                    outputPath =
+                        outputPath
+                        + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957)
+                        + this.c09f0ec62fa81fae808a9b28858922c18
+                        + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3531)
+                        +
+                        timeStamp;
+                    this.cb24b5238a132a4a48526900c0ebfc941
+                            .Text =
+                        outputPath;
+                    this.ce87b9d978d444b1a92638eebad806b48 =
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3624);
+                }
+                else
+                {
+                    this.ce87b9d978d444b1a92638eebad806b48 =
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3624);
+                    timeStamp =
+                        DateTime.Now.ToString(
+                            A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22593));
+                    string fileName =
+                        this.c09f0ec62fa81fae808a9b28858922c18
+                        + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3531)
+                        +
+                        timeStamp;
+                    this.cadb08bb9e34ccedadb373a87264a69d1
+                            .FileName =
+                        fileName;
+                    this.cb24b5238a132a4a48526900c0ebfc941
+                            .Text =
+                        Environment.GetFolderPath(
+                            Environment.SpecialFolder.Desktop);
+                    this.cb24b5238a132a4a48526900c0ebfc941
+                            .Text =
+                        this.cb24b5238a132a4a48526900c0ebfc941
+                            .Text +
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957) +
+                        fileName +
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(13904);
+                }
+            }
+        }
+
+        private void c199830930092272b3df4509b5e8d43ab(object sender, EventArgs e)
+        {
+            if (this.cc8c650f407361c6aa2a08e8fcafb0a3b.Checked)
+            {
+                this.c1ad7c677d2879b0f108f40d2e41ccb94
+                    .Visible = true;
+                this.ccaa36bb352de4d529b87c4d7e747d882
+                    .Visible = true;
+                this.c468961d24644b8d0cc47ead9748ca920
+                    .Visible = true;
+                this.ccad9a7cc2ce6fe29d2d4f1b781e5b29d
+                    .Visible = true;
+                this.c81ba0db7d12cb8fceb1a97b6cc34c624
+                    .Visible = true;
+                this.caeefe74f30078e6f4e5a9764a77b20c2
+                    .Visible = true;
+                this.ca6d90893fa674af72dd869df36ae1fce
+                    .Visible = true;
+                this.c6a0ed0fedd16307a0ec32a5745e1d5d1
+                    .Visible = true;
+                this.c3d4a4d6ecc4f542a5c4513763d3f767e
+                    .Visible = true;
+                this.cd043660f6859b2dda5f6270a4d68c234
+                    .Visible = true;
+                this.c100767c334ae2d651b20fd83503aea05
+                    .Visible = true;
+                this.cf06884616528aa5d8955401fe50a659c
+                    .Visible = true;
+                this.c929bacda6985fece7da0eb76ab6a1c3d
+                    .Visible = true;
+                this.ccb3eb3d9225693db519844fc363b9093
+                    .Visible = true;
+                this.c3ace20bcf20e46198f6fce0343b2d822
+                    .Visible = true;
+                this.ca395d03dc06f7ce8e8546aeab7402bae
+                    .Visible = true;
+            }
+            else
+            {
+                this.c1ad7c677d2879b0f108f40d2e41ccb94
+                    .Visible = false;
+                this.ccaa36bb352de4d529b87c4d7e747d882
+                    .Visible = false;
+                this.c468961d24644b8d0cc47ead9748ca920
+                    .Visible = false;
+                this.ccad9a7cc2ce6fe29d2d4f1b781e5b29d
+                    .Visible = false;
+                this.c81ba0db7d12cb8fceb1a97b6cc34c624
+                    .Visible = false;
+                this.caeefe74f30078e6f4e5a9764a77b20c2
+                    .Visible = false;
+                this.ca6d90893fa674af72dd869df36ae1fce
+                    .Visible = false;
+                this.c6a0ed0fedd16307a0ec32a5745e1d5d1
+                    .Visible = false;
+                this.c3d4a4d6ecc4f542a5c4513763d3f767e
+                    .Visible = false;
+                this.cd043660f6859b2dda5f6270a4d68c234
+                    .Visible = false;
+                this.c100767c334ae2d651b20fd83503aea05
+                    .Visible = false;
+                this.cf06884616528aa5d8955401fe50a659c
+                    .Visible = false;
+                this.c929bacda6985fece7da0eb76ab6a1c3d
+                    .Visible = false;
+                this.ccb3eb3d9225693db519844fc363b9093
+                    .Visible = false;
+                this.c3ace20bcf20e46198f6fce0343b2d822
+                    .Visible = false;
+                this.ca395d03dc06f7ce8e8546aeab7402bae
+                    .Visible = false;
+            }
+        }
+
+        private void c32114409aaef792e8328eb905392ee4c(object sender, EventArgs e)
+        {
+            this.ceecd8c80f16558b7c8574b292cdd91de =
+                this.c9d97d0ada1e391a830d93859ecbefe67.SelectedIndex;
+            if (0 == this.ceecd8c80f16558b7c8574b292cdd91de)
+                this.c866fb2a7a4439a9656f69fc6754a3fa3
+                        .Visible = true;
+            else
+                this.c866fb2a7a4439a9656f69fc6754a3fa3
+                        .Visible = false;
+        }
+
+        private void cff3bace7a3a5e6ed96a824e55f624d15(object sender, EventArgs e)
+        {
+            if (this.cfd76752793a86b690bcc4dd8196575ed == 16)
+            {
+                Process process = Process.Start(
+                    new ProcessStartInfo(
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31174)));
+            }
+            else if (this.cfd76752793a86b690bcc4dd8196575ed == 15 ||
+                     this.cfd76752793a86b690bcc4dd8196575ed == 34)
+            {
+                Process.Start(
+                    new ProcessStartInfo(
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31295)));
+            }
+            else
+            {
+                Process.Start(
+                    new ProcessStartInfo(
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31394)));
+            }
+        }
+
+        private void cd688ef78a3057bf01f345418e0c531eb()
+        {
+            int index =
+                this.c17b69eb897861f2b232c7e8f34d0c06c
+                    .Nodes.Add(this.c4b6cb865f00b863108758e37e8461f61);
+            this.c17b69eb897861f2b232c7e8f34d0c06c.Nodes[0]
+                .Expand();
+            this.c17b69eb897861f2b232c7e8f34d0c06c.Nodes[0]
+                .Nodes[0].Expand();
+        }
+
+        private class ccc11e3e550020011b8de782d18a3c40a
+        {
+            public string c3fb991fa898a37fdf67ea710d8da4f29;
+
+            public DateTime
+                ce965d2fa9d016d3dde2381992d9220f4;
+
+            public DateTime
+                c074903501d5d251cc9b4143259fd940f;
+        }
+    }
+}

@@ -1,0 +1,207 @@
+using System;
+using System.Linq;
+using System.IO;
+using System.Net.Sockets;
+using System.Collections.Generic;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Windows.Forms;
+using System.Security.Principal;
+using Microsoft.Win32;
+using Microsoft.Identity.Client;
+using Aspose.Email.Mapi;
+using NReco.PdfGenerator;
+using Aspose.Words;
+using Aspose.Html;
+using Aspose.Html.Converters;
+using Aspose.Words.Saving;
+
+namespace WLMMigrator
+{
+    public partial class MainWindow : Form
+    {
+        private async void btnSourceDir_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                int nOffset = strSourceDirectory.Length;
+                string strPreviousPath = string.Empty;
+                int fileCounter = 0;
+                for (int i = 0; i < srcMboxFiles.Count; i++)
+                {
+                    try
+                    {
+                        if (isSourceOnline)
+                            break;
+
+                        try
+                        {
+                            if (strSourceFolderPath.Length == 0)
+                            {
+                                int nPos = srcMboxFiles[i].ToString().IndexOf(@"\", 3);
+                                if (nPos != -1)
+                                {
+                                    string strSub = srcMboxFiles[i].ToString().Substring(0, nPos);
+                                    strSourceDirectory = strSub;
+                                    nOffset = strSourceDirectory.Length;
+                                    strSub = null;
+                                }
+                                else
+                                {
+                                    strSourceDirectory = srcMboxFiles[i].ToString().Substring(0, 3);
+                                    nOffset = strSourceDirectory.Length;
+                                }
+                            }
+                        }
+                        catch { }
+
+                        string strCurPath = string.Empty;
+                        int nPos1 = srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (nPos1 != -1)
+                        {
+                            strCurPath = srcMboxFiles[i].ToString().Substring(nPos1 + 1);
+
+                            //Get email store name, shortened to its last 40 characters
+                            emailStoreName = srcMboxFiles[i].ToString().Substring(0, nPos1);
+                            {
+                                string sPath = emailStoreName;
+                                if (sPath.Length > 40)
+                                {
+                                    sPath = sPath.Remove(0, sPath.Length - 40);
+                                    sPath = "..." + sPath;
+                                }
+
+                                emailStoreName = sPath;
+                            }
+
+                            nPos1 = strCurPath.ToString().LastIndexOf('.');
+                            if (nPos1 != -1) strCurPath = strCurPath.ToString().Substring(0, nPos1);
+                        }
+
+                        string strDestDir = string.Empty;
+                        string strUserName = string.Empty;
+                        nPos1 = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (nPos1 != -1)
+                        {
+                            strUserName = strSourceDirectory.ToString().Substring(nPos1 + 1);
+                            strDestDir = strUserName;
+                            try
+                            {
+                                strDestDir = tbDestinationDir.Text + @"\" + strDestDir;
+
+                                if (!Directory.Exists(strDestDir))
+                                {
+                                    DirectoryInfo di = Directory.CreateDirectory(strDestDir);
+                                }
+                            }
+                            catch { }
+                        }
+                        else
+                        {
+                            strDestDir = tbDestinationDir.Text;
+                        }
+
+                        if (nOffset == 3)
+                            nOffset = 2;
+
+                        if (nOffset + 1 < srcMboxFiles[i].ToString().Length)
+                        {
+                            string strSubPath2 = srcMboxFiles[i].ToString().Substring(nOffset + 1);
+                            nPos1 = strSourceDirectory.ToString().LastIndexOf('\\');
+                            if (nPos1 != -1)
+                            {
+                                while (nPos1 != -1)
+                                {
+                                    nPos1 = strSubPath2.IndexOf('\\');
+                                    if (nPos1 != -1)
+                                    {
+                                        string strSub = strSubPath2.Substring(0, nPos1);
+                                        if (!Directory.Exists(strDestDir + @"\" + strSub))
+                                        {
+                                            strDestDir = strDestDir + @"\" + strSub;
+                                            DirectoryInfo di = Directory.CreateDirectory(strDestDir);
+                                        }
+                                        else
+                                            strDestDir = strDestDir + @"\" + strSub;
+
+                                        strSubPath2 = strSubPath2.Remove(0, nPos1 + 1);
+                                        strSub = null;
+                                    }
+                                    else
+                                        break;
+                                }
+                            }
+                            strSubPath2 = null;
+                        }
+
+                        string strNextPath = string.Empty;
+                        nPos1 = srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (nPos1 != -1)
+                        {
+                            strNextPath = srcMboxFiles[i].ToString().Substring(0, nPos1);
+                            if (strNextPath == strPreviousPath || strPreviousPath.Length == 0)
+                            {
+                                fileCounter++;
+                            }
+                            else
+                                fileCounter = 1;
+
+                            strPreviousPath = strNextPath;
+                        }
+                        else
+                            fileCounter = i;
+
+                        int retVal = await ReadFolderStructure(fileCounter, 17, null, strDestDir, srcFoldersList[i].ToString(), "", null, null, null, null, srcMboxFiles[i].ToString());
+                    }
+                    catch { }
+                }
+
+                string EndMessage;
+                if (isSourceOnline)
+                    EndMessage = "All folders and messages have been successfully read from Lotus Notes into memory.\r\n\r\nPlease wait for emails to appear in the folder view as they are being downloaded from the Lotus Notes server.\r\n";
+                else
+                    EndMessage = "Import into the target email system completed.\r\n";
+
+                EndMessage = EndMessage + "\r\nYour final destination directory is:\r\n\r\n" + tbDestinationDir.Text.Trim();
+
+                try
+                {
+                    string strLogLine = "Your final destination directory is: " + tbDestinationDir.Text.Trim();
+
+                    LogWriteLine(strLogLine);
+                    if (isSourceOnline)
+                        LogWriteLine("All folders and messages have been successfully read from Lotus Notes into memory. Please wait for emails to appear in the folder view as they are being downloaded from the Lotus Notes server.");
+                    else
+                        LogWriteLine("Import into the target email system completed.\r\n");
+                }
+                catch { }
+
+                string strCopiedTo = tbDestinationDir.Text;
+
+                EnableControls();
+
+                MainWindow.TopMostMessageBox.Show(EndMessage, strAppName);
+
+                if (bTraceOpts)
+                {
+                    EndMessage = "If you would like to see more detailed tracing and statistics, please see:\r\n\r\nLotusNotesMigrationTrace.log";
+                    MainWindow.TopMostMessageBox.Show(EndMessage, strAppName);
+                }
+
+                string logFile = strDataDir + @"\MigrateFromLotusNotesErrors.log";
+                if (File.Exists(logFile))
+                {
+                    Process.Start("explorer.exe", logFile);
+                }
+
+                //Open destination directory
+                if (Directory.Exists(strCopiedTo))
+                    Process.Start("explorer.exe", strCopiedTo);
+            }
+            catch (Exception ab)
+            {
+                DialogResult dlg = MessageBox.Show(ab.Message);
+            }
+        }
+    }
+}

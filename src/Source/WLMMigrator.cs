@@ -1,0 +1,227 @@
+using System;
+using System.Net.Security;
+using System.IO;
+using System.Diagnostics;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace WLMMigrator
+{
+	public partial class MainWindow : System.Windows.Forms.Form
+	{
+		async void BuildActionCommandsFile()
+		{
+			Int32		iPrefixLength;
+			String		strCurrentPrefix;
+			Int32		iFolderNumber;
+			String		strMessage;
+			Int32		iMboxIndex;
+			Int32		iDirectorySeparator;
+			String		strSeparator;
+			String		strMboxFolder;
+			String		strMboxFullRelativeFolder;
+			String		strTargetFolder;
+			String		strCommandsFile;
+
+			try
+			{
+				iPrefixLength = this.strSourceDirectory.Length;
+				strCurrentPrefix = String.Empty;
+				iFolderNumber = 0;
+
+				for (iMboxIndex = 0; iMboxIndex < this.srcMboxFiles.Count; iMboxIndex++)
+				{
+					try
+					{
+						if (this.blnPSTToFSMODE)
+							break;
+
+						//when no outlook directory is set, the source directory is the mbox path up to its first directory
+						try
+						{
+							if (this.strOutlookDirectory.Length == 0)
+							{
+								Int32 iFirstSlash = this.srcMboxFiles[iMboxIndex].ToString().IndexOf("\\", 3);
+								if (iFirstSlash != -1)
+								{
+									String strSourceDirectory = this.srcMboxFiles[iMboxIndex].ToString().Substring(0, iFirstSlash);
+									this.strSourceDirectory = strSourceDirectory;
+									iPrefixLength = this.strSourceDirectory.Length;
+									strSourceDirectory = null;
+								}
+								else
+								{
+									this.strSourceDirectory = this.srcMboxFiles[iMboxIndex].ToString().Substring(0, 3);
+									iPrefixLength = this.strSourceDirectory.Length;
+								}
+							}
+						}
+						catch {}
+
+						strSeparator = String.Empty;
+
+						iDirectorySeparator = this.srcMboxFiles[iMboxIndex].ToString().LastIndexOf('\\');
+						if (iDirectorySeparator != -1)
+						{
+							strSeparator = this.srcMboxFiles[iMboxIndex].ToString().Substring(iDirectorySeparator + 1);
+							this.strMboxDirectory = this.srcMboxFiles[iMboxIndex].ToString().Substring(0, iDirectorySeparator);
+							strMboxFolder = this.strMboxDirectory;
+
+							if (strMboxFolder.Length > 40)
+							{
+								strMboxFolder = strMboxFolder.Remove(0, strMboxFolder.Length - 40);
+								strMboxFolder = "[" + strMboxFolder;
+							}
+
+							this.strMboxDirectory = strMboxFolder;
+
+							iDirectorySeparator = strSeparator.ToString().LastIndexOf('.');
+							if (iDirectorySeparator != -1)
+								strSeparator = strSeparator.ToString().Substring(0, iDirectorySeparator);
+
+							strMboxFolder = null;
+						}
+
+						strTargetFolder = String.Empty;
+						String strDirectoryName = String.Empty;
+
+						iDirectorySeparator = this.strSourceDirectory.ToString().LastIndexOf('\\');
+						if (iDirectorySeparator != -1)
+						{
+							strDirectoryName = this.strSourceDirectory.ToString().Substring(iDirectorySeparator + 1);
+							strTargetFolder = strDirectoryName;
+							try
+							{
+								strTargetFolder = tbTargetDirectory.Text + "\\" + strTargetFolder;
+
+								if (!Directory.Exists(strTargetFolder))
+								{
+									DirectoryInfo dreatedirectory = Directory.CreateDirectory(strTargetFolder);
+									dreatedirectory = null;
+								}
+							}
+							catch {}
+						}
+						else
+							strTargetFolder = tbTargetDirectory.Text;
+
+						//if source directory is 3 characters and srcMboxFiles == 3 characters directory info will get an error, so guard against error
+						if (iPrefixLength == 3) iPrefixLength = 2;
+						if (iPrefixLength + 1 < this.srcMboxFiles[iMboxIndex].ToString().Length)
+						{
+							strMboxFullRelativeFolder = this.srcMboxFiles[iMboxIndex].ToString().Substring(iPrefixLength + 1);
+
+							iDirectorySeparator = this.strSourceDirectory.ToString().LastIndexOf('\\');
+							if (iDirectorySeparator != -1)
+							{
+								while (iDirectorySeparator != -1)
+								{
+									iDirectorySeparator = strMboxFullRelativeFolder.IndexOf('\\');
+									if (iDirectorySeparator != -1)
+									{
+										String strMboxSubDirectory = strMboxFullRelativeFolder.Substring(0, iDirectorySeparator);
+										if (!Directory.Exists(strTargetFolder + "\\" + strMboxSubDirectory))
+										{
+											strTargetFolder = strTargetFolder + "\\" + strMboxSubDirectory;
+											DirectoryInfo di = Directory.CreateDirectory(strTargetFolder);
+											di = null;
+										}
+										else
+											strTargetFolder = strTargetFolder + "\\" + strMboxSubDirectory;
+
+										strMboxFullRelativeFolder = strMboxFullRelativeFolder.Remove(0, iDirectorySeparator + 1);
+										strMboxSubDirectory = null;
+									}
+									else
+										break;
+								}
+							}
+
+							strMboxFullRelativeFolder = null;
+						}
+
+						Int32 iMailboxDirectorySeparator = this.srcMboxFiles[iMboxIndex].ToString().LastIndexOf('\\');
+						String strCurrentFolder = String.Empty;
+
+						if (iMailboxDirectorySeparator != -1)
+						{
+							strCurrentFolder = this.srcMboxFiles[iMboxIndex].ToString().Substring(0, iMailboxDirectorySeparator);
+
+							if (strCurrentFolder == strCurrentPrefix || strCurrentPrefix.Length == 0)
+								iFolderNumber++;
+							else
+								iFolderNumber = 1;
+
+							strCurrentPrefix = strCurrentFolder;
+						}
+						else
+							iFolderNumber = iMboxIndex;
+
+						Task<int> dowork = ReadFolderStructure(iFolderNumber, 6, null, strTargetFolder, srcFoldersList[iMboxIndex].ToString(), "", null, null, null, null, srcMboxFiles[iMboxIndex].ToString());
+						Int32 @do = await dowork;
+						strSeparator = null;
+						strTargetFolder = null;
+						strDirectoryName = null;
+						strCurrentFolder = null;
+					}
+					catch {}
+				}
+
+				if (this.blnPSTToFSMODE)
+					strMessage = "Prepared files for import into MailBox Manager\r\n\r\nFiles are in: ";
+				else
+					strMessage = "Prepared files for import into Thunderbird\r\n\r\nFiles are in: ";
+
+				strMessage = strMessage + "\r\n        " + this.tbTargetDirectory.Text.Trim();
+
+				try
+				{
+					String strReadmeFile = "Readme.txt: File layout: " + this.tbTargetDirectory.Text.Trim();
+					this.SaveReadmeTextFile(strReadmeFile);
+
+					if (this.blnPSTToFSMODE)
+						this.SaveReadmeTextFile("Readme.txt: Import by MailBox Manager Tools menu->Import from Local Application menu");
+					else
+						this.SaveReadmeTextFile("Readme.txt: Import in Thunderbird using the ImportExport Tools NG plugin");
+
+					strReadmeFile = null;
+				}
+				catch {}
+
+				String strTargetFolderWithFiles = tbTargetDirectory.Text;
+
+				this.ProgressInfoMessage();
+
+				TopMostMessageBox.Show(strMessage, this.strCaption);
+
+				if (this.blnMailBoxManagerMode)
+				{
+					strMessage = "If Tools->Import from -> Local application is not found then download and install MailBox Manager.\r\n\r\nBe sure to check next to the \"Update Path\" button to be sure the Import Commands file path is correct.\r\n\r\nIn MailBox Manager click Tools->Import from Local application.\r\n\r\nSelect the Commands file and click Edit Commands button to review";
+					TopMostMessageBox.Show(strMessage, this.strCaption);
+				}
+
+				strCommandsFile = this.strCommandFolder + "UDMCommands.txt";
+
+				if (File.Exists(strCommandsFile))
+				{
+					Process startInfo = Process.Start("notepad.EXE", strCommandsFile);
+				}
+
+				if (Directory.Exists(strTargetFolderWithFiles))
+				{
+					Process startInfo = Process.Start("notepad.EXE", strTargetFolderWithFiles);
+				}
+
+				strCurrentPrefix = null;
+				strMessage = null;
+				strTargetFolderWithFiles = null;
+				strCommandsFile = null;
+			}
+			catch (Exception exPreparingActionsSettingUpFileTransfer)
+			{
+				MessageBox.Show(exPreparingActionsSettingUpFileTransfer.Message);
+			}
+		}
+	}
+}

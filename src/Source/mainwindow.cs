@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.IO;
+using System.Diagnostics;
+
+using Domino;
+using MailBee.Mime;
+using MailBee.Global;
+using vbAccelerator.Components.Shell;
+using NReco.PdfGenerator;
+
+using WLMMigrator.Common;
+
+namespace WLMMigrator
+{
+	public partial class MainWindow : System.Windows.Forms.Form
+	{
+        public async void btn_next_Click(object sender, EventArgs e)
+        {
+            int TotalLength = strSourceDirectory.Length;
+            string localMboxPath = String.Empty;
+            int skippedFolders = 0;
+            string strText = String.Empty;
+
+            try
+            {
+                for (int iDirCount = 0; iDirCount < srcMboxFiles.Count; iDirCount++)
+                {
+                    try
+                    {
+                        if (bCombineMbox)
+                            break;
+                        try
+                        {
+                            if (strProfilePath.Length == 0)
+                            {
+                                int ind_GuidInPath = srcMboxFiles[iDirCount].ToString().IndexOf("\\", 3);
+                                if (ind_GuidInPath != -1)
+                                {
+                                    string strRootPath = srcMboxFiles[iDirCount].ToString().Substring(0, ind_GuidInPath);
+                                    strSourceDirectory = strRootPath;
+                                    TotalLength = strSourceDirectory.Length;
+                                    strRootPath = null;
+                                }
+                                else
+                                {
+                                    strSourceDirectory = srcMboxFiles[iDirCount].ToString().Substring(0, 3);
+                                    TotalLength = strSourceDirectory.Length;
+                                }
+                            }
+                        }
+                        catch { }
+                        string strLocalMboxFolderPath = String.Empty;
+                        int ind = srcMboxFiles[iDirCount].ToString().LastIndexOf('\\');
+                        if (ind != -1)
+                        {
+                            strLocalMboxFolderPath = srcMboxFiles[iDirCount].ToString().Substring(ind + 1);
+                            strCurrentSourceFolder = srcMboxFiles[iDirCount].ToString().Substring(0, ind);
+                            string strSNew = strCurrentSourceFolder;
+                            if (strSNew.Length > 40)
+                            {
+                                strSNew = strSNew.Remove(0, strSNew.Length - 40);
+                                strSNew = "..." + strSNew;
+                            }
+                            strCurrentSourceFolder = strSNew;
+
+                            ind = strLocalMboxFolderPath.ToString().LastIndexOf('.');
+                            if (ind != -1)
+                                strLocalMboxFolderPath = strLocalMboxFolderPath.ToString().Substring(0, ind);
+
+                            strSNew = null;
+                        }
+
+                        string strdestPath = String.Empty;
+                        string strdestChildPath = String.Empty;
+                        ind = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (ind != -1)
+                        {
+                            strdestChildPath = strSourceDirectory.ToString().Substring(ind + 1);
+                            strdestPath = strdestChildPath;
+                            try
+                            {
+                                strdestPath = txt_destfolder.Text + "\\" + strdestPath;
+                                if (Directory.Exists(strdestPath) == false)
+                                {
+                                    System.IO.DirectoryInfo fInfo = Directory.CreateDirectory(strdestPath);
+                                    fInfo = null;
+                                }
+                            }
+                            catch { }
+                        }
+                        else
+                        {
+                            strdestPath = txt_destfolder.Text;
+                        }
+
+                        //Need to keep custom folder structure
+                        if (TotalLength == 3)
+                            TotalLength = 2;
+                        if (TotalLength + 1 < srcMboxFiles[iDirCount].ToString().Length)
+                        {
+                            string strChildPathTemp = srcMboxFiles[iDirCount].ToString().Substring(TotalLength + 1);
+
+                            ind = strSourceDirectory.ToString().LastIndexOf('\\');
+                            if (ind != -1)
+                            {
+                                while (ind != -1)
+                                {
+                                    ind = strChildPathTemp.IndexOf('\\');
+                                    if (ind != -1)
+                                    {
+                                        string strTempData = strChildPathTemp.Substring(0, ind);
+                                        if (Directory.Exists(strdestPath + "\\" + strTempData) == false)
+                                        {
+                                            strdestPath = strdestPath + "\\" + strTempData;
+                                            System.IO.DirectoryInfo fInfo = Directory.CreateDirectory(strdestPath);
+                                            fInfo = null;
+                                        }
+                                        else
+                                            strdestPath = strdestPath + "\\" + strTempData;
+
+                                        strChildPathTemp = strChildPathTemp.Remove(0, ind + 1);
+                                        strTempData = null;
+                                    }
+                                    else
+                                    {
+                                        break;
+                                    }
+                                }
+                            }
+                            strChildPathTemp = null;
+                        }
+
+                        strText = String.Empty;
+                        int l_iDirList = srcMboxFiles[iDirCount].ToString().LastIndexOf('\\');
+                        if (l_iDirList != -1)
+                        {
+                            strText = srcMboxFiles[iDirCount].ToString().Substring(0, l_iDirList);
+                            if (strText == localMboxPath || localMboxPath.Length == 0)
+                            {
+                                skippedFolders = skippedFolders + 1;
+                            }
+                            else
+                                skippedFolders = 1;
+
+                            localMboxPath = strText;
+                        }
+                        else
+                            skippedFolders = iDirCount;
+
+                        //read folder structure and convert and migrate 
+                        int ret;
+                        ret = await ReadFolderStructure(skippedFolders, 19, null, strdestPath, srcFoldersList[iDirCount].ToString(), "", null, null, null, null, srcMboxFiles[iDirCount].ToString());
+
+                        strLocalMboxFolderPath = null;
+                        strdestPath = null;
+                        strdestChildPath = null;
+                        strText = null;
+                    }
+                    catch { }
+                }
+
+                if (bCombineMbox)
+                {
+                    strText = "Your Migration Has Completed Successfully";
+                }
+                else
+                {
+                    strText = "Your Migration Has Completed Successfully";
+                }
+                strText = strText + ", Migrated Mails are Available at the Destination Folder : " + txt_destfolder.Text.Trim();
+                try
+                {
+                    string sCheckDestination = "Destination is:" + txt_destfolder.Text.Trim();
+                    ContentUpdate(sCheckDestination);
+                    if (bCombineMbox)
+                    { ContentUpdate("Migrated Mails are available at the destination path : "); }
+                    else { ContentUpdate("Migrated Mails are available at the destination path : "); }
+                    sCheckDestination = null;
+                }
+                catch { }
+
+                string sDestinationPath = txt_destfolder.Text;
+
+                FinishMigrationStatus();
+
+                TopMostMessageBox.Show(strText, strAppTitle);
+
+                if (bGenerateLogs)
+                {
+                    strText = "Do you want to open the log?";
+                    DialogResult dr = TopMostMessageBox.Show(strText, strAppTitle);
+                }
+
+                string openthis = string.Concat(strLogDirectory, "\\Logs.log");
+                if (File.Exists(openthis))
+                {
+                    Process.Start("explorer.exe", openthis);
+                }
+
+                //Open destination folder
+                if (System.IO.Directory.Exists(sDestinationPath))
+                {
+                    Process.Start("explorer.exe", sDestinationPath);
+                }
+                localMboxPath = null;
+                strText = null;
+                sDestinationPath = null;
+                openthis = null;
+            }
+            catch (Exception ex)
+            {
+                System.Windows.Forms.MessageBox.Show(ex.Message);
+            }
+        }
+
+	}
+}

@@ -1,0 +1,184 @@
+using System;
+using System.Windows.Forms;
+using System.IO;
+
+using System.Diagnostics;
+using System.Threading.Tasks;
+using Impersonation;
+using LanguageToggler;
+
+namespace WLMMigrator
+{
+    // Windows Live specific implementation
+    public partial class MainWindow : Form
+    {
+        private async void btnMigrate_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // Get source path
+                int sourceDirLength = strSourceDirectory.Length;
+                string prevMbox = string.Empty;
+                int subfolder = 0;
+
+                for (int z = 0; z < srcMboxFiles.Count; ++z)
+                {
+                    try
+                    {
+                        if (this.isLive)
+                            break;
+
+                        // Determine the source directory
+                        try
+                        {
+                            if (strSrcDomain.Length == 0)
+                            {
+                                int idx = srcMboxFiles[z].ToString().IndexOf(@"\", 3);
+                                if (idx != -1)
+                                {
+                                    string defaultDomain = srcMboxFiles[z].ToString().Substring(0, idx);
+                                    strSourceDirectory = defaultDomain;
+                                    sourceDirLength = strSourceDirectory.Length;
+                                    defaultDomain = null;
+                                }
+                                else
+                                {
+                                    strSourceDirectory = srcMboxFiles[z].ToString().Substring(0, 3);
+                                    sourceDirLength = strSourceDirectory.Length;
+                                }
+                            }
+                        }
+                        catch { }
+
+                        string srcEmail = string.Empty;
+                        int srcIdx = srcMboxFiles[z].ToString().LastIndexOf('\\');
+                        if (srcIdx != -1)
+                        {
+                            srcEmail = srcMboxFiles[z].ToString().Substring(srcIdx + 1);
+                            destSubDir = srcMboxFiles[z].ToString().Substring(0, srcIdx);
+                            if (destSubDir.Length > 40)
+                            {
+                                // emails may have a subfolder that exceeds 255 limit, make the path shorther
+                                destSubDir = destSubDir.Remove(0, (destSubDir.Length - 40));
+                                destSubDir = @"...\" + destSubDir;
+                            }
+                            srcIdx = srcEmail.ToString().LastIndexOf('.');
+                            if (srcIdx != -1)
+                                srcEmail = srcEmail.ToString().Substring(0, srcIdx);
+                        }
+                        string destDomFolder = string.Empty;
+                        string domainName = string.Empty;
+                        int startIdx = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (startIdx != -1)
+                        {
+                            domainName = this.strSourceDirectory.ToString().Substring(startIdx + 1);
+                            destDomFolder = domainName;
+                            try
+                            {
+                                destDomFolder = this.txtDest.Text + @"\" + destDomFolder;
+                                if (!Directory.Exists(destDomFolder))
+                                    Directory.CreateDirectory(destDomFolder);
+                            }
+                            catch { }
+                        }
+                        else
+                            destDomFolder = this.txtDest.Text;
+                        if (sourceDirLength == 3)
+                            sourceDirLength = 2;
+                        if ((sourceDirLength + 1) < srcMboxFiles[z].ToString().Length)
+                        {
+                            string email = srcMboxFiles[z].ToString().Substring((sourceDirLength + 1));
+                            startIdx = strSourceDirectory.ToString().LastIndexOf('\\');
+                            if (startIdx != -1)
+                            {
+                                while (startIdx != -1)
+                                {
+                                    startIdx = email.IndexOf('\\');
+                                    if (startIdx != -1)
+                                    {
+                                        string subDestDomFolder = email.Substring(0, startIdx);
+                                        if (!Directory.Exists(destDomFolder + @"\" + subDestDomFolder))
+                                        {
+                                            destDomFolder = destDomFolder + @"\" + subDestDomFolder;
+                                            DirectoryInfo Dir = Directory.CreateDirectory(destDomFolder);
+                                        }
+                                        else
+                                            destDomFolder = destDomFolder + @"\" + subDestDomFolder;
+                                        email = email.Remove(0, startIdx + 1);
+                                    }
+                                    else break;
+                                }
+                            }
+                            email = null;
+                        }
+
+                        // Get subfolder index
+                        string index = string.Empty;
+                        int indexPos = this.srcMboxFiles[z].ToString().LastIndexOf('\\');
+                        if (indexPos != -1)
+                        {
+                            index = this.srcMboxFiles[z].ToString().Substring(0, indexPos);
+                            if (index == prevMbox || prevMbox.Length == 0)
+                            {
+                                subfolder++;
+                            }
+                            else
+                                subfolder = 1;
+                            prevMbox = index;
+                        }
+                        else
+                            subfolder = z;
+
+                        // Start parsing
+                        Task<int> taskParser = ReadFolderStructure(subfolder, (byte)8, null, destDomFolder, this.srcFoldersList[z].ToString(), string.Empty, null, null,
+                                    null, null, this.srcMboxFiles[z].ToString());
+                        int res = await taskParser;
+                        domainName = null;
+                        destDomFolder = null;
+                        srcEmail = null;
+                        index = null;
+                    }
+                    catch { }
+                }
+                string msg = string.Empty;
+                if (this.isLive)
+                    msg = Utility.Decrypt("+VTJ+/GNw9LAdi/P6M1CuQ==");
+                else
+                    msg = Utility.Decrypt("ExlXf5jU5a2yW5JODzzVRg==");
+                msg = msg + "\r\n" + this.txtDest.Text.Trim();
+                // Generate a report that provides a status on the migration of messages
+                try
+                {
+                    string report = Utility.Decrypt("cUrmXbReD8F8Vg2UBbNQ3E4GyziP8WP/") + this.txtDest.Text.Trim();
+                    this.StartReport(report);
+                    if (this.isLive)
+                        this.StartReport(Utility.Decrypt("s8tpAUBHLSxMH42IGlh1BW5sLAfcprgU"));
+                    else
+                        this.StartReport(Utility.Decrypt("wbQp+nIxNj3iqUwrh7rS0Vf8kgUV/Sl3"));
+                }
+                catch { }
+                string destArchive = this.txtDest.Text;
+                this.WriteCompleteReport();
+                DialogResult resDone = TopMostMessageBox.Show(msg, this.strAppText);
+                if (this.isEmailArchive)
+                {
+                    msg = Utility.Decrypt("tJ4eq81jRjYecp7C6+tBANlhE80G8Vmh23Ei6uFLyV55I2GqALjTsg==");
+                    DialogResult dr = TopMostMessageBox.Show(msg, this.strAppText);
+                }
+                string finalPST = this.strPSTFile + Utility.Decrypt("huzP6NWMDRVnFMGp8O1AdA==");
+                if (File.Exists(finalPST))
+                {
+                    Process pst = Process.Start(Utility.Decrypt("DcbkNLafy7Fs6r3D+4s5ag=="), finalPST);
+                }
+                if (Directory.Exists(destArchive))
+                {
+                    Process lm = Process.Start(Utility.Decrypt("DcbkNLafy7Fs6r3D+4s5ag=="), destArchive);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+    }
+}

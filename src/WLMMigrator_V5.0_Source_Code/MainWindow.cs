@@ -1,0 +1,203 @@
+using System;
+using System.Windows.Forms;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Security.Cryptography.X509Certificates;
+namespace WLMMigrator
+{
+    public partial class MainWindow : Form
+    {
+        private async void ConvertMails(object sender, EventArgs e)
+        {
+            try
+            {
+                int startPos = strSourceDirectory.Length;
+                string previousFolder = string.Empty;
+                int folderIndex = 0;
+                for (int idx = 0; idx < srcMboxFiles.Count; idx++)
+                {
+                    try
+                    {
+                        if (isMigration)
+                        {
+                            break;
+                        }
+                        try
+                        {
+                            if (srcDirectory.Length == 0)
+                            {
+                                int pos = srcMboxFiles[idx].ToString().IndexOf(@"\", 3);
+                                if (pos != -1)
+                                {
+                                    string rootPath = srcMboxFiles[idx].ToString().Substring(0, pos);
+                                    strSourceDirectory = rootPath;
+                                    startPos = strSourceDirectory.Length;
+                                    rootPath = null;
+                                }
+                                else
+                                {
+                                    strSourceDirectory = srcMboxFiles[idx].ToString().Substring(0, 3);
+                                    startPos = strSourceDirectory.Length;
+                                }
+                            }//end if (srcDirectory == "")
+                        }
+                        catch
+                        {
+                            ;
+                        }
+                        string fileName = string.Empty;
+                        int index = srcMboxFiles[idx].ToString().LastIndexOf('\\');
+                        if (index != -1)
+                        {
+                            fileName = srcMboxFiles[idx].ToString().Substring(index + 1);
+                            currentDirectory = srcMboxFiles[idx].ToString().Substring(0, index);
+                            //Remove some paths
+                            string curDir = currentDirectory;
+                            if (curDir.Length > 40)
+                            {
+                                curDir = curDir.Remove(0, curDir.Length - 40);
+                                curDir = @"...\" + curDir;
+                            }//end if (curDir.Length > 40)
+                            currentDirectory = curDir;
+                            index = fileName.ToString().LastIndexOf('.');
+                            if (index != -1)
+                                fileName = fileName.ToString().Substring(0, index);
+                            curDir = null;
+                        }//end if (index != -1)
+                        string destDirPath = string.Empty;
+                        string sourceFolderName = string.Empty;
+                        index = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (index != -1)
+                        {
+                            sourceFolderName = strSourceDirectory.ToString().Substring(index + 1);
+                            destDirPath = sourceFolderName;
+                            try
+                            {
+                                destDirPath = txtDestination.Text + @"\" + destDirPath;
+                                if (!Directory.Exists(destDirPath))
+                                {
+                                    DirectoryInfo dirInfo = Directory.CreateDirectory(destDirPath);
+                                    dirInfo = null;
+                                }
+                            }
+                            catch
+                            {
+                                ;
+                            }
+                        }//end if (index != -1)
+                        else
+                        {
+                            //It's a root folder
+                            destDirPath = txtDestination.Text;
+                        }
+                        if (startPos == 3)
+                            startPos = 2;
+                        if ((startPos + 1) < srcMboxFiles[idx].ToString().Length)
+                        {
+                            string relativePath = srcMboxFiles[idx].ToString().Substring(startPos + 1);
+                            index = strSourceDirectory.ToString().LastIndexOf('\\');
+                            if (index != -1)
+                            {
+                                while (index != -1)
+                                {
+                                    index = relativePath.IndexOf('\\');
+                                    if (index != -1)
+                                    {
+                                        string curFolderName = relativePath.Substring(0, index);
+
+                                        if (!Directory.Exists(destDirPath + @"\" + curFolderName))
+                                        {
+                                            destDirPath = destDirPath + @"\" + curFolderName;
+                                            DirectoryInfo subDirInfo = Directory.CreateDirectory(destDirPath);
+                                            subDirInfo = null;
+                                        }//end if (!Directory.Exists(destDirPath + @"\" + curFolderName))
+                                        else
+                                            destDirPath = destDirPath + @"\" + curFolderName;
+                                        relativePath = relativePath.Remove(0, index + 1);
+                                        curFolderName = null;
+                                    }//end if (index != -1)
+                                    else
+                                    {
+                                        break;
+                                    }
+                                }//end while (index != -1)
+                            }//end if (index != -1)
+                            relativePath = null;
+                        }//end if (startPos + 1 < srcMboxFiles[idx].ToString().Length)
+                        string parentFolder = string.Empty;
+                        int idx1 = srcMboxFiles[idx].ToString().LastIndexOf('\\');
+                        if (idx1 != -1)
+                        {
+                            parentFolder = srcMboxFiles[idx].ToString().Substring(0, idx1);
+                            if ((parentFolder == previousFolder) || (previousFolder.Length == 0))
+                            {
+                                folderIndex++;
+                            }//end if same folder
+                            else
+                                folderIndex = 1;
+                            previousFolder = parentFolder;
+                        }//end if (idx1 != -1)
+                        else
+                            folderIndex = idx;
+                        await ReadFolderStructure(folderIndex, 5, null, destDirPath, srcFoldersList[idx].ToString(), @"", null, null, null, null, srcMboxFiles[idx].ToString());
+                        fileName = null;
+                        destDirPath = null;
+                        sourceFolderName = null;
+                        parentFolder = null;
+                    }
+                    catch
+                    {
+                        ;
+                    }
+                }//end for (int idx=0;idx < srcMboxFiles.Count;idx++)
+                string message;
+                if (isMigration)
+                    message = @"Migration Successfully Completed.";
+                else
+                    message = @"Conversion Successfully Completed.";
+                message += "\n" + txtDestination.Text.Trim();
+                try
+                {
+                    string notification = @"File \ Export " + txtDestination.Text.Trim();
+                    txtNotification(notification);
+                    if (isMigration)
+                        txtNotification(" --> Success Files Created In: " + @"\Convertor_Status");
+                    else
+                        txtNotification(" --> Success Files Created In: " + @"missing\Convertor_Status");
+                    notification = null;
+                }
+                catch
+                {
+                    ;
+                }
+                string folderName = txtDestination.Text;
+                stopConversion();
+                var result = TopMostMessageBox.Show(message, appTitle);
+                if (g_closeForm)
+                {
+                    message = @"WARNING: You must restart the WLM Migrator, Using the Exact Same Settings, To Process Any IDs That Failed Above.";
+                    var warningResult = TopMostMessageBox.Show(message, appTitle);
+                }//end if (g_closeForm)
+                string logFile = statusBaseDirectory + @"\Convertor_Status\Failed_Id_List.txt";
+                if (File.Exists(logFile))
+                {
+                    Process.Start("notepad.exe", logFile);
+                }//end if (File.Exists(logFile))
+                if (Directory.Exists(folderName))
+                {
+                    Process.Start("notepad.exe", folderName);
+                }//end if (Directory.Exists(folderName))
+                previousFolder = null;
+                message = null;
+                folderName = null;
+                logFile = null;
+            }//end try
+            catch (Exception ex)
+            {
+                var exc = ex;
+                var errorResult = MessageBox.Show(exc.Message);
+            }//end catch (Exception ex)
+        }//end private async void ConvertMails()
+    }//end public partial class MainWindow : System.Windows.Forms.Form
+}//end namespace WLMMigrator

@@ -1,0 +1,252 @@
+#region Using directives
+using System;
+using System.IO;
+using System.Diagnostics;
+using System.Windows.Forms;
+
+using Aspose.Email.Storage.Mbox;
+
+#endregion
+
+namespace WLMMigrator
+{
+	public partial class MainWindow : System.Windows.Forms.Form
+	{
+		private async void CreateMBOXFromDB()
+		{
+            try
+            {
+                string tempPath;
+                int sourceLength = this.strSourceDirectory.Length;
+
+                string searchfolder;
+                searchfolder = string.Empty;
+                int folderserahcdID = 0;
+                for (int i = 0; i < this.srcMboxFiles.Count; i++)
+                {
+                    try
+                    {
+                        if (this.isSentFolder) break;
+                        try
+                        {
+                            if (this.sourceFolderDisplay.Length == 0) {
+                                int sLastPos = this.srcMboxFiles[i].ToString().IndexOf("\\", 3);
+
+                                if(sLastPos != -1)
+                                {
+                                    string newPath = this.srcMboxFiles[i].ToString().Substring(0, sLastPos);
+                                    this.strSourceDirectory = newPath;
+                                    sourceLength = this.strSourceDirectory.Length;
+                                    newPath = null;
+
+                                }
+                                else
+                                {
+                                    this.strSourceDirectory = this.srcMboxFiles[i].ToString().Substring(0, 3);
+                                    sourceLength = this.strSourceDirectory.Length;
+                                }
+                            }
+                        } catch{}
+
+                        string searchFileName;
+                        searchFileName = string.Empty;
+
+
+                        int str0sLastPos = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (str0sLastPos != -1)
+                        {
+                            searchFileName = this.srcMboxFiles[i].ToString().Substring(str0sLastPos + 1);
+                            this.currentFolderDisplay = this.srcMboxFiles[i].ToString().Substring(0, str0sLastPos);
+                            string sPath = this.currentFolderDisplay;
+                            if (sPath.Length > 40)
+                            {
+                                sPath = sPath.Remove(0, sPath.Length - 40);
+                                sPath = "...\\" + sPath;
+                            }
+                            this.currentFolderDisplay = sPath;
+                            str0sLastPos = searchFileName.ToString().LastIndexOf('.');
+                            if (str0sLastPos != -1) searchFileName = searchFileName.ToString().Substring(0, str0sLastPos);
+                            sPath = null;
+                        }
+
+
+
+                        string strFoldername;
+                        strFoldername = string.Empty;
+                        string strFileName = string.Empty;
+                        str0sLastPos = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        DirectoryInfo dsfsdf;
+                        if (str0sLastPos != -1)
+                        {
+                            strFileName = this.strSourceDirectory.ToString().Substring(str0sLastPos + 1);
+                            strFoldername = strFileName;
+                            try
+                            {
+                                strFoldername = textBoxDstFolder.Text + "\\" + strFileName + "\\";
+
+                                if (!Directory.Exists(strFoldername))
+                                {
+                                    dsfsdf = Directory.CreateDirectory(strFoldername);
+                                    this.mboxOutputFileName = textBoxDstFolder.Text + "\\" + strFileName; 
+                                    if (!File.Exists(this.mboxOutputFileName))
+                                    {
+                                        if (this.mboxWriter != null)
+                                        {
+                                            mboxWriter.Dispose();
+                                            mboxWriter = null;
+                                        }
+                                        mboxWriter = new MboxrdStorageWriter(this.mboxOutputFileName, false);
+                                    }
+
+                                    dsfsdf = null;
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+
+                            }
+                        }
+                        else
+                        {
+                            strFoldername = textBoxDstFolder.Text;
+                        }
+
+                        if (sourceLength == 3) sourceLength = 2;
+                        if (sourceLength + 1 < this.srcMboxFiles[i].ToString().Length)
+                        {
+                            string strPath;
+                            strPath = this.srcMboxFiles[i].ToString().Substring(sourceLength + 1);
+                            str0sLastPos = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                            if (str0sLastPos != -1)
+                            {
+                                while (str0sLastPos != -1)
+                                {
+                                    str0sLastPos = strPath.IndexOf('\\');
+                                    if (str0sLastPos != -1)
+                                    {
+                                        tempPath = strPath.Substring(0, str0sLastPos);
+                                        if (!Directory.Exists(strFoldername + "\\" + tempPath))
+                                        {
+                                            string mboxPath = strFoldername + "\\" + tempPath;
+                                            strFoldername = strFoldername + "\\" + tempPath + "\\";
+                                            dsfsdf = Directory.CreateDirectory(strFoldername);
+                                            this.mboxOutputFileName = mboxPath;
+
+                                            if (!File.Exists(this.mboxOutputFileName))
+                                            {
+                                                if (mboxWriter != null)
+                                                {
+                                                    mboxWriter.Dispose();
+                                                    mboxWriter = null;
+                                                }
+                                                mboxWriter = new MboxrdStorageWriter(this.mboxOutputFileName, false);
+                                            }
+
+                                            mboxPath = null;
+                                            dsfsdf = null;
+                                        }
+                                        else strFoldername = strFoldername + "\\" + tempPath;
+
+                                        strPath = strPath.Remove(0, str0sLastPos + 1);
+                                        tempPath = null;
+                                    }
+                                    else break;
+                                }
+                            }
+                            strPath = null;
+                        }
+
+
+
+                        string currentDirectory;
+                        currentDirectory = string.Empty;
+
+                        str0sLastPos = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (str0sLastPos != -1) {
+                            currentDirectory = this.srcMboxFiles[i].ToString().Substring(0, str0sLastPos);
+                            if (currentDirectory == searchfolder || searchfolder.Length == 0) folderserahcdID++; else folderserahcdID = 1;
+                            searchfolder = currentDirectory;
+                        }
+                        else folderserahcdID = i;
+
+
+
+                        await this.ReadFolderStructure(folderserahcdID, 12, null, strFoldername, this.srcFoldersList[i].ToString(), "", null, null, null, null, this.srcMboxFiles[i].ToString());
+
+                        searchFileName = null;
+                        strFoldername = null;
+                        strFileName = null;
+                        currentDirectory = null;
+                    }
+                    catch { }
+
+                }
+
+                if (this.mboxWriter != null)
+                {
+                    mboxWriter.Dispose();
+                    mboxWriter = null;
+                }
+
+                string strResult;
+                if (this.isSentFolder == true) strResult = "Converted successfully:"; else strResult = "変換成功:";
+
+                string strDestPath;
+                strDestPath = this.textBoxDstFolder.Text.Trim();
+                if (this.incrFormat == 26) strResult = strResult + " "+ strDestPath;
+                else strResult = strResult + " " + strDestPath;
+
+                try
+                {
+                    string logTitle = "[Conversion Time: " + this.textBoxDstFolder.Text.Trim();
+                  this.FileConversionLog(logTitle);
+
+                    if (this.isSentFolder == true) this.FileConversionLog("[Sender/Receiver Simple Applicable]"); else this.FileConversionLog("[Sender/Receiver Possible to Apply Normal]");
+
+                }
+                catch (Exception ex) {
+                }
+
+                string DestPath;
+                DestPath = this.textBoxDstFolder.Text;
+
+                this.EndConversion();
+
+                DialogResult dr = TopMostMessageBox.Show(strResult, this.appTitle);
+
+                if (this.g_gmailArray==true)
+                {
+                    string exe = "Complementary tool for conversion results check box.";
+                    DialogResult smka = TopMostMessageBox.Show(exe, this.appTitle);
+                }
+
+
+                string logFile;
+                logFile = this.appPath + "\\MigrationErrors.log";
+
+                if (File.Exists(logFile))
+                {
+                    Process prr = Process.Start("explorer.exe", logFile);
+                }
+
+                if (Directory.Exists(DestPath))
+                {
+                    Process pr = Process.Start("explorer.exe", DestPath);
+
+                }
+
+                searchfolder = null;
+                strResult = null;
+                strDestPath = null;
+                DestPath = null;
+                logFile = null;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+
+        }
+
+    }
+}

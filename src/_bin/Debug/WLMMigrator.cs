@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text;
+using System.Windows.Forms;
+using System.Diagnostics;
+using System.IO;
+using System.Security.Cryptography.X509Certificates;
+
+namespace WLMMigrator
+{
+    public partial class MainWindow : System.Windows.Forms.Form
+    {
+        #region Conversion
+        private async void GotoConversion()
+        {
+            try
+            {
+                int intSourceDirLength = strSourceDirectory.Length;
+                string strExchangeRootFolderPath = string.Empty;
+                int intExchangeRootFolderCounter = 0;
+                for (int index = 0; index < srcMboxFiles.Count; index += 1)
+                {
+                    try
+                    {
+                        if (noInput)
+                            break;
+                        try
+                        {
+                            if (strCompleteIprs.Length == 0)
+                            {
+                                int MyIndex = srcMboxFiles[index].ToString().IndexOf(@"\", 3);
+                                if (MyIndex != -1)
+                                {
+                                    String srcFilePath = srcMboxFiles[index].ToString().Substring(0, MyIndex);
+                                    strSourceDirectory = srcFilePath;
+                                    intSourceDirLength = strSourceDirectory.Length;
+                                    srcFilePath = null;
+                                }
+                                else
+                                {
+                                    strSourceDirectory = srcMboxFiles[index].ToString().Substring(0, 3);
+                                    intSourceDirLength = strSourceDirectory.Length;
+                                }
+                            }
+                        }
+                        catch { }
+                        string strFileName = string.Empty;
+                        int indexSourceFilePath = srcMboxFiles[index].ToString().LastIndexOf('\\');
+                        if (indexSourceFilePath != -1)
+                        {
+                            strFileName = srcMboxFiles[index].ToString().Substring(indexSourceFilePath + 1);
+
+                            strBackupSourceDirectory = srcMboxFiles[index].ToString().Substring(0, indexSourceFilePath);
+
+                            string strTemp = strBackupSourceDirectory;
+                            if (strTemp.Length > 40)
+                            {
+                                strTemp = strTemp.Remove(0, strTemp.Length - 40);
+                                strTemp = "\\\\?\\UNC\\" + strTemp;
+                            }
+                            strBackupSourceDirectory = strTemp;
+                            int indexFileName = strFileName.ToString().LastIndexOf('.');
+                            if (indexFileName != -1)
+                                strFileName = strFileName.ToString().Substring(0, indexFileName);
+                        }
+
+                        string strRootDropDirName = string.Empty;
+                        string strDropDirName = string.Empty;
+
+                        indexSourceFilePath = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (indexSourceFilePath != -1)
+                        {
+                            strDropDirName = strSourceDirectory.ToString().Substring(indexSourceFilePath + 1);
+                            strRootDropDirName = strDropDirName;
+                            try
+                            {
+                                strRootDropDirName = txtOutputSaveDirectory.Text + @"\" + strRootDropDirName;
+                                if (!System.IO.Directory.Exists(strRootDropDirName))
+                                {
+                                    var di = System.IO.Directory.CreateDirectory(strRootDropDirName);
+                                }
+                            }
+                            catch { }
+                        }
+                        else
+                        {
+                            strRootDropDirName = txtOutputSaveDirectory.Text;
+                        }
+
+                        if (intSourceDirLength == 3)//Drive treated as Exchange root
+                            intSourceDirLength = 2;//Minus one so that Exchange root folder name will be included
+
+                        if (intSourceDirLength + 1 < srcMboxFiles[index].ToString().Length)
+                        {
+                            string strProfileDir = srcMboxFiles[index].ToString().Substring(intSourceDirLength + 1);
+                            indexSourceFilePath = strSourceDirectory.ToString().LastIndexOf('\\');
+                            if (indexSourceFilePath != -1)
+                            {
+                                while (indexSourceFilePath != -1)
+                                {
+                                    indexSourceFilePath = strProfileDir.IndexOf('\\');
+                                    if (indexSourceFilePath != -1)
+                                    {
+                                        String strTemp = strProfileDir.Substring(0, indexSourceFilePath);
+                                        if (!System.IO.Directory.Exists(strRootDropDirName + @"\" + strTemp))
+                                        {
+                                            strRootDropDirName = strRootDropDirName + @"\" + strTemp;
+                                            var di = System.IO.Directory.CreateDirectory(strRootDropDirName);
+                                        }
+                                        else
+                                            strRootDropDirName = strRootDropDirName + @"\" + strTemp;
+                                        strProfileDir = strProfileDir.Remove(0, indexSourceFilePath + 1);
+                                        strTemp = null;
+                                    }
+                                    else
+                                        break;
+                                }
+                            }
+                            strProfileDir = null;
+                        }
+
+                        string strExchangeRootFolder = string.Empty;
+                        int indexExchangeRootFolder = srcMboxFiles[index].ToString().LastIndexOf('\\');
+                        if (indexExchangeRootFolder != -1)
+                        {
+                            strExchangeRootFolder = srcMboxFiles[index].ToString().Substring(0, indexExchangeRootFolder);
+                            if (strExchangeRootFolder == strExchangeRootFolderPath || strExchangeRootFolderPath.Length == 0)
+                            {
+                                intExchangeRootFolderCounter++;
+                            }
+                            else
+                            {
+                                intExchangeRootFolderCounter = 1;
+                            }
+                            strExchangeRootFolderPath = strExchangeRootFolder;
+                        }
+                        else
+                        {
+                            intExchangeRootFolderCounter = index;
+                        }
+
+                        await ReadFolderStructure(intExchangeRootFolderCounter, 16, null, strRootDropDirName, srcFoldersList[index].ToString(), "", null, null, null, null, srcMboxFiles[index].ToString());
+
+                        strFileName = null;
+                        strRootDropDirName = null;
+                        strDropDirName = null;
+                        strExchangeRootFolder = null;
+                    }
+                    catch { }
+                }
+
+                string strCompleteMessage = noInput ? EseView.Language.GetString(MyIds.String_1) : EseView.Language.GetString(MyIds.String_2);
+
+                strCompleteMessage = strCompleteMessage + " " + this.txtOutputSaveDirectory.Text.Trim();
+
+                try
+                {
+                    string strLogFilePath = EseView.Language.GetString(MyIds.String_1605) + this.txtOutputSaveDirectory.Text.Trim();
+
+                    WriteLog(strLogFilePath);
+
+                    if (noInput)
+                        WriteLog(EseView.Language.GetString(MyIds.String_1606));
+                    else
+                        WriteLog(EseView.Language.GetString(MyIds.String_1607));
+
+                    strLogFilePath = null;
+                }
+                catch { }
+
+                string strOutputDir = this.txtOutputSaveDirectory.Text;
+
+                HideNoticeForm();
+
+                DialogResult result = TopMostMessageBox.Show(strCompleteMessage, MYAPPID);
+
+
+                if (blnNoItemsMigrated)
+                {
+                    strCompleteMessage = EseView.Language.GetString(MyIds.String_1665);
+                    DialogResult result1 = TopMostMessageBox.Show(strCompleteMessage, MYAPPID);
+                }
+
+                string strLogMsg = logDirectory + EseView.Language.GetString(MyIds.String_1594);
+
+                if (System.IO.File.Exists(strLogMsg))
+                {
+                    Process proc = Process.Start("explorer.exe", strLogMsg);
+                }
+                if (System.IO.Directory.Exists(strOutputDir))
+                {
+                    Process proc1 = Process.Start("explorer.exe", strOutputDir);
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult resultError = MessageBox.Show(ex.Message);
+            }
+        }
+        #endregion
+    }
+}
