@@ -21,21 +21,21 @@ namespace WLMMigrator
                 string[] arrSubDirs =
                     Directory.GetDirectories(
                         strRootDirectory,
-                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30441),
+                        StringTable.Get(30441),
                         SearchOption.TopDirectoryOnly);
 
                 for (int i = 0; i < arrSubDirs.Length; i++)
                 {
-                    if (cc68e036e941e2b3f1c6a2a6f75df672e)
+                    if (folderLoadCancel)
                     {
                         break;
                     }
-                    strDir = arrSubDirs[i];
+                    strDir = arrSubDirs[i].Replace('/', '\\');
 
                     try
                     {
                         if (strDir.IndexOf(
-                                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30448),
+                                StringTable.Get(30448),
                                 0) == -1)
                         {
                             string strFolderDisplayName = string.Empty;
@@ -52,7 +52,7 @@ namespace WLMMigrator
                                 string[] arrDataFiles =
                                     Directory.GetFiles(
                                         strDir,
-                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30465),
+                                        StringTable.Get(30465),
                                         SearchOption.TopDirectoryOnly);
                                 if (arrDataFiles.Length != 0)
                                 {
@@ -62,18 +62,18 @@ namespace WLMMigrator
                                     {
                                         string strDataString = dataItem;
                                         int startPos = strDataString.IndexOf(
-                                            A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30488),
+                                            StringTable.Get(30488),
                                             0);
                                         if (startPos != -1)
                                         {
                                             int endPos = strDataString.IndexOf(
-                                                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30537),
+                                                StringTable.Get(30537),
                                                 startPos);
                                             if (endPos != -1)
                                             {
                                                 strDataString = strDataString.Substring(startPos, endPos - startPos);
                                                 strDataString = strDataString.Replace(
-                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30580),
+                                                    StringTable.Get(30580),
                                                     "");
                                                 strItemDisplayName = strDataString;
                                             }
@@ -90,7 +90,7 @@ namespace WLMMigrator
                             {
                                 string[] arrdirs =
                                     Directory.GetFiles(strDir,
-                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30441),
+                                        StringTable.Get(30441),
                                         SearchOption.AllDirectories);
                                 if (arrdirs.Length != 0)
                                 {
@@ -98,18 +98,18 @@ namespace WLMMigrator
                                     bool foldderexists = false;
                                     for (int j = 0; j < arrdirs.Length; j++)
                                     {
-                                        if (cc68e036e941e2b3f1c6a2a6f75df672e)
+                                        if (folderLoadCancel)
                                         {
                                             break;
                                         }
 
                                         curdir = arrdirs[j];
                                         if (curdir.ToLower()
-                                                .EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30641)) ||
+                                                .EndsWith(StringTable.Get(30641)) ||
                                             curdir.ToLower()
-                                                .EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30650)) ||
+                                                .EndsWith(StringTable.Get(30650)) ||
                                             curdir.ToLower()
-                                                .EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30661)))
+                                                .EndsWith(StringTable.Get(30661)))
                                         {
                                             foldderexists = true;
                                             break;
@@ -120,12 +120,12 @@ namespace WLMMigrator
                                     if (foldderexists)
                                     {
                                         if (!curdir.ToLower()
-                                                .EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30661)))
+                                                .EndsWith(StringTable.Get(30661)))
                                         {
                                             arrdirs =
                                                 Directory.GetFiles(
                                                     strDir,
-                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30668),
+                                                    StringTable.Get(30668),
                                                     SearchOption.TopDirectoryOnly);
                                             string displayName = string.Empty;
                                             if (strItemDisplayName.Length > 0)
@@ -136,69 +136,69 @@ namespace WLMMigrator
                                             {
                                                 displayName =
                                                     strFolderDisplayName +
-                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(952) +
+                                                    StringTable.Get(952) +
                                                     arrdirs.Length +
-                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(15953);
+                                                    StringTable.Get(15953);
                                             }
 
                                             int itemType = 6;
                                             if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4089)) ||
+                                                    StringTable.Get(4089)) ||
                                                 strFolderDisplayName.ToLower().Trim().Contains(
-                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30681)) ||
+                                                    StringTable.Get(30681)) ||
                                                 strFolderDisplayName.ToLower().Trim().Contains(
-                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30700)) ||
+                                                    StringTable.Get(30700)) ||
                                                 strFolderDisplayName.ToLower().Trim().Contains(
-                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30739)) ||
+                                                    StringTable.Get(30739)) ||
                                                 strFolderDisplayName.ToLower().Trim().Contains(
-                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30780)) ||
+                                                    StringTable.Get(30780)) ||
                                                 strFolderDisplayName.ToLower().Trim().Contains(
-                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30799)) ||
+                                                    StringTable.Get(30799)) ||
                                                 strFolderDisplayName.ToLower().Trim().Contains(
-                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30818)))
+                                                    StringTable.Get(30818)))
                                             {
                                                 itemType = 3;
                                             }
                                             else
                                             {
                                                 if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26631)) ||
+                                                        StringTable.Get(26631)) ||
                                                     strFolderDisplayName.ToLower().Trim().Contains(
-                                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30835)) ||
+                                                        StringTable.Get(30835)) ||
                                                     strFolderDisplayName.ToLower().EndsWith(
-                                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30856)))
+                                                        StringTable.Get(30856)))
                                                 {
                                                     itemType = 2;
                                                 }
                                                 else if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26557)))
+                                                             StringTable.Get(26557)))
                                                 {
                                                     itemType = 4;
                                                 }
                                                 else if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26597)))
+                                                             StringTable.Get(26597)))
                                                 {
                                                     itemType = 5;
                                                 }
                                                 else if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22582)))
+                                                             StringTable.Get(22582)))
                                                 {
                                                     itemType = 8;
                                                 }
                                                 else if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26610)) ||
+                                                             StringTable.Get(26610)) ||
                                                          strFolderDisplayName.ToLower().Trim().Contains(
-                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26698)))
+                                                             StringTable.Get(26698)))
                                                 {
                                                     itemType = 17;
                                                 }
                                                 else if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26687)))
+                                                             StringTable.Get(26687)))
                                                 {
                                                     itemType = 13;
                                                 }
                                                 else if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26659)))
+                                                             StringTable.Get(26659)))
                                                 {
                                                     itemType = 18;
                                                 }
@@ -206,7 +206,7 @@ namespace WLMMigrator
 
                                             if (strItemDisplayName.Length > 0)
                                             {
-                                                this.c17b69eb897861f2b232c7e8f34d0c06c
+                                                this.OutlookStore_TreeView
                                                     .Invoke(
                                                         new Add(this.Add1),
                                                         new object[]
@@ -218,7 +218,7 @@ namespace WLMMigrator
                                             }
                                             else
                                             {
-                                                this.c17b69eb897861f2b232c7e8f34d0c06c
+                                                this.OutlookStore_TreeView
                                                     .Invoke(
                                                         new Add(this.Add1),
                                                         new object[]
@@ -230,10 +230,10 @@ namespace WLMMigrator
                                                         });
                                             }
 
-                                            childTreeNode = this.c5576c03d834c13076e5bb70ebee65b96;
+                                            childTreeNode = this.lastAddedNode;
                                             childTreeNode.Tag =
                                                 strDir +
-                                                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957);
+                                                StringTable.Get(957);
                                         }
 
                                         c18de7f4eef9d40ef2192108ddd240190(strDir, childTreeNode);
@@ -271,7 +271,7 @@ namespace WLMMigrator
         {
             try
             {
-                if (!this.c17b69eb897861f2b232c7e8f34d0c06c
+                if (!this.OutlookStore_TreeView
                         .InvokeRequired)
                 {
                     if (!c4c905590ff0f22f3d7378d91b50bf82e && this.c05e248f2df3754cfdf39ab24e2c33d8a.Checked &&
@@ -285,36 +285,36 @@ namespace WLMMigrator
                     {
                         this.c026472e12dbe629e439e7332ac172160.Visible
                             = false;
-                        this.cc68e036e941e2b3f1c6a2a6f75df672e = false;
+                        this.folderLoadCancel = false;
                         this.c4204b90fd27338cf8097793bb0c64b27
                             .Visible = false;
-                        this.c17b69eb897861f2b232c7e8f34d0c06c.Sort();
-                        if (this.c17b69eb897861f2b232c7e8f34d0c06c.Nodes
+                        this.OutlookStore_TreeView.Sort();
+                        if (this.OutlookStore_TreeView.Nodes
                                 .Count > 0)
                         {
                             this.c3715a2db29abaa645ba8421ad02fecd4
                                 =
-                                this.c17b69eb897861f2b232c7e8f34d0c06c
+                                this.OutlookStore_TreeView
                                     .Nodes[0].FullPath;
-                            this.c17b69eb897861f2b232c7e8f34d0c06c
+                            this.OutlookStore_TreeView
                                     .SelectedNode
                                 =
-                                this.c17b69eb897861f2b232c7e8f34d0c06c
+                                this.OutlookStore_TreeView
                                     .Nodes[0];
                             bool focused
                                 =
-                                this.c17b69eb897861f2b232c7e8f34d0c06c
+                                this.OutlookStore_TreeView
                                     .Focus();
                             if (this.c05e248f2df3754cfdf39ab24e2c33d8a
                                     .Checked)
                             {
                                 try
                                 {
-                                    this.c17b69eb897861f2b232c7e8f34d0c06c
+                                    this.OutlookStore_TreeView
                                         .SelectedNode.Expand();
                                     TreeNode firstNode
                                         =
-                                        this.c17b69eb897861f2b232c7e8f34d0c06c
+                                        this.OutlookStore_TreeView
                                             .SelectedNode
                                             .FirstNode;
                                     firstNode
@@ -326,7 +326,7 @@ namespace WLMMigrator
                             }
                             else
                             {
-                                this.c17b69eb897861f2b232c7e8f34d0c06c
+                                this.OutlookStore_TreeView
                                     .ExpandAll();
                             }
                         }
@@ -335,9 +335,9 @@ namespace WLMMigrator
                             this.c3715a2db29abaa645ba8421ad02fecd4
                                 =
                                 this.strSourceDirectory;
-                            this.c17b69eb897861f2b232c7e8f34d0c06c
+                            this.OutlookStore_TreeView
                                 .ExpandAll();
-                            this.c17b69eb897861f2b232c7e8f34d0c06c
+                            this.OutlookStore_TreeView
                                 .Focus();
                         }
                     }
@@ -399,7 +399,7 @@ namespace WLMMigrator
                         int pos =
                             itemPath
                                 .IndexOf(
-                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(952), 0);
+                                    StringTable.Get(952), 0);
                         if (pos != -1)
                         {
                             itemPath =
@@ -408,11 +408,11 @@ namespace WLMMigrator
                             itemPath =
                                 itemPath
                                     .Replace(
-                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30877), "");
+                                        StringTable.Get(30877), "");
                             itemPath =
                                 itemPath
                                     .Replace(
-                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(15953), "");
+                                        StringTable.Get(15953), "");
                         }
                     }
                     catch
@@ -422,7 +422,7 @@ namespace WLMMigrator
                     this.c7d2d04fc02590d12ff0be92061c4c556.Add(
                         itemPath);
                     if (
-                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4082) !=
+                        StringTable.Get(4082) !=
                         itemPath)
                     {
                         allInvalid = false;
@@ -436,26 +436,26 @@ namespace WLMMigrator
             if (allInvalid)
             {
                 string message =
-                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30880);
+                    StringTable.Get(30880);
                 MessageBoxButtons buttons
                     =
                     MessageBoxButtons.OK;
                 MessageBox.Show(
                     message,
-                    cac51f461c27248f6115e0af6743e1d07,
+                    strAppTitle,
                     buttons,
                     MessageBoxIcon.Exclamation);
             }
             else
             {
                 this.c44d5fc2a6857d57651394ec38054c620.Enabled = false;
-                this.c0a0e20b00bdc04fbd2f37704c0e68995.SelectedIndex = 0;
-                if (31 == this.cfd76752793a86b690bcc4dd8196575ed)
+                this.tabControl1.SelectedIndex = 0;
+                if (31 == this.CURRENT_IMPORT_TYPE)
                 {
                     this.c6dcd64e8a2a0ce7fdb9b3aef73bb6790();
                 }
-                else if (32 == this.cfd76752793a86b690bcc4dd8196575ed ||
-                         33 == this.cfd76752793a86b690bcc4dd8196575ed)
+                else if (32 == this.CURRENT_IMPORT_TYPE ||
+                         33 == this.CURRENT_IMPORT_TYPE)
                 {
                     this.cdeb23a0ef809210096cc9d0ab0a5a2ec();
                 }
@@ -464,21 +464,21 @@ namespace WLMMigrator
 
         private void c136de0746130ea1138a53940d8fbea1b(object sender, EventArgs e)
         {
-            this.c0a0e20b00bdc04fbd2f37704c0e68995.SelectedIndex = 0;
+            this.tabControl1.SelectedIndex = 0;
             this.ca81fe68e6f8f535c7efa63fdc8e62274.Visible = false;
             this.c53795f66712f8fcfa2fe626918eb5380.Visible = false;
             this.c53795f66712f8fcfa2fe626918eb5380.Text = string.Empty;
-            this.ce87b9d978d444b1a92638eebad806b48 =
-                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3534);
+            this.CURRENT_EXPORT_TYPE =
+                StringTable.Get(3534);
             this.c532b048dba7182c120aa8e7a59dcfa7b.Enabled = false;
             this.c532b048dba7182c120aa8e7a59dcfa7b.Visible = false;
             this.c7d111c2827716ce8e5d885458b47c1a6.Visible = false;
             this.cb8b7246d095c99821fe38ee76db85892.Visible = false;
-            this.cb24b5238a132a4a48526900c0ebfc941.Visible = false;
+            this.TxtFinalPath.Visible = false;
             this.c4cf5d730fb8ca6b09aab19e9e100d09a.Visible = false;
             this.c3fcbc5fd140e0149adc5a5e44b811f36.Visible = true;
             this.c8d405ab338bf5b961073fbba37f4c8b8.Visible = true;
-            if (31 == this.cfd76752793a86b690bcc4dd8196575ed)
+            if (31 == this.CURRENT_IMPORT_TYPE)
             {
                 this.ccc3c9ecd2aa2474b486bb7e8b70a2725
                     .Visible = false;
@@ -498,29 +498,29 @@ namespace WLMMigrator
             this.cc5698b7e3a04e17fb6acfeb159df2afa.Enabled = true;
             this.cc784c61e2176b43144f25a52ceec396d.Enabled = true;
             this.c3c7d994d67a84cbf165507ce28ff2a07.Text =
-                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
+                StringTable.Get(666);
         }
 
         private void c253158ebf5d65816378d0dab0afdab65(object sender, EventArgs e)
         {
             string selectedTabText =
-                this.c0a0e20b00bdc04fbd2f37704c0e68995.SelectedTab.Text
+                this.tabControl1.SelectedTab.Text
                     .Trim();
             if (selectedTabText ==
-                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(620))
+                StringTable.Get(620))
             {
                 this.c3c7d994d67a84cbf165507ce28ff2a07.Text =
-                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(649);
-                if ((32 == this.cfd76752793a86b690bcc4dd8196575ed ||
-                        31 == this.cfd76752793a86b690bcc4dd8196575ed)
+                    StringTable.Get(649);
+                if ((32 == this.CURRENT_IMPORT_TYPE ||
+                        31 == this.CURRENT_IMPORT_TYPE)
                     || 33 ==
-                    this.cfd76752793a86b690bcc4dd8196575ed)
+                    this.CURRENT_IMPORT_TYPE)
                 {
                     if (true == this.cf4ceec9eaef128b1fcd44c3f9436b59a
                             .Checked)
                     {
                         this.c3c7d994d67a84cbf165507ce28ff2a07.Text =
-                            A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
+                            StringTable.Get(666);
                     }
                 }
             }
@@ -531,11 +531,11 @@ namespace WLMMigrator
             if (true == this.cf4ceec9eaef128b1fcd44c3f9436b59a.Checked)
                 this.c3c7d994d67a84cbf165507ce28ff2a07
                         .Text =
-                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
+                    StringTable.Get(666);
             else
                 this.c3c7d994d67a84cbf165507ce28ff2a07
                         .Text =
-                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(605);
+                    StringTable.Get(605);
         }
         private void cb3c14b1a819eb1404bc4c40357a099dd( object sender, EventArgs e)
         {
@@ -556,7 +556,7 @@ namespace WLMMigrator
                 .Enabled = false;
             this.c0a1d2fd4bb270974d7a15d9526a03fe2
                 .Enabled = false;
-            this.cef1742a4c1ef3b09621496533b9b19bc.Text = this
+            this.Main_txt_SourceFolder.Text = this
                 .cd5df8e5f6ca6a36ee39c9a561707340f.Text;
             this.c4c905590ff0f22f3d7378d91b50bf82e = false;
             this.strSourceDirectory = this.cd5df8e5f6ca6a36ee39c9a561707340f
@@ -567,7 +567,7 @@ namespace WLMMigrator
         {
             this.c10df4340e77868828f9982aaf12e3752.Enabled = true;
             this.c0a1d2fd4bb270974d7a15d9526a03fe2.Enabled = true;
-            this.cef1742a4c1ef3b09621496533b9b19bc.Text =
+            this.Main_txt_SourceFolder.Text =
                 string.Empty;
             this.strSourceDirectory =
                 string.Empty;
@@ -575,26 +575,26 @@ namespace WLMMigrator
 
         private void c6759f89f1ac7be799e2707721186ad1c(object sender, EventArgs e)
         {
-            if (this.cfd76752793a86b690bcc4dd8196575ed == 0)
+            if (this.CURRENT_IMPORT_TYPE == 0)
             {
                 string timeStamp;
                 if (true == this.c866fb2a7a4439a9656f69fc6754a3fa3
                         .Checked)
                 {
-                    this.cb24b5238a132a4a48526900c0ebfc941
+                    this.TxtFinalPath
                         .Text = string.Empty;
                     this.c038665390eccd5fdbbf163885d3c16f2
                         .SelectedPath = string.Empty;
                     timeStamp =
                         DateTime.Now.ToString(
-                            A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22593));
+                            StringTable.Get(22593));
                     string fileName
                         =
-                        this.c09f0ec62fa81fae808a9b28858922c18
-                        + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3531)
+                        this.StorName
+                        + StringTable.Get(3531)
                         +
                         timeStamp;
-                    this.cadb08bb9e34ccedadb373a87264a69d1
+                    this.BrowseDestinationDialog
                             .FileName =
                         fileName;
                     string outputPath =
@@ -602,76 +602,76 @@ namespace WLMMigrator
                             System.Environment.SpecialFolder.Desktop);
                     outputPath =
                         outputPath
-                        + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957)
-                        + this.c09f0ec62fa81fae808a9b28858922c18
-                        + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3531)
+                        + StringTable.Get(957)
+                        + this.StorName
+                        + StringTable.Get(3531)
                         +
                         timeStamp;
-                    this.cb24b5238a132a4a48526900c0ebfc941
+                    this.TxtFinalPath
                             .Text =
                         outputPath;
-                    this.ce87b9d978d444b1a92638eebad806b48 =
-                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3624);
+                    this.CURRENT_EXPORT_TYPE =
+                        StringTable.Get(3624);
                 }
                 else
                 {
-                    this.ce87b9d978d444b1a92638eebad806b48 =
-                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3624);
+                    this.CURRENT_EXPORT_TYPE =
+                        StringTable.Get(3624);
                     timeStamp =
                         DateTime.Now.ToString(
-                            A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22593));
+                            StringTable.Get(22593));
                     string fileName =
-                        this.c09f0ec62fa81fae808a9b28858922c18
-                        + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3531)
+                        this.StorName
+                        + StringTable.Get(3531)
                         +
                         timeStamp;
-                    this.cadb08bb9e34ccedadb373a87264a69d1
+                    this.BrowseDestinationDialog
                             .FileName =
                         fileName;
-                    this.cb24b5238a132a4a48526900c0ebfc941
+                    this.TxtFinalPath
                             .Text =
                         Environment.GetFolderPath(
                             Environment.SpecialFolder.Desktop);
-                    this.cb24b5238a132a4a48526900c0ebfc941
+                    this.TxtFinalPath
                             .Text =
-                        this.cb24b5238a132a4a48526900c0ebfc941
+                        this.TxtFinalPath
                             .Text +
-                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957) +
+                        StringTable.Get(957) +
                         fileName +
-                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(13904);
+                        StringTable.Get(13904);
                 }
             }
         }
 
         private void c199830930092272b3df4509b5e8d43ab(object sender, EventArgs e)
         {
-            if (this.cc8c650f407361c6aa2a08e8fcafb0a3b.Checked)
+            if (this.chk_ApplyAttributeMapping.Checked)
             {
-                this.c1ad7c677d2879b0f108f40d2e41ccb94
+                this.text_CustomerName
                     .Visible = true;
-                this.ccaa36bb352de4d529b87c4d7e747d882
+                this.txt_CustomerName
                     .Visible = true;
-                this.c468961d24644b8d0cc47ead9748ca920
+                this.text_FromEmail
                     .Visible = true;
-                this.ccad9a7cc2ce6fe29d2d4f1b781e5b29d
+                this.txt_FromEmail
                     .Visible = true;
-                this.c81ba0db7d12cb8fceb1a97b6cc34c624
+                this.text_FromUid
                     .Visible = true;
-                this.caeefe74f30078e6f4e5a9764a77b20c2
+                this.txt_FromuserID
                     .Visible = true;
                 this.ca6d90893fa674af72dd869df36ae1fce
                     .Visible = true;
-                this.c6a0ed0fedd16307a0ec32a5745e1d5d1
+                this.text_FromFirstName
                     .Visible = true;
-                this.c3d4a4d6ecc4f542a5c4513763d3f767e
+                this.txt_FromFirstName
                     .Visible = true;
-                this.cd043660f6859b2dda5f6270a4d68c234
+                this.chk_ToFirstName
                     .Visible = true;
-                this.c100767c334ae2d651b20fd83503aea05
+                this.txt_ToFirstName
                     .Visible = true;
-                this.cf06884616528aa5d8955401fe50a659c
+                this.chk_ToEmail
                     .Visible = true;
-                this.c929bacda6985fece7da0eb76ab6a1c3d
+                this.txt_ToEmail
                     .Visible = true;
                 this.ccb3eb3d9225693db519844fc363b9093
                     .Visible = true;
@@ -682,31 +682,31 @@ namespace WLMMigrator
             }
             else
             {
-                this.c1ad7c677d2879b0f108f40d2e41ccb94
+                this.text_CustomerName
                     .Visible = false;
-                this.ccaa36bb352de4d529b87c4d7e747d882
+                this.txt_CustomerName
                     .Visible = false;
-                this.c468961d24644b8d0cc47ead9748ca920
+                this.text_FromEmail
                     .Visible = false;
-                this.ccad9a7cc2ce6fe29d2d4f1b781e5b29d
+                this.txt_FromEmail
                     .Visible = false;
-                this.c81ba0db7d12cb8fceb1a97b6cc34c624
+                this.text_FromUid
                     .Visible = false;
-                this.caeefe74f30078e6f4e5a9764a77b20c2
+                this.txt_FromuserID
                     .Visible = false;
                 this.ca6d90893fa674af72dd869df36ae1fce
                     .Visible = false;
-                this.c6a0ed0fedd16307a0ec32a5745e1d5d1
+                this.text_FromFirstName
                     .Visible = false;
-                this.c3d4a4d6ecc4f542a5c4513763d3f767e
+                this.txt_FromFirstName
                     .Visible = false;
-                this.cd043660f6859b2dda5f6270a4d68c234
+                this.chk_ToFirstName
                     .Visible = false;
-                this.c100767c334ae2d651b20fd83503aea05
+                this.txt_ToFirstName
                     .Visible = false;
-                this.cf06884616528aa5d8955401fe50a659c
+                this.chk_ToEmail
                     .Visible = false;
-                this.c929bacda6985fece7da0eb76ab6a1c3d
+                this.txt_ToEmail
                     .Visible = false;
                 this.ccb3eb3d9225693db519844fc363b9093
                     .Visible = false;
@@ -719,9 +719,9 @@ namespace WLMMigrator
 
         private void c32114409aaef792e8328eb905392ee4c(object sender, EventArgs e)
         {
-            this.ceecd8c80f16558b7c8574b292cdd91de =
+            this.c15945101b7e1e4f718ca7c770b087168 =
                 this.c9d97d0ada1e391a830d93859ecbefe67.SelectedIndex;
-            if (0 == this.ceecd8c80f16558b7c8574b292cdd91de)
+            if (0 == this.c15945101b7e1e4f718ca7c770b087168)
                 this.c866fb2a7a4439a9656f69fc6754a3fa3
                         .Visible = true;
             else
@@ -731,35 +731,35 @@ namespace WLMMigrator
 
         private void cff3bace7a3a5e6ed96a824e55f624d15(object sender, EventArgs e)
         {
-            if (this.cfd76752793a86b690bcc4dd8196575ed == 16)
+            if (this.CURRENT_IMPORT_TYPE == 16)
             {
                 Process process = Process.Start(
                     new ProcessStartInfo(
-                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31174)));
+                        StringTable.Get(31174)));
             }
-            else if (this.cfd76752793a86b690bcc4dd8196575ed == 15 ||
-                     this.cfd76752793a86b690bcc4dd8196575ed == 34)
+            else if (this.CURRENT_IMPORT_TYPE == 15 ||
+                     this.CURRENT_IMPORT_TYPE == 34)
             {
                 Process.Start(
                     new ProcessStartInfo(
-                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31295)));
+                        StringTable.Get(31295)));
             }
             else
             {
                 Process.Start(
                     new ProcessStartInfo(
-                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31394)));
+                        StringTable.Get(31394)));
             }
         }
 
         private void cd688ef78a3057bf01f345418e0c531eb()
         {
             int index =
-                this.c17b69eb897861f2b232c7e8f34d0c06c
+                this.OutlookStore_TreeView
                     .Nodes.Add(this.c4b6cb865f00b863108758e37e8461f61);
-            this.c17b69eb897861f2b232c7e8f34d0c06c.Nodes[0]
+            this.OutlookStore_TreeView.Nodes[0]
                 .Expand();
-            this.c17b69eb897861f2b232c7e8f34d0c06c.Nodes[0]
+            this.OutlookStore_TreeView.Nodes[0]
                 .Nodes[0].Expand();
         }
 

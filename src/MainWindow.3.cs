@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
-using MailBee.Mime;
 using Chilkat;
 using Aspose.Email;
 using CalvaRaOPIM_WLMMigrator;
@@ -12,7 +11,7 @@ namespace WLMMigrator
 {
     public partial class MainWindow : Form
     {
-        private async void btnStart_Click(object sender, EventArgs e)
+        private async void Fol_PSTandMSGWorkerThreadFunction()
         {
             int nCount;
             int nFileNamebase;
@@ -33,7 +32,7 @@ namespace WLMMigrator
                 nCount = strSourceDirectory.Length;
                 string strPrevEmail = String.Empty;
                 int nCurrFolCount = 0; // Current Folder count used to add to Destination folder, "If right click folder" functionality
-                strDestDirectory = txtExportFolder.Text;
+                strDestDirectory = TxtFinalPath.Text;
                 if (!File.Exists(strDestDirectory + "\\archive.cfg"))
                 {
 
@@ -50,7 +49,7 @@ namespace WLMMigrator
                     System.IO.Directory.CreateDirectory(strDestDirectory);
                     CalvaRaOPIM_WLMMigrator.RGE.WriteOPIM(strDestDirectory, OPIMType.Directory);
                 }
-                strLogFileName = strDestDirectory + "\\" + EncodedStrings.Get(53809);
+                strLogFileName = strDestDirectory + "\\" + StringTable.Get(53809);
                 if (!File.Exists(strLogFileName))
                 {
                     fs = new FileStream(strDestDirectory + "\\.info", FileMode.Create, FileAccess.Write);
@@ -59,7 +58,7 @@ namespace WLMMigrator
                     CalvaRaOPIM_WLMMigrator.RGE.WriteOPIM(strDestDirectory + "\\.info", OPIMType.Info);
                     fs = null;
                 }
-                strLogFileName = strDestDirectory + "\\" + EncodedStrings.Get(37260);
+                strLogFileName = strDestDirectory + "\\" + StringTable.Get(37260);
                 if (!File.Exists(strLogFileName))
                 {
                     fs1 = new FileStream(strDestDirectory + "\\pkginfo", FileMode.Create, FileAccess.Write);
@@ -69,7 +68,7 @@ namespace WLMMigrator
                     fs1 = null;
                 }
 
-                strDestDirectory = txtExportFolder.Text;
+                strDestDirectory = TxtFinalPath.Text;
                 strDestDirectory = strDestDirectory + "\\Mail";
                 if (!System.IO.Directory.Exists(strDestDirectory))
                 {
@@ -81,11 +80,11 @@ namespace WLMMigrator
                 {
                     try
                     {
-                        if (bDMFFolder)
+                        if (migrationCancel)
                             break;
                         try
                         {
-                            if (strChildDir.Length == 0)
+                            if (gblSourceDirectory.Length == 0)
                             {
                                 int nIndex = srcMboxFiles[i].ToString().IndexOf("\\", 3);
                                 if (nIndex != -1)
@@ -110,14 +109,14 @@ namespace WLMMigrator
                         {
                             strFileName = srcMboxFiles[i].ToString().Substring(nPos + 1);
 
-                            strArchiveDir = srcMboxFiles[i].ToString().Substring(0, nPos);//Archive Folder
-                            string strTempDir = strArchiveDir;
+                            currentFolderDisplay = srcMboxFiles[i].ToString().Substring(0, nPos);//Archive Folder
+                            string strTempDir = currentFolderDisplay;
                             if (strTempDir.Length > 40) //Archive folder length was getting too big so shared mail directory was not getting archived. So reduced length to 40
                             {
                                 strTempDir = strTempDir.Remove(0, strTempDir.Length - 40);
                                 strTempDir = "0_syst\\OPIM\\2014-04-30\\arch\\" + strTempDir;
                             }
-                            strArchiveDir = strTempDir;
+                            currentFolderDisplay = strTempDir;
                             nPos = strFileName.ToString().LastIndexOf('.');
                             if (nPos != -1)
                                 strFileName = strFileName.ToString().Substring(0, nPos);
@@ -204,7 +203,7 @@ namespace WLMMigrator
 
                 bool bSuccess = false;
                 bFileCreated = false;
-                string strDestZIP = txtExportFolder.Text + "_Migrated.zip";
+                string strDestZIP = TxtFinalPath.Text + "_Migrated.zip";
                 try
                 {
                     UpdateProgress(-1);
@@ -216,7 +215,7 @@ namespace WLMMigrator
                         if (bSuccess == true)
                         {
                             bool recurse = true;
-                            string dirToZip = txtExportFolder.Text + EncodedStrings.Get(53850);
+                            string dirToZip = TxtFinalPath.Text + StringTable.Get(53850);
                             bSuccess = zip.AppendFiles(dirToZip, recurse);
                             if (bSuccess == true)
                             {
@@ -229,7 +228,7 @@ namespace WLMMigrator
                             UpdateProgress(-2);
                             try
                             {
-                                Directory.Delete(txtExportFolder.Text, true);
+                                Directory.Delete(TxtFinalPath.Text, true);
                             }
                             catch
                             {
@@ -243,53 +242,53 @@ namespace WLMMigrator
                     DialogResult diaRes = System.Windows.Forms.MessageBox.Show("Zip file not created. Discontinue Migration.");
                 }
 
-                if (bDMFFolder)
-                    strTemp = EncodedStrings.Get(39332);
+                if (migrationCancel)
+                    strTemp = StringTable.Get(39332);
                 else
-                    strTemp = EncodedStrings.Get(39371);
-                strTemp = strTemp + EncodedStrings.Get(39440) + txtExportFolder.Text.Trim();
+                    strTemp = StringTable.Get(39371);
+                strTemp = strTemp + StringTable.Get(39440) + TxtFinalPath.Text.Trim();
                 string strInnerFolder = string.Empty;
                 if (bFileCreated == true)
                 {
-                    nSplit = txtExportFolder.Text.LastIndexOf('\\');
+                    nSplit = TxtFinalPath.Text.LastIndexOf('\\');
                     if (nSplit != -1)
                     {
-                        strInnerFolder = txtExportFolder.Text.Substring(0); //txtExportFolder is the text box containing Export folder location
+                        strInnerFolder = TxtFinalPath.Text.Substring(0); //TxtFinalPath is the text box containing Export folder location
                         strInnerFolder = strInnerFolder.Remove(nSplit + 1);
                     }
                 }
                 else
                 {
-                    strInnerFolder = txtExportFolder.Text;
+                    strInnerFolder = TxtFinalPath.Text;
                 }
                 try
                 {
 
                     ////save folder location to INI file
-                    string strINIEntry = EncodedStrings.Get(39507) + strInnerFolder;
-                    WriteINIFile(strINIEntry);
-                    if (bDMFFolder)
-                        WriteINIFile(EncodedStrings.Get(39546));
+                    string strINIEntry = StringTable.Get(39507) + strInnerFolder;
+                    WriteMigrationLogFile_Entry(strINIEntry);
+                    if (migrationCancel)
+                        WriteMigrationLogFile_Entry(StringTable.Get(39546));
                     else
-                        WriteINIFile(EncodedStrings.Get(39601));
+                        WriteMigrationLogFile_Entry(StringTable.Get(39601));
 
                 }
                 catch { }
-                FinalAction();
+                ResetWizardButtons();
                 DialogResult res = TopMostMessageBox.Show(strTemp, strAppTitle);
 
                 if (bErrorsFound == true)
                 {
-                    strTemp = EncodedStrings.Get(39686);
+                    strTemp = StringTable.Get(39686);
                     TopMostMessageBox.Show(strTemp, strAppTitle);
                 }
-                string strErrorLogFile = strLogFolder + @"\ErrorLog.txt";
+                string strErrorLogFile = strMigrationLogPath + @"\ErrorLog.txt";
                 if (File.Exists(strErrorLogFile))
                 {
-                    System.Diagnostics.Process.Start(EncodedStrings.Get(39924), strErrorLogFile);
+                    System.Diagnostics.Process.Start(StringTable.Get(39924), strErrorLogFile);
                 }
                 if (System.IO.Directory.Exists(strInnerFolder))
-                    System.Diagnostics.Process.Start(EncodedStrings.Get(39924), strInnerFolder);
+                    System.Diagnostics.Process.Start(StringTable.Get(39924), strInnerFolder);
             }
             catch (Exception eerr)
             {

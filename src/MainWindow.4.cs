@@ -10,17 +10,12 @@ using System.Security.Principal;
 using Microsoft.Win32;
 using Microsoft.Identity.Client;
 using Aspose.Email.Mapi;
-using NReco.PdfGenerator;
-using Aspose.Words;
-using Aspose.Html;
-using Aspose.Html.Converters;
-using Aspose.Words.Saving;
 
 namespace WLMMigrator
 {
     public partial class MainWindow : Form
     {
-        private async void btnSourceDir_Click(object sender, EventArgs e)
+        private async void IBMLNToEXWorkerThreadFunction()
         {
             try
             {
@@ -31,12 +26,12 @@ namespace WLMMigrator
                 {
                     try
                     {
-                        if (isSourceOnline)
+                        if (migrationCancel)
                             break;
 
                         try
                         {
-                            if (strSourceFolderPath.Length == 0)
+                            if (gblSourceDirectory.Length == 0)
                             {
                                 int nPos = srcMboxFiles[i].ToString().IndexOf(@"\", 3);
                                 if (nPos != -1)
@@ -62,16 +57,16 @@ namespace WLMMigrator
                             strCurPath = srcMboxFiles[i].ToString().Substring(nPos1 + 1);
 
                             //Get email store name, shortened to its last 40 characters
-                            emailStoreName = srcMboxFiles[i].ToString().Substring(0, nPos1);
+                            currentFolderDisplay = srcMboxFiles[i].ToString().Substring(0, nPos1);
                             {
-                                string sPath = emailStoreName;
+                                string sPath = currentFolderDisplay;
                                 if (sPath.Length > 40)
                                 {
                                     sPath = sPath.Remove(0, sPath.Length - 40);
                                     sPath = "..." + sPath;
                                 }
 
-                                emailStoreName = sPath;
+                                currentFolderDisplay = sPath;
                             }
 
                             nPos1 = strCurPath.ToString().LastIndexOf('.');
@@ -87,7 +82,7 @@ namespace WLMMigrator
                             strDestDir = strUserName;
                             try
                             {
-                                strDestDir = tbDestinationDir.Text + @"\" + strDestDir;
+                                strDestDir = TxtFinalPath.Text + @"\" + strDestDir;
 
                                 if (!Directory.Exists(strDestDir))
                                 {
@@ -98,7 +93,7 @@ namespace WLMMigrator
                         }
                         else
                         {
-                            strDestDir = tbDestinationDir.Text;
+                            strDestDir = TxtFinalPath.Text;
                         }
 
                         if (nOffset == 3)
@@ -157,38 +152,38 @@ namespace WLMMigrator
                 }
 
                 string EndMessage;
-                if (isSourceOnline)
+                if (migrationCancel)
                     EndMessage = "All folders and messages have been successfully read from Lotus Notes into memory.\r\n\r\nPlease wait for emails to appear in the folder view as they are being downloaded from the Lotus Notes server.\r\n";
                 else
                     EndMessage = "Import into the target email system completed.\r\n";
 
-                EndMessage = EndMessage + "\r\nYour final destination directory is:\r\n\r\n" + tbDestinationDir.Text.Trim();
+                EndMessage = EndMessage + "\r\nYour final destination directory is:\r\n\r\n" + TxtFinalPath.Text.Trim();
 
                 try
                 {
-                    string strLogLine = "Your final destination directory is: " + tbDestinationDir.Text.Trim();
+                    string strLogLine = "Your final destination directory is: " + TxtFinalPath.Text.Trim();
 
-                    LogWriteLine(strLogLine);
-                    if (isSourceOnline)
-                        LogWriteLine("All folders and messages have been successfully read from Lotus Notes into memory. Please wait for emails to appear in the folder view as they are being downloaded from the Lotus Notes server.");
+                    WriteMigrationLogFile_Entry(strLogLine);
+                    if (migrationCancel)
+                        WriteMigrationLogFile_Entry("All folders and messages have been successfully read from Lotus Notes into memory. Please wait for emails to appear in the folder view as they are being downloaded from the Lotus Notes server.");
                     else
-                        LogWriteLine("Import into the target email system completed.\r\n");
+                        WriteMigrationLogFile_Entry("Import into the target email system completed.\r\n");
                 }
                 catch { }
 
-                string strCopiedTo = tbDestinationDir.Text;
+                string strCopiedTo = TxtFinalPath.Text;
 
-                EnableControls();
+                ResetWizardButtons();
 
-                MainWindow.TopMostMessageBox.Show(EndMessage, strAppName);
+                MainWindow.TopMostMessageBox.Show(EndMessage, strAppTitle);
 
                 if (bTraceOpts)
                 {
                     EndMessage = "If you would like to see more detailed tracing and statistics, please see:\r\n\r\nLotusNotesMigrationTrace.log";
-                    MainWindow.TopMostMessageBox.Show(EndMessage, strAppName);
+                    MainWindow.TopMostMessageBox.Show(EndMessage, strAppTitle);
                 }
 
-                string logFile = strDataDir + @"\MigrateFromLotusNotesErrors.log";
+                string logFile = strMigrationLogPath + @"\MigrateFromLotusNotesErrors.log";
                 if (File.Exists(logFile))
                 {
                     Process.Start("explorer.exe", logFile);

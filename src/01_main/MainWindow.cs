@@ -9,7 +9,7 @@ namespace WLMMigrator
 {
     public partial class MainWindow : Form
     {
-        private async void BtnConvert_Click(object sender, EventArgs e)
+        private async void PSTWorkerThreadFunction()
         {
             try
             {
@@ -22,11 +22,11 @@ namespace WLMMigrator
                 {
                     try
                     {
-                        if (bAbortConversion) break;
+                        if (migrationCancel) break;
 
                         try
                         {
-                            if (strWLMMailFolder.Length == 0)
+                            if (gblSourceDirectory.Length == 0)
                             {
                                 intBackSlash = srcMboxFiles[i1].ToString().IndexOf(@"\", 0x3);
                                 if (intBackSlash != -1)
@@ -50,14 +50,14 @@ namespace WLMMigrator
                         if (intBackSlash != -1)
                         {
                             strDstMainParentDirectory = srcMboxFiles[i1].ToString().Substring(intBackSlash + 1);
-                            ceMailAccount = srcMboxFiles[i1].ToString().Substring(0, intBackSlash + 0);
-                            string CEMailID = ceMailAccount;
+                            currentFolderDisplay = srcMboxFiles[i1].ToString().Substring(0, intBackSlash + 0);
+                            string CEMailID = currentFolderDisplay;
                             if (CEMailID.Length > 40)
                             {
                                 CEMailID = CEMailID.Remove(0, CEMailID.Length - 40);
                                 CEMailID = "..." + CEMailID;
                             }
-                            ceMailAccount = CEMailID;
+                            currentFolderDisplay = CEMailID;
                             intBackSlash = strDstMainParentDirectory.ToString().LastIndexOf('.');
                             if (intBackSlash != -1) strDstMainParentDirectory = strDstMainParentDirectory.ToString().Substring(0, intBackSlash + 0);
                             CEMailID = null;
@@ -79,7 +79,7 @@ namespace WLMMigrator
 
                             try
                             {
-                                strDstDirectory = txtLocationOfConvertedMails.Text + @"\" + strDstDirectory;
+                                strDstDirectory = TxtFinalPath.Text + @"\" + strDstDirectory;
 
                                 if (!Directory.Exists(strDstDirectory))
                                 {
@@ -92,7 +92,7 @@ namespace WLMMigrator
                         }
                         else
                         {
-                            strDstDirectory = txtLocationOfConvertedMails.Text;
+                            strDstDirectory = TxtFinalPath.Text;
                         }
 
 
@@ -160,38 +160,38 @@ namespace WLMMigrator
                 }
 
                 string strMailCount = String.Empty;
-                if (bAbortConversion) strMailCount = "Messages converted to Outlook process queue and waiting for completion...";
+                if (migrationCancel) strMailCount = "Messages converted to Outlook process queue and waiting for completion...";
                 else strMailCount = "Conversion is in-progress...";
 
 
-                strMailCount = strMailCount + "\n\n" + "Destination Mail(s) : " + txtLocationOfConvertedMails.Text.Trim();
+                strMailCount = strMailCount + "\n\n" + "Destination Mail(s) : " + TxtFinalPath.Text.Trim();
 
 
                 try
                 {
-                    string strDestination = "Destination Mail(s) : " + txtLocationOfConvertedMails.Text.Trim();
-                    IncludeFolderName(strDestination);
-                    if (bAbortConversion) IncludeFolderName("Messages converted to Outlook process queue");
-                    else IncludeFolderName("Conversion is complete ! ! !");
+                    string strDestination = "Destination Mail(s) : " + TxtFinalPath.Text.Trim();
+                    WriteMigrationLogFile_Entry(strDestination);
+                    if (migrationCancel) WriteMigrationLogFile_Entry("Messages converted to Outlook process queue");
+                    else WriteMigrationLogFile_Entry("Conversion is complete ! ! !");
                     strDestination = null;
                 }
                 catch { }
 
-                string strLastDestinationFolder = txtLocationOfConvertedMails.Text;
+                string strLastDestinationFolder = TxtFinalPath.Text;
 
-                runningstatus();
+                ResetWizardButtons();
 
 
-                TopMostMessageBox.Show(strMailCount, strTitleName);
+                TopMostMessageBox.Show(strMailCount, strAppTitle);
                 if (bTotalAttachmentsSaved)
                 {
                     strMailCount = "Note : \n\n- All the attachments are saved to a particular folder.\nSource Folder Location : ";
-                    DialogResult strResult4 = TopMostMessageBox.Show(strMailCount, strTitleName);
+                    DialogResult strResult4 = TopMostMessageBox.Show(strMailCount, strAppTitle);
 
                 }
 
 
-                String strOutputMailLogPath = strTemp + @"\Outlook_Migration_Log.xlsm";
+                String strOutputMailLogPath = strMigrationLogPath + @"\Outlook_Migration_Log.xlsm";
                 if (File.Exists(strOutputMailLogPath))
                 {
                     Process.Start("explorer", strOutputMailLogPath);

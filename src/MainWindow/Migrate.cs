@@ -19,8 +19,8 @@ namespace WLMMigrator
             txturl.Visible = false;
             lblDomain.Visible = false;
             chkDomain.Visible = false;
-            txtDestination.Text = "";
-            cmdSelDestination.Enabled = true;
+            TxtFinalPath.Text = "";
+            btn_BrowseTarget.Enabled = true;
             chkCreateCSV.Visible = false;
             Date_BeforeAfter.Visible = false;
             chkSearchByDate.Visible = false;
@@ -34,11 +34,11 @@ namespace WLMMigrator
             lblMailChainName.Text = "Mailchain name";
             lblStorName.Text = "Stor name";
             tabControl1.TabPages.Remove(tpgSelectExport);
-            destinationIndex = combodestination.SelectedIndex;
-            if (destinationIndex == 0) {
+            CURRENT_IMPORT_TYPE = combodestination.SelectedIndex;
+            if (CURRENT_IMPORT_TYPE == 0) {
                 lblDestination.Visible = true;
-                txtDestination.Visible = true;
-                cmdSelDestination.Visible = true;
+                TxtFinalPath.Visible = true;
+                btn_BrowseTarget.Visible = true;
                 lblFileDestination.Visible = false;
                 txtInFileDestination.Visible = false;
                 cmdInFileDestination.Visible = false;
@@ -54,15 +54,15 @@ namespace WLMMigrator
                 chkReplaceUID.Enabled = false;
                 chkReplaceUID.Visible = false;
                 lblReplaceUID.Visible = false;
-                txtDestination.Text = Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
-                BrowseDestinationDialog.InitialDirectory = txtDestination.Text;
-                destinationType = StringTable.Get(3624);
+                TxtFinalPath.Text = Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
+                BrowseDestinationDialog.InitialDirectory = TxtFinalPath.Text;
+                CURRENT_EXPORT_TYPE = StringTable.Get(3624);
                 now = DateTime.Now;
                 nowTime = now.ToString(StringTable.Get(1623));
                 migratedStorName = StorName + " - Migrated on " + nowTime;
                 BrowseDestinationDialog.FileName = migratedStorName;
                 BrowseDestinationDialog.Filter = "Migrated Stor Locations|";
-                txtDestination.Text = txtDestination.Text + @"\" + migratedStorName + @"\";
+                TxtFinalPath.Text = TxtFinalPath.Text + @"\" + migratedStorName + @"\";
                 chkIncludeJunkSentDel.Enabled = true;
             } else {
                 chkIncludeJunkSentDel.Enabled = false;
@@ -71,8 +71,8 @@ namespace WLMMigrator
                 dttmBefore.Visible = false;
                 chkSearchByDate.Enabled = false;
                 dttmBefore.Enabled = false;
-                if (destinationIndex == 15 || destinationIndex == 16 || (destinationIndex >= 30 && destinationIndex <= 37)) {
-                    switch (destinationIndex) {
+                if (CURRENT_IMPORT_TYPE == 15 || CURRENT_IMPORT_TYPE == 16 || (CURRENT_IMPORT_TYPE >= 30 && CURRENT_IMPORT_TYPE <= 37)) {
+                    switch (CURRENT_IMPORT_TYPE) {
                         case 15:
                             lblFileDestination.Text = "IDBR file destination:";
                             Date_BeforeAfter.Visible = true;
@@ -187,17 +187,17 @@ namespace WLMMigrator
                             dttmBefore.Enabled = chkSearchByDate.Checked;
                             break;
                     }
-                    destinationType = StringTable.Get(3534);
+                    CURRENT_EXPORT_TYPE = StringTable.Get(3534);
                     chkReplaceUID.Enabled = false;
                     chkReplaceUID.Visible = false;
                     lblReplaceUID.Visible = false;
-                    chkCreateCSV.Visible = destinationIndex != 30 && destinationIndex != 31 && destinationIndex != 32 && destinationIndex != 33;
+                    chkCreateCSV.Visible = CURRENT_IMPORT_TYPE != 30 && CURRENT_IMPORT_TYPE != 31 && CURRENT_IMPORT_TYPE != 32 && CURRENT_IMPORT_TYPE != 33;
                     lblDestination.Visible = false;
-                    txtDestination.Visible = false;
-                    cmdSelDestination.Visible = false;
+                    TxtFinalPath.Visible = false;
+                    btn_BrowseTarget.Visible = false;
                     lblFileDestination.Visible = true;
                     txtInFileDestination.Visible = true;
-                    if (destinationIndex == 31) {
+                    if (CURRENT_IMPORT_TYPE == 31) {
                         cmdInFileDestination.Visible = false;
                         lblInFileDestination.Visible = false;
                     } else {
@@ -206,17 +206,17 @@ namespace WLMMigrator
                     }
                     now = DateTime.Now;
                     nowTime = now.ToString(StringTable.Get(1623));
-                    txtDestination.Text = nowTime;
-                    if (destinationIndex == 31) {
+                    TxtFinalPath.Text = nowTime;
+                    if (CURRENT_IMPORT_TYPE == 31) {
                         chkDomain.Enabled = true;
-                    } else if (destinationIndex == 32 || destinationIndex == 33) {
+                    } else if (CURRENT_IMPORT_TYPE == 32 || CURRENT_IMPORT_TYPE == 33) {
                         lblserverloc.Visible = true;
                         lblserverloc.Text = StringTable.Get(15212);
                         txtservername.Visible = true;
                         lblurl.Visible = false;
                         txturl.Visible = false;
                         chkDomain.Enabled = true;
-                    } else if (destinationIndex == 37) {
+                    } else if (CURRENT_IMPORT_TYPE == 37) {
                         lblserverloc.Visible = true;
                         lblserverloc.Text = StringTable.Get(15239);
                         lblurl.Visible = true;
@@ -228,10 +228,10 @@ namespace WLMMigrator
                         txtservername.Visible = false;
                         txturl.Visible = false;
                     }
-                } else if (destinationIndex == 23) {
+                } else if (CURRENT_IMPORT_TYPE == 23) {
                     lblDestination.Visible = true;
-                    txtDestination.Visible = true;
-                    cmdSelDestination.Visible = true;
+                    TxtFinalPath.Visible = true;
+                    btn_BrowseTarget.Visible = true;
                     lblFileDestination.Visible = false;
                     txtInFileDestination.Visible = false;
                     cmdInFileDestination.Visible = false;
@@ -243,22 +243,22 @@ namespace WLMMigrator
                     chkReplaceUID.Enabled = false;
                     chkReplaceUID.Visible = false;
                     lblReplaceUID.Visible = false;
-                    txtDestination.Text = Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
-                    BrowseDestinationDialog.InitialDirectory = txtDestination.Text;
-                    destinationType = StringTable.Get(3624);
+                    TxtFinalPath.Text = Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
+                    BrowseDestinationDialog.InitialDirectory = TxtFinalPath.Text;
+                    CURRENT_EXPORT_TYPE = StringTable.Get(3624);
                     now = DateTime.Now;
                     nowTime = now.ToString(StringTable.Get(1623));
                     migratedStorName = StorName + " - Migrated on " + nowTime;
                     BrowseDestinationDialog.FileName = migratedStorName;
                     BrowseDestinationDialog.Filter = StringTable.Get(15270);
-                    txtDestination.Text = txtDestination.Text + @"\" + migratedStorName + StringTable.Get(15301);
+                    TxtFinalPath.Text = TxtFinalPath.Text + @"\" + migratedStorName + StringTable.Get(15301);
                 } else {
                     chkReplaceUID.Enabled = true;
                     chkReplaceUID.Visible = true;
                     lblReplaceUID.Visible = true;
                     lblDestination.Visible = true;
-                    txtDestination.Visible = true;
-                    cmdSelDestination.Visible = true;
+                    TxtFinalPath.Visible = true;
+                    btn_BrowseTarget.Visible = true;
                     lblFileDestination.Visible = false;
                     txtInFileDestination.Visible = false;
                     cmdInFileDestination.Visible = false;
@@ -267,7 +267,7 @@ namespace WLMMigrator
                     lblurl.Visible = false;
                     txtservername.Visible = false;
                     txturl.Visible = false;
-                    if (destinationIndex == 26) {
+                    if (CURRENT_IMPORT_TYPE == 26) {
                         hasProfilePath = false;
                         chkReplaceUID.Enabled = false;
                         chkReplaceUID.Visible = false;
@@ -275,7 +275,7 @@ namespace WLMMigrator
                         string profilesRoot = Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
                         profilesRoot += StringTable.Get(15310);
                         if (!Directory.Exists(profilesRoot)) {
-                            MessageBox.Show(StringTable.Get(15353), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                            MessageBox.Show(StringTable.Get(15353), strAppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             return;
                         }
                         string profileName = string.Empty;
@@ -289,7 +289,7 @@ namespace WLMMigrator
                             }
                         } catch {
                         }
-                        destinationType = StringTable.Get(3534);
+                        CURRENT_EXPORT_TYPE = StringTable.Get(3534);
                         DirectoryInfo profilesDir = new DirectoryInfo(profilesRoot);
                         string profileDir = string.Empty;
                         if (!string.IsNullOrEmpty(profileName) && Directory.Exists(profilesRoot + @"\" + profileName)) {
@@ -306,11 +306,11 @@ namespace WLMMigrator
                             hasProfilePath = true;
                             profileDir += StringTable.Get(15596);
                             profilePath = profileDir;
-                            txtDestination.Text = profilePath;
+                            TxtFinalPath.Text = profilePath;
                         } else {
-                            MessageBox.Show(StringTable.Get(15635), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                            MessageBox.Show(StringTable.Get(15635), strAppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         }
-                    } else if (destinationIndex == 27) {
+                    } else if (CURRENT_IMPORT_TYPE == 27) {
                         hasProfilePath = false;
                         chkReplaceUID.Enabled = false;
                         chkReplaceUID.Visible = false;
@@ -318,17 +318,17 @@ namespace WLMMigrator
                         string profileDir = Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
                         profileDir += StringTable.Get(15803);
                         if (Directory.Exists(profileDir)) {
-                            destinationType = StringTable.Get(3534);
+                            CURRENT_EXPORT_TYPE = StringTable.Get(3534);
                             profileDir += StringTable.Get(15596);
                             if (Directory.Exists(profileDir)) {
                                 hasProfilePath = true;
                                 profilePath = profileDir;
-                                txtDestination.Text = profilePath;
+                                TxtFinalPath.Text = profilePath;
                             }
                         }
                     } else {
-                        if (destinationIndex == 5 || destinationIndex == 12 || (destinationIndex == 13) || (destinationIndex == 14) || (destinationIndex == 24) || (destinationIndex == 26)) {
-                            if ((destinationIndex == 13)) {
+                        if (CURRENT_IMPORT_TYPE == 5 || CURRENT_IMPORT_TYPE == 12 || (CURRENT_IMPORT_TYPE == 13) || (CURRENT_IMPORT_TYPE == 14) || (CURRENT_IMPORT_TYPE == 24) || (CURRENT_IMPORT_TYPE == 26)) {
+                            if ((CURRENT_IMPORT_TYPE == 13)) {
                                 lblServerZone.Visible = true;
                                 txtServerZone.Visible = true;
                                 chkIncludeJunkSentDel.Enabled = true;
@@ -346,13 +346,13 @@ namespace WLMMigrator
                         now = DateTime.Now;
                         nowTime = now.ToString(StringTable.Get(1623));
                         string destinationPath = Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
-                        if (destinationIndex == 28) {
+                        if (CURRENT_IMPORT_TYPE == 28) {
                             destinationPath = destinationPath + @"\" + StorName + StringTable.Get(15851) + nowTime + StringTable.Get(15856);
                         } else {
                             destinationPath = destinationPath + @"\" + StorName + " - Migrated on " + nowTime;
                         }
-                        txtDestination.Text = destinationPath;
-                        destinationType = StringTable.Get(3534);
+                        TxtFinalPath.Text = destinationPath;
+                        CURRENT_EXPORT_TYPE = StringTable.Get(3534);
                     }
                 }
             }

@@ -10,7 +10,7 @@ namespace WLMMigrator
 {
 	public partial class MainWindow : System.Windows.Forms.Form
 	{
-		async void BuildActionCommandsFile()
+		async void GWSWorkerThreadFunction()
 		{
 			Int32		iPrefixLength;
 			String		strCurrentPrefix;
@@ -34,13 +34,13 @@ namespace WLMMigrator
 				{
 					try
 					{
-						if (this.blnPSTToFSMODE)
+						if (this.migrationCancel)
 							break;
 
 						//when no outlook directory is set, the source directory is the mbox path up to its first directory
 						try
 						{
-							if (this.strOutlookDirectory.Length == 0)
+							if (this.gblSourceDirectory.Length == 0)
 							{
 								Int32 iFirstSlash = this.srcMboxFiles[iMboxIndex].ToString().IndexOf("\\", 3);
 								if (iFirstSlash != -1)
@@ -65,8 +65,8 @@ namespace WLMMigrator
 						if (iDirectorySeparator != -1)
 						{
 							strSeparator = this.srcMboxFiles[iMboxIndex].ToString().Substring(iDirectorySeparator + 1);
-							this.strMboxDirectory = this.srcMboxFiles[iMboxIndex].ToString().Substring(0, iDirectorySeparator);
-							strMboxFolder = this.strMboxDirectory;
+							this.currentFolderDisplay = this.srcMboxFiles[iMboxIndex].ToString().Substring(0, iDirectorySeparator);
+							strMboxFolder = this.currentFolderDisplay;
 
 							if (strMboxFolder.Length > 40)
 							{
@@ -74,7 +74,7 @@ namespace WLMMigrator
 								strMboxFolder = "[" + strMboxFolder;
 							}
 
-							this.strMboxDirectory = strMboxFolder;
+							this.currentFolderDisplay = strMboxFolder;
 
 							iDirectorySeparator = strSeparator.ToString().LastIndexOf('.');
 							if (iDirectorySeparator != -1)
@@ -93,7 +93,7 @@ namespace WLMMigrator
 							strTargetFolder = strDirectoryName;
 							try
 							{
-								strTargetFolder = tbTargetDirectory.Text + "\\" + strTargetFolder;
+								strTargetFolder = TxtFinalPath.Text + "\\" + strTargetFolder;
 
 								if (!Directory.Exists(strTargetFolder))
 								{
@@ -104,7 +104,7 @@ namespace WLMMigrator
 							catch {}
 						}
 						else
-							strTargetFolder = tbTargetDirectory.Text;
+							strTargetFolder = TxtFinalPath.Text;
 
 						//if source directory is 3 characters and srcMboxFiles == 3 characters directory info will get an error, so guard against error
 						if (iPrefixLength == 3) iPrefixLength = 2;
@@ -168,40 +168,40 @@ namespace WLMMigrator
 					catch {}
 				}
 
-				if (this.blnPSTToFSMODE)
+				if (this.migrationCancel)
 					strMessage = "Prepared files for import into MailBox Manager\r\n\r\nFiles are in: ";
 				else
 					strMessage = "Prepared files for import into Thunderbird\r\n\r\nFiles are in: ";
 
-				strMessage = strMessage + "\r\n        " + this.tbTargetDirectory.Text.Trim();
+				strMessage = strMessage + "\r\n        " + this.TxtFinalPath.Text.Trim();
 
 				try
 				{
-					String strReadmeFile = "Readme.txt: File layout: " + this.tbTargetDirectory.Text.Trim();
-					this.SaveReadmeTextFile(strReadmeFile);
+					String strReadmeFile = "Readme.txt: File layout: " + this.TxtFinalPath.Text.Trim();
+					this.WriteMigrationLogFile_Entry(strReadmeFile);
 
-					if (this.blnPSTToFSMODE)
-						this.SaveReadmeTextFile("Readme.txt: Import by MailBox Manager Tools menu->Import from Local Application menu");
+					if (this.migrationCancel)
+						this.WriteMigrationLogFile_Entry("Readme.txt: Import by MailBox Manager Tools menu->Import from Local Application menu");
 					else
-						this.SaveReadmeTextFile("Readme.txt: Import in Thunderbird using the ImportExport Tools NG plugin");
+						this.WriteMigrationLogFile_Entry("Readme.txt: Import in Thunderbird using the ImportExport Tools NG plugin");
 
 					strReadmeFile = null;
 				}
 				catch {}
 
-				String strTargetFolderWithFiles = tbTargetDirectory.Text;
+				String strTargetFolderWithFiles = TxtFinalPath.Text;
 
-				this.ProgressInfoMessage();
+				this.ResetWizardButtons();
 
-				TopMostMessageBox.Show(strMessage, this.strCaption);
+				TopMostMessageBox.Show(strMessage, this.strAppTitle);
 
 				if (this.blnMailBoxManagerMode)
 				{
 					strMessage = "If Tools->Import from -> Local application is not found then download and install MailBox Manager.\r\n\r\nBe sure to check next to the \"Update Path\" button to be sure the Import Commands file path is correct.\r\n\r\nIn MailBox Manager click Tools->Import from Local application.\r\n\r\nSelect the Commands file and click Edit Commands button to review";
-					TopMostMessageBox.Show(strMessage, this.strCaption);
+					TopMostMessageBox.Show(strMessage, this.strAppTitle);
 				}
 
-				strCommandsFile = this.strCommandFolder + "UDMCommands.txt";
+				strCommandsFile = this.strMigrationLogPath + "UDMCommands.txt";
 
 				if (File.Exists(strCommandsFile))
 				{

@@ -4,13 +4,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 
-using Domino;
-using MailBee.Mime;
-using MailBee.Global;
-using vbAccelerator.Components.Shell;
-using NReco.PdfGenerator;
 
-using WLMMigrator.Common;
 
 namespace WLMMigrator
 {
@@ -29,11 +23,11 @@ namespace WLMMigrator
                 {
                     try
                     {
-                        if (bCombineMbox)
+                        if (migrationCancel)
                             break;
                         try
                         {
-                            if (strProfilePath.Length == 0)
+                            if (gblSourceDirectory.Length == 0)
                             {
                                 int ind_GuidInPath = srcMboxFiles[iDirCount].ToString().IndexOf("\\", 3);
                                 if (ind_GuidInPath != -1)
@@ -56,14 +50,14 @@ namespace WLMMigrator
                         if (ind != -1)
                         {
                             strLocalMboxFolderPath = srcMboxFiles[iDirCount].ToString().Substring(ind + 1);
-                            strCurrentSourceFolder = srcMboxFiles[iDirCount].ToString().Substring(0, ind);
-                            string strSNew = strCurrentSourceFolder;
+                            currentFolderDisplay = srcMboxFiles[iDirCount].ToString().Substring(0, ind);
+                            string strSNew = currentFolderDisplay;
                             if (strSNew.Length > 40)
                             {
                                 strSNew = strSNew.Remove(0, strSNew.Length - 40);
                                 strSNew = "..." + strSNew;
                             }
-                            strCurrentSourceFolder = strSNew;
+                            currentFolderDisplay = strSNew;
 
                             ind = strLocalMboxFolderPath.ToString().LastIndexOf('.');
                             if (ind != -1)
@@ -81,7 +75,7 @@ namespace WLMMigrator
                             strdestPath = strdestChildPath;
                             try
                             {
-                                strdestPath = txt_destfolder.Text + "\\" + strdestPath;
+                                strdestPath = TxtFinalPath.Text + "\\" + strdestPath;
                                 if (Directory.Exists(strdestPath) == false)
                                 {
                                     System.IO.DirectoryInfo fInfo = Directory.CreateDirectory(strdestPath);
@@ -92,7 +86,7 @@ namespace WLMMigrator
                         }
                         else
                         {
-                            strdestPath = txt_destfolder.Text;
+                            strdestPath = TxtFinalPath.Text;
                         }
 
                         //Need to keep custom folder structure
@@ -161,7 +155,7 @@ namespace WLMMigrator
                     catch { }
                 }
 
-                if (bCombineMbox)
+                if (migrationCancel)
                 {
                     strText = "Your Migration Has Completed Successfully";
                 }
@@ -169,21 +163,21 @@ namespace WLMMigrator
                 {
                     strText = "Your Migration Has Completed Successfully";
                 }
-                strText = strText + ", Migrated Mails are Available at the Destination Folder : " + txt_destfolder.Text.Trim();
+                strText = strText + ", Migrated Mails are Available at the Destination Folder : " + TxtFinalPath.Text.Trim();
                 try
                 {
-                    string sCheckDestination = "Destination is:" + txt_destfolder.Text.Trim();
-                    ContentUpdate(sCheckDestination);
-                    if (bCombineMbox)
-                    { ContentUpdate("Migrated Mails are available at the destination path : "); }
-                    else { ContentUpdate("Migrated Mails are available at the destination path : "); }
+                    string sCheckDestination = "Destination is:" + TxtFinalPath.Text.Trim();
+                    WriteMigrationLogFile_Entry(sCheckDestination);
+                    if (migrationCancel)
+                    { WriteMigrationLogFile_Entry("Migrated Mails are available at the destination path : "); }
+                    else { WriteMigrationLogFile_Entry("Migrated Mails are available at the destination path : "); }
                     sCheckDestination = null;
                 }
                 catch { }
 
-                string sDestinationPath = txt_destfolder.Text;
+                string sDestinationPath = TxtFinalPath.Text;
 
-                FinishMigrationStatus();
+                ResetWizardButtons();
 
                 TopMostMessageBox.Show(strText, strAppTitle);
 
@@ -193,7 +187,7 @@ namespace WLMMigrator
                     DialogResult dr = TopMostMessageBox.Show(strText, strAppTitle);
                 }
 
-                string openthis = string.Concat(strLogDirectory, "\\Logs.log");
+                string openthis = string.Concat(strMigrationLogPath, "\\Logs.log");
                 if (File.Exists(openthis))
                 {
                     Process.Start("explorer.exe", openthis);

@@ -34,13 +34,13 @@ namespace WLMMigrator
 				{
 					try
 					{
-						if (this.stopRequested)
+						if (this.migrationCancel)
 						{
 							break;
 						}
 						try
 						{
-							if (this.sourceFolderPath.Length == 0)
+							if (this.gblSourceDirectory.Length == 0)
 							{
 								pos = this.srcMboxFiles[fileIndex].ToString().IndexOf(StringTable.Get(957), 3);
 								if (pos != -1)
@@ -89,7 +89,7 @@ namespace WLMMigrator
 							targetFolder = sourceFolderName;
 							try
 							{
-								targetFolder = this.txtDestinationPath.Text + StringTable.Get(957) + targetFolder;
+								targetFolder = this.TxtFinalPath.Text + StringTable.Get(957) + targetFolder;
 								if (!global::System.IO.Directory.Exists(targetFolder))
 								{
 									createdDir = global::System.IO.Directory.CreateDirectory(targetFolder);
@@ -102,7 +102,7 @@ namespace WLMMigrator
 						}
 						else
 						{
-							targetFolder = this.txtDestinationPath.Text;
+							targetFolder = this.TxtFinalPath.Text;
 						}
 						if (sourceDirLength == 3)
 						{
@@ -168,7 +168,7 @@ namespace WLMMigrator
 					}
 					fileIndex++;
 				}
-				if (this.stopRequested)
+				if (this.migrationCancel)
 				{
 					message = StringTable.Get(39332);
 				}
@@ -176,33 +176,33 @@ namespace WLMMigrator
 				{
 					message = StringTable.Get(39371);
 				}
-				message = message + StringTable.Get(39440) + this.txtDestinationPath.Text.Trim();
+				message = message + StringTable.Get(39440) + this.TxtFinalPath.Text.Trim();
 				try
 				{
-					logLine = StringTable.Get(39507) + this.txtDestinationPath.Text.Trim();
-					this.WriteLog(logLine);
-					if (this.stopRequested)
+					logLine = StringTable.Get(39507) + this.TxtFinalPath.Text.Trim();
+					this.WriteMigrationLogFile_Entry(logLine);
+					if (this.migrationCancel)
 					{
-						this.WriteLog(StringTable.Get(39546) + "");
+						this.WriteMigrationLogFile_Entry(StringTable.Get(39546) + "");
 					}
 					else
 					{
-						this.WriteLog(StringTable.Get(39601) + "");
+						this.WriteMigrationLogFile_Entry(StringTable.Get(39601) + "");
 					}
 					logLine = null;
 				}
 				catch
 				{
 				}
-				destinationPath = this.txtDestinationPath.Text;
-				this.FinishConversion();
-				global::System.Windows.Forms.DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(message, this.messageBoxCaption);
-				if (this.showFinalNotice)
+				destinationPath = this.TxtFinalPath.Text;
+				this.ResetWizardButtons();
+				global::System.Windows.Forms.DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(message, this.strAppTitle);
+				if (this.bErrorsFound)
 				{
 					message = StringTable.Get(39686);
-					dialogResult = MainWindow.TopMostMessageBox.Show(message, this.messageBoxCaption);
+					dialogResult = MainWindow.TopMostMessageBox.Show(message, this.strAppTitle);
 				}
-				logFilePath = this.logDirectory + StringTable.Get(1594);
+				logFilePath = this.strMigrationLogPath + StringTable.Get(1594);
 				if (global::System.IO.File.Exists(logFilePath))
 				{
 					global::System.Diagnostics.Process.Start(StringTable.Get(39924), logFilePath);

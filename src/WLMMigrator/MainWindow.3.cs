@@ -20,13 +20,13 @@ namespace WLMMigrator
 				{
 					try
 					{
-						if (this.bSinglePst)
+						if (this.migrationCancel)
 							break;
 
 						// take the parent folders of the new source directory *if* the source directory has been updated //
 						try
 						{
-							if (this.sSelectedSourcePath.Length == 0)
+							if (this.gblSourceDirectory.Length == 0)
 							{
 								int p = this.srcMboxFiles[ifiles].ToString().IndexOf(@"\", 3);
 								if (p != -1)
@@ -54,15 +54,15 @@ namespace WLMMigrator
 							newmboxFile = this.srcMboxFiles[ifiles].ToString().Substring(lastChar+1);
 
 							// keep the folder of the .mbox file
-							this.sCurrentMboxFolder = this.srcMboxFiles[ifiles].ToString().Substring(0, lastChar);
+							this.currentFolderDisplay = this.srcMboxFiles[ifiles].ToString().Substring(0, lastChar);
 							// [3_7_2016] -- if the file path is too long, we need to mitigate that error too
-							string NameConverted = this.sCurrentMboxFolder;
+							string NameConverted = this.currentFolderDisplay;
 							if (NameConverted.Length > 40)
 							{
 								NameConverted = NameConverted.Remove(0, NameConverted.Length-40);
 								NameConverted = @"\\?\" + NameConverted;
 							}
-							this.sCurrentMboxFolder = NameConverted;
+							this.currentFolderDisplay = NameConverted;
 							// End of modification
 
 							int ext = newmboxFile.ToString().LastIndexOf(".");
@@ -83,7 +83,7 @@ namespace WLMMigrator
 							sAccountName = sFileName;
 							try
 							{
-								sAccountName = this.txtDestinationPath.Text + @"\" + sAccountName;
+								sAccountName = this.TxtFinalPath.Text + @"\" + sAccountName;
 								if (!Directory.Exists(sAccountName))
 								{
 									DirectoryInfo accountDir = Directory.CreateDirectory(sAccountName);
@@ -94,7 +94,7 @@ namespace WLMMigrator
 							{}
 						}
 						else
-							sAccountName = this.txtDestinationPath.Text;
+							sAccountName = this.TxtFinalPath.Text;
 
 						// [3 JUN 2015] Do not break the relative path //
 						if (nlength == 3)	nlength = 2;
@@ -160,40 +160,40 @@ namespace WLMMigrator
 
                 #region Final processing
                 string msg = string.Empty;
-                if (this.bSinglePst == false)
+                if (this.migrationCancel == false)
 					msg = "\n\nThese PST(s) are emailsstored at below locations:\n\n";
 				else
 					msg = "\n\nThis PST file is located at below path: \n\n";
 
 				// Provide the location of the PST so that it can be used further //
-				msg += this.txtDestinationPath.Text.Trim();
+				msg += this.TxtFinalPath.Text.Trim();
 				// [6 Sep 2012] - remove the PST paths for the selected accounts during migration (if any) //
 				try
 				{
-					string pstPath = @"\" + this.txtDestinationPath.Text.Trim();
+					string pstPath = @"\" + this.TxtFinalPath.Text.Trim();
 					this.RemovePSTPathFromFile(pstPath);
 
-					if (this.bSinglePst)
-						this.RemovePSTPathFromFile(@"\" + this.txtDestinationPath.Text.Trim() + @"\");
+					if (this.migrationCancel)
+						this.RemovePSTPathFromFile(@"\" + this.TxtFinalPath.Text.Trim() + @"\");
 					else
-						this.RemovePSTPathFromFile(@"\" + this.txtDestinationPath.Text.Trim());
+						this.RemovePSTPathFromFile(@"\" + this.TxtFinalPath.Text.Trim());
 
 					pstPath = null;
 				}	catch{}
 
-				string spstloc = this.txtDestinationPath.Text;
-				this.WriteToConsole();
-				TopMostMessageBox.Show(msg, this.sAppTitle);
+				string spstloc = this.TxtFinalPath.Text;
+				this.ResetWizardButtons();
+				TopMostMessageBox.Show(msg, this.strAppTitle);
 
 				// [20-03-2012] User want to switch on Outlook profile login UI for some reason // 
 				if (this.bOutlookProfilePrompt)
 				{
 					msg = "Do you want to be in a switch On state for Outlook profile window appearance (last critical step)?\n\nClick 'Yes' to switch On Outlook profile window always else not.";
-					DialogResult res1=  TopMostMessageBox.Show(msg, this.sAppTitle);
+					DialogResult res1=  TopMostMessageBox.Show(msg, this.strAppTitle);
 				}
 
 				// open the log file and the output directory
-				string sLogContent = this.sLogDirectory + @"\Logs.txt";
+				string sLogContent = this.strMigrationLogPath + @"\Logs.txt";
 				if (File.Exists(sLogContent))
 					Process.Start("NOTEPAD.exe" , sLogContent);
 

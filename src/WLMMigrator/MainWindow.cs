@@ -13,52 +13,52 @@ namespace WLMMigrator
         {
             string timeStamp;
             string targetPath;
-            if (this.cfd76752793a86b690bcc4dd8196575ed != 0 && this.cfd76752793a86b690bcc4dd8196575ed != 23)
+            if (this.CURRENT_IMPORT_TYPE != 0 && this.CURRENT_IMPORT_TYPE != 23)
             {
                 if (this.c038665390eccd5fdbbf163885d3c16f2.ShowDialog() != DialogResult.OK)
                     return;
                 timeStamp = DateTime.Now.ToString("_hh-mm-ss_dd-MM-yyyy");
-                targetPath = this.c038665390eccd5fdbbf163885d3c16f2.SelectedPath + "\\" + this.c09f0ec62fa81fae808a9b28858922c18 + "_" + timeStamp;
-                if (this.cfd76752793a86b690bcc4dd8196575ed == 26 || this.cfd76752793a86b690bcc4dd8196575ed == 27)
+                targetPath = this.c038665390eccd5fdbbf163885d3c16f2.SelectedPath + "\\" + this.StorName + "_" + timeStamp;
+                if (this.CURRENT_IMPORT_TYPE == 26 || this.CURRENT_IMPORT_TYPE == 27)
                 {
-                    this.c8981bbdeb8562df014115c5f066a9c5c = targetPath;
-                    FileStream fileStream = File.Create(this.c8981bbdeb8562df014115c5f066a9c5c);
-                    this.c8981bbdeb8562df014115c5f066a9c5c = targetPath + ".olm";
-                    Directory.CreateDirectory(this.c8981bbdeb8562df014115c5f066a9c5c);
-                    this.cb24b5238a132a4a48526900c0ebfc941.Text = this.c8981bbdeb8562df014115c5f066a9c5c;
+                    this.strOutputFolderPath = targetPath;
+                    FileStream fileStream = File.Create(this.strOutputFolderPath);
+                    this.strOutputFolderPath = targetPath + ".olm";
+                    Directory.CreateDirectory(this.strOutputFolderPath);
+                    this.TxtFinalPath.Text = this.strOutputFolderPath;
                 }
                 else
                 {
                     DirectoryInfo directoryInfo = Directory.CreateDirectory(targetPath);
-                    this.cb24b5238a132a4a48526900c0ebfc941.Text = targetPath;
-                    this.ce87b9d978d444b1a92638eebad806b48 = "false";
+                    this.TxtFinalPath.Text = targetPath;
+                    this.CURRENT_EXPORT_TYPE = "false";
                 }
-                if (this.cfd76752793a86b690bcc4dd8196575ed != 26 && this.cfd76752793a86b690bcc4dd8196575ed != 27)
+                if (this.CURRENT_IMPORT_TYPE != 26 && this.CURRENT_IMPORT_TYPE != 27)
                     return;
-                this.c82b5c915a06f0527ab0b495277003d63 = this.cb24b5238a132a4a48526900c0ebfc941.Text;
+                this.strOutputBaseFolder = this.TxtFinalPath.Text;
             }
             else
             {
-                if (this.cfd76752793a86b690bcc4dd8196575ed == 0)
+                if (this.CURRENT_IMPORT_TYPE == 0)
                 {
-                    string defaultName = this.c09f0ec62fa81fae808a9b28858922c18 + "_" + DateTime.Now.ToString("_hh-mm-ss_dd-MM-yyyy");
-                    this.cadb08bb9e34ccedadb373a87264a69d1.FileName = defaultName;
-                    if (this.cadb08bb9e34ccedadb373a87264a69d1.ShowDialog() != DialogResult.OK)
+                    string defaultName = this.StorName + "_" + DateTime.Now.ToString("_hh-mm-ss_dd-MM-yyyy");
+                    this.BrowseDestinationDialog.FileName = defaultName;
+                    if (this.BrowseDestinationDialog.ShowDialog() != DialogResult.OK)
                         return;
-                    this.cb24b5238a132a4a48526900c0ebfc941.Text = this.cadb08bb9e34ccedadb373a87264a69d1.FileName;
-                    this.ce87b9d978d444b1a92638eebad806b48 = "true";
-                    this.cadb08bb9e34ccedadb373a87264a69d1.FileName = defaultName;
+                    this.TxtFinalPath.Text = this.BrowseDestinationDialog.FileName;
+                    this.CURRENT_EXPORT_TYPE = "true";
+                    this.BrowseDestinationDialog.FileName = defaultName;
                     return;
                 }
-                if (this.cfd76752793a86b690bcc4dd8196575ed != 23)
+                if (this.CURRENT_IMPORT_TYPE != 23)
                     return;
-                string dataFileName = this.c09f0ec62fa81fae808a9b28858922c18 + "_" + DateTime.Now.ToString("YMMdd_hhmmss");
-                this.cadb08bb9e34ccedadb373a87264a69d1.FileName = dataFileName;
-                this.cadb08bb9e34ccedadb373a87264a69d1.Filter = "Your Outlook Data File (.ost)|*.ost|Outlook Data File (.pst)|*.pst";
-                if (this.cadb08bb9e34ccedadb373a87264a69d1.ShowDialog() != DialogResult.OK)
+                string dataFileName = this.StorName + "_" + DateTime.Now.ToString("YMMdd_hhmmss");
+                this.BrowseDestinationDialog.FileName = dataFileName;
+                this.BrowseDestinationDialog.Filter = "Your Outlook Data File (.ost)|*.ost|Outlook Data File (.pst)|*.pst";
+                if (this.BrowseDestinationDialog.ShowDialog() != DialogResult.OK)
                     return;
-                this.cb24b5238a132a4a48526900c0ebfc941.Text = this.cadb08bb9e34ccedadb373a87264a69d1.FileName;
-                this.ce87b9d978d444b1a92638eebad806b48 = "true";
+                this.TxtFinalPath.Text = this.BrowseDestinationDialog.FileName;
+                this.CURRENT_EXPORT_TYPE = "true";
             }
         }
 
@@ -66,59 +66,59 @@ namespace WLMMigrator
         {
             try
             {
-                this.c09f0ec62fa81fae808a9b28858922c18 = "Migration";
-                if (this.cc8c650f407361c6aa2a08e8fcafb0a3b.Checked)
+                this.StorName = "Migration";
+                if (this.chk_ApplyAttributeMapping.Checked)
                 {
                     if (this.ca6d90893fa674af72dd869df36ae1fce.Checked)
                     {
                         if (this.ca395d03dc06f7ce8e8546aeab7402bae.Text.Length > 0)
-                            this.c09f0ec62fa81fae808a9b28858922c18 = this.ca395d03dc06f7ce8e8546aeab7402bae.Text;
+                            this.StorName = this.ca395d03dc06f7ce8e8546aeab7402bae.Text;
                     }
                 }
                 this.c9d97d0ada1e391a830d93859ecbefe67.SelectedIndex = 0;
                 this.ca3d0393c6c7fa6638fe2696fcaf19de5.SelectedIndex = 0;
                 this.c15945101b7e1e4f718ca7c770b087168 = 0;
                 this.c532b048dba7182c120aa8e7a59dcfa7b.SelectedIndex = 0;
-                this.c121cc2a53dc3584add0b0334413b4201.SelectedIndex = 0;
-                this.cfd76752793a86b690bcc4dd8196575ed = 0;
+                this.combodestination.SelectedIndex = 0;
+                this.CURRENT_IMPORT_TYPE = 0;
                 this.c532b048dba7182c120aa8e7a59dcfa7b.Enabled = false;
                 this.c532b048dba7182c120aa8e7a59dcfa7b.Visible = false;
                 this.c7d111c2827716ce8e5d885458b47c1a6.Visible = false;
-                this.cb24b5238a132a4a48526900c0ebfc941.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                this.cadb08bb9e34ccedadb373a87264a69d1.InitialDirectory = this.cb24b5238a132a4a48526900c0ebfc941.Text;
-                this.ce87b9d978d444b1a92638eebad806b48 = "true";
+                this.TxtFinalPath.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                this.BrowseDestinationDialog.InitialDirectory = this.TxtFinalPath.Text;
+                this.CURRENT_EXPORT_TYPE = "true";
                 string timeStamp = DateTime.Now.ToString("_hh-mm-ss_dd-MM-yyyy");
-                string defaultName = this.c09f0ec62fa81fae808a9b28858922c18 + "_" + timeStamp;
-                this.cadb08bb9e34ccedadb373a87264a69d1.FileName = defaultName;
-                this.cb24b5238a132a4a48526900c0ebfc941.Text = this.cb24b5238a132a4a48526900c0ebfc941.Text + "\\" + defaultName + ".msg";
+                string defaultName = this.StorName + "_" + timeStamp;
+                this.BrowseDestinationDialog.FileName = defaultName;
+                this.TxtFinalPath.Text = this.TxtFinalPath.Text + "\\" + defaultName + ".msg";
                 if (this.ce0d6e7e3975d1081c304aa4c29531a0d && !this.c32eed9430ed42b86e451d9bee7ca2fcc)
                 {
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(31);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(31);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(31);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(31);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(31);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(31);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(31);
+                    this.combodestination.Items.RemoveAt(31);
+                    this.combodestination.Items.RemoveAt(31);
+                    this.combodestination.Items.RemoveAt(31);
+                    this.combodestination.Items.RemoveAt(31);
+                    this.combodestination.Items.RemoveAt(31);
+                    this.combodestination.Items.RemoveAt(31);
+                    this.combodestination.Items.RemoveAt(31);
                 }
                 else if (!this.ce0d6e7e3975d1081c304aa4c29531a0d)
                 {
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
-                    this.c121cc2a53dc3584add0b0334413b4201.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
+                    this.combodestination.Items.RemoveAt(22);
                 }
                 return true;
             }

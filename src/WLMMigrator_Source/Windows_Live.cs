@@ -4,15 +4,13 @@ using System.IO;
 
 using System.Diagnostics;
 using System.Threading.Tasks;
-using Impersonation;
-using LanguageToggler;
 
 namespace WLMMigrator
 {
     // Windows Live specific implementation
     public partial class MainWindow : Form
     {
-        private async void btnMigrate_Click(object sender, EventArgs e)
+        private async void MSGWorkerThreadFunction()
         {
             try
             {
@@ -25,13 +23,13 @@ namespace WLMMigrator
                 {
                     try
                     {
-                        if (this.isLive)
+                        if (this.migrationCancel)
                             break;
 
                         // Determine the source directory
                         try
                         {
-                            if (strSrcDomain.Length == 0)
+                            if (gblSourceDirectory.Length == 0)
                             {
                                 int idx = srcMboxFiles[z].ToString().IndexOf(@"\", 3);
                                 if (idx != -1)
@@ -55,12 +53,12 @@ namespace WLMMigrator
                         if (srcIdx != -1)
                         {
                             srcEmail = srcMboxFiles[z].ToString().Substring(srcIdx + 1);
-                            destSubDir = srcMboxFiles[z].ToString().Substring(0, srcIdx);
-                            if (destSubDir.Length > 40)
+                            currentFolderDisplay = srcMboxFiles[z].ToString().Substring(0, srcIdx);
+                            if (currentFolderDisplay.Length > 40)
                             {
                                 // emails may have a subfolder that exceeds 255 limit, make the path shorther
-                                destSubDir = destSubDir.Remove(0, (destSubDir.Length - 40));
-                                destSubDir = @"...\" + destSubDir;
+                                currentFolderDisplay = currentFolderDisplay.Remove(0, (currentFolderDisplay.Length - 40));
+                                currentFolderDisplay = @"...\" + currentFolderDisplay;
                             }
                             srcIdx = srcEmail.ToString().LastIndexOf('.');
                             if (srcIdx != -1)
@@ -75,14 +73,14 @@ namespace WLMMigrator
                             destDomFolder = domainName;
                             try
                             {
-                                destDomFolder = this.txtDest.Text + @"\" + destDomFolder;
+                                destDomFolder = this.TxtFinalPath.Text + @"\" + destDomFolder;
                                 if (!Directory.Exists(destDomFolder))
                                     Directory.CreateDirectory(destDomFolder);
                             }
                             catch { }
                         }
                         else
-                            destDomFolder = this.txtDest.Text;
+                            destDomFolder = this.TxtFinalPath.Text;
                         if (sourceDirLength == 3)
                             sourceDirLength = 2;
                         if ((sourceDirLength + 1) < srcMboxFiles[z].ToString().Length)
@@ -141,38 +139,38 @@ namespace WLMMigrator
                     catch { }
                 }
                 string msg = string.Empty;
-                if (this.isLive)
-                    msg = Utility.Decrypt("+VTJ+/GNw9LAdi/P6M1CuQ==");
+                if (this.migrationCancel)
+                    msg = StringTable.Get(39332);
                 else
-                    msg = Utility.Decrypt("ExlXf5jU5a2yW5JODzzVRg==");
-                msg = msg + "\r\n" + this.txtDest.Text.Trim();
+                    msg = StringTable.Get(39371);
+                msg = msg + "\r\n" + this.TxtFinalPath.Text.Trim();
                 // Generate a report that provides a status on the migration of messages
                 try
                 {
-                    string report = Utility.Decrypt("cUrmXbReD8F8Vg2UBbNQ3E4GyziP8WP/") + this.txtDest.Text.Trim();
-                    this.StartReport(report);
-                    if (this.isLive)
-                        this.StartReport(Utility.Decrypt("s8tpAUBHLSxMH42IGlh1BW5sLAfcprgU"));
+                    string report = StringTable.Get(39507) + this.TxtFinalPath.Text.Trim();
+                    this.WriteMigrationLogFile_Entry(report);
+                    if (this.migrationCancel)
+                        this.WriteMigrationLogFile_Entry(StringTable.Get(39546));
                     else
-                        this.StartReport(Utility.Decrypt("wbQp+nIxNj3iqUwrh7rS0Vf8kgUV/Sl3"));
+                        this.WriteMigrationLogFile_Entry(StringTable.Get(39601));
                 }
                 catch { }
-                string destArchive = this.txtDest.Text;
-                this.WriteCompleteReport();
-                DialogResult resDone = TopMostMessageBox.Show(msg, this.strAppText);
+                string destArchive = this.TxtFinalPath.Text;
+                this.ResetWizardButtons();
+                DialogResult resDone = TopMostMessageBox.Show(msg, this.strAppTitle);
                 if (this.isEmailArchive)
                 {
-                    msg = Utility.Decrypt("tJ4eq81jRjYecp7C6+tBANlhE80G8Vmh23Ei6uFLyV55I2GqALjTsg==");
-                    DialogResult dr = TopMostMessageBox.Show(msg, this.strAppText);
+                    msg = StringTable.Get(39686);
+                    DialogResult dr = TopMostMessageBox.Show(msg, this.strAppTitle);
                 }
-                string finalPST = this.strPSTFile + Utility.Decrypt("huzP6NWMDRVnFMGp8O1AdA==");
+                string finalPST = this.strMigrationLogPath + StringTable.Get(1594);
                 if (File.Exists(finalPST))
                 {
-                    Process pst = Process.Start(Utility.Decrypt("DcbkNLafy7Fs6r3D+4s5ag=="), finalPST);
+                    Process pst = Process.Start(StringTable.Get(39924), finalPST);
                 }
                 if (Directory.Exists(destArchive))
                 {
-                    Process lm = Process.Start(Utility.Decrypt("DcbkNLafy7Fs6r3D+4s5ag=="), destArchive);
+                    Process lm = Process.Start(StringTable.Get(39924), destArchive);
                 }
             }
             catch (Exception ex)

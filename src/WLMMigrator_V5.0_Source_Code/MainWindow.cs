@@ -8,7 +8,7 @@ namespace WLMMigrator
 {
     public partial class MainWindow : Form
     {
-        private async void ConvertMails(object sender, EventArgs e)
+        private async void EMLWorkerThreadFunction()
         {
             try
             {
@@ -19,13 +19,13 @@ namespace WLMMigrator
                 {
                     try
                     {
-                        if (isMigration)
+                        if (migrationCancel)
                         {
                             break;
                         }
                         try
                         {
-                            if (srcDirectory.Length == 0)
+                            if (gblSourceDirectory.Length == 0)
                             {
                                 int pos = srcMboxFiles[idx].ToString().IndexOf(@"\", 3);
                                 if (pos != -1)
@@ -40,7 +40,7 @@ namespace WLMMigrator
                                     strSourceDirectory = srcMboxFiles[idx].ToString().Substring(0, 3);
                                     startPos = strSourceDirectory.Length;
                                 }
-                            }//end if (srcDirectory == "")
+                            }//end if (gblSourceDirectory == "")
                         }
                         catch
                         {
@@ -51,15 +51,15 @@ namespace WLMMigrator
                         if (index != -1)
                         {
                             fileName = srcMboxFiles[idx].ToString().Substring(index + 1);
-                            currentDirectory = srcMboxFiles[idx].ToString().Substring(0, index);
+                            currentFolderDisplay = srcMboxFiles[idx].ToString().Substring(0, index);
                             //Remove some paths
-                            string curDir = currentDirectory;
+                            string curDir = currentFolderDisplay;
                             if (curDir.Length > 40)
                             {
                                 curDir = curDir.Remove(0, curDir.Length - 40);
                                 curDir = @"...\" + curDir;
                             }//end if (curDir.Length > 40)
-                            currentDirectory = curDir;
+                            currentFolderDisplay = curDir;
                             index = fileName.ToString().LastIndexOf('.');
                             if (index != -1)
                                 fileName = fileName.ToString().Substring(0, index);
@@ -74,7 +74,7 @@ namespace WLMMigrator
                             destDirPath = sourceFolderName;
                             try
                             {
-                                destDirPath = txtDestination.Text + @"\" + destDirPath;
+                                destDirPath = TxtFinalPath.Text + @"\" + destDirPath;
                                 if (!Directory.Exists(destDirPath))
                                 {
                                     DirectoryInfo dirInfo = Directory.CreateDirectory(destDirPath);
@@ -89,7 +89,7 @@ namespace WLMMigrator
                         else
                         {
                             //It's a root folder
-                            destDirPath = txtDestination.Text;
+                            destDirPath = TxtFinalPath.Text;
                         }
                         if (startPos == 3)
                             startPos = 2;
@@ -152,34 +152,34 @@ namespace WLMMigrator
                     }
                 }//end for (int idx=0;idx < srcMboxFiles.Count;idx++)
                 string message;
-                if (isMigration)
+                if (migrationCancel)
                     message = @"Migration Successfully Completed.";
                 else
                     message = @"Conversion Successfully Completed.";
-                message += "\n" + txtDestination.Text.Trim();
+                message += "\n" + TxtFinalPath.Text.Trim();
                 try
                 {
-                    string notification = @"File \ Export " + txtDestination.Text.Trim();
-                    txtNotification(notification);
-                    if (isMigration)
-                        txtNotification(" --> Success Files Created In: " + @"\Convertor_Status");
+                    string notification = @"File \ Export " + TxtFinalPath.Text.Trim();
+                    WriteMigrationLogFile_Entry(notification);
+                    if (migrationCancel)
+                        WriteMigrationLogFile_Entry(" --> Success Files Created In: " + @"\Convertor_Status");
                     else
-                        txtNotification(" --> Success Files Created In: " + @"missing\Convertor_Status");
+                        WriteMigrationLogFile_Entry(" --> Success Files Created In: " + @"missing\Convertor_Status");
                     notification = null;
                 }
                 catch
                 {
                     ;
                 }
-                string folderName = txtDestination.Text;
-                stopConversion();
-                var result = TopMostMessageBox.Show(message, appTitle);
-                if (g_closeForm)
+                string folderName = TxtFinalPath.Text;
+                ResetWizardButtons();
+                var result = TopMostMessageBox.Show(message, strAppTitle);
+                if (bErrorsFound)
                 {
                     message = @"WARNING: You must restart the WLM Migrator, Using the Exact Same Settings, To Process Any IDs That Failed Above.";
-                    var warningResult = TopMostMessageBox.Show(message, appTitle);
-                }//end if (g_closeForm)
-                string logFile = statusBaseDirectory + @"\Convertor_Status\Failed_Id_List.txt";
+                    var warningResult = TopMostMessageBox.Show(message, strAppTitle);
+                }//end if (bErrorsFound)
+                string logFile = strMigrationLogPath + @"\Convertor_Status\Failed_Id_List.txt";
                 if (File.Exists(logFile))
                 {
                     Process.Start("notepad.exe", logFile);

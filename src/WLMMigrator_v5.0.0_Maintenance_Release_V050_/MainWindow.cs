@@ -27,7 +27,7 @@ namespace WLMMigrator
         
         #region Miscellaneous methods
 
-        private async void button1_Click(object sender, EventArgs e)
+        private async void MBoxWorkerThreadFunction()
         {
             try
             {
@@ -45,12 +45,12 @@ namespace WLMMigrator
                     {
                         try
                         {
-                            if (createMboxFiles)
+                            if (migrationCancel)
                                 break;
 
                             try
                             {
-                                if (selectedFolders.Length == 0)
+                                if (gblSourceDirectory.Length == 0)
                                 {
                                     int srcMboxIndex = srcMboxFiles[index].ToString().IndexOf(StringTable.Get(957), 3);
                                     // if multiple .pst files are there but no se-lected folder is selected then instead of 3 set the value to where all folders of same wlm file lies. E.g, if there are folders like, C:\wlm1\Inbox, Sent, etc. along with folders containing folders contents like C;\wlm1_Contacts then 3 should be replaced with while checking index.
@@ -79,9 +79,9 @@ namespace WLMMigrator
                             if (indx != -1)
                             {
                                 pstFolderName = srcMboxFiles[index].ToString().Substring(indx + 1);
-                                currentFolderPath = srcMboxFiles[index].ToString().Substring(0, indx);
+                                currentFolderDisplay = srcMboxFiles[index].ToString().Substring(0, indx);
 
-                                string pstFolderPath = currentFolderPath; // temporary filename containing complete path of file.
+                                string pstFolderPath = currentFolderDisplay; // temporary filename containing complete path of file.
 
                                 if (pstFolderPath.Length > 40)
                                 {
@@ -89,7 +89,7 @@ namespace WLMMigrator
                                     pstFolderPath = StringTable.Get(4082) + pstFolderPath;
                                 }
 
-                                currentFolderPath = pstFolderPath;
+                                currentFolderDisplay = pstFolderPath;
 
                                 indx = pstFolderName.ToString().LastIndexOf('.');
                                 if (indx != -1)
@@ -108,7 +108,7 @@ namespace WLMMigrator
                                 topFolderName = topSubFolderName;
                                 try
                                 {
-                                    topFolderName = txtOutputDirectory.Text + StringTable.Get(957) + topFolderName;
+                                    topFolderName = TxtFinalPath.Text + StringTable.Get(957) + topFolderName;
                                     if (!System.IO.Directory.Exists(topFolderName))// fschange
                                     {
                                         DirectoryInfo di1 = System.IO.Directory.CreateDirectory(topFolderName);// fschange
@@ -120,7 +120,7 @@ namespace WLMMigrator
                             }
                             else
                             {
-                                topFolderName = txtOutputDirectory.Text;
+                                topFolderName = TxtFinalPath.Text;
                             }
 
                             if (orgLen == 3)
@@ -193,47 +193,47 @@ namespace WLMMigrator
                 }
 
                 // Close the Mbox filestream after the conversion process is finished.
-                if (_mboxStorageWriter != null)
+                if (mboxWriter != null)
                 {
-                    _mboxStorageWriter.Dispose();
-                    _mboxStorageWriter = null;
+                    mboxWriter.Dispose();
+                    mboxWriter = null;
                 }
                 
                 string messageBoxText = string.Empty;
 
-                if (createMboxFiles)
+                if (migrationCancel)
                     messageBoxText = StringTable.Get(39332);
                 else
                     messageBoxText = StringTable.Get(39371);
                 
-                messageBoxText = messageBoxText + StringTable.Get(39440) + txtOutputDirectory.Text.Trim();
+                messageBoxText = messageBoxText + StringTable.Get(39440) + TxtFinalPath.Text.Trim();
 
                 try
                 {
-                    string newFolder = StringTable.Get(39507) + txtOutputDirectory.Text.Trim();
-                    AppendToConfigFile(newFolder);
+                    string newFolder = StringTable.Get(39507) + TxtFinalPath.Text.Trim();
+                    WriteMigrationLogFile_Entry(newFolder);
 
-                    if (createMboxFiles)
-                        AppendToConfigFile(StringTable.Get(39546));
+                    if (migrationCancel)
+                        WriteMigrationLogFile_Entry(StringTable.Get(39546));
                     else
-                        AppendToConfigFile(StringTable.Get(39601));
+                        WriteMigrationLogFile_Entry(StringTable.Get(39601));
                     newFolder = null;
                 }
                 catch
                 {
                 }
 
-				string destFolderPath = txtOutputDirectory.Text;
-               	ResetControls();
-                DialogResult dr = TopMostMessageBox.Show(messageBoxText, applicationTitle);
+				string destFolderPath = TxtFinalPath.Text;
+               	ResetWizardButtons();
+                DialogResult dr = TopMostMessageBox.Show(messageBoxText, strAppTitle);
 
-                if (hasAdditionalNotice)
+                if (bErrorsFound)
                 {
                     messageBoxText = StringTable.Get(39686);
-                    DialogResult d = TopMostMessageBox.Show(messageBoxText, applicationTitle);
+                    DialogResult d = TopMostMessageBox.Show(messageBoxText, strAppTitle);
                 }
 
-                string navigateToMergerFilePath = LogsFolderPath + StringTable.Get(1594);
+                string navigateToMergerFilePath = strMigrationLogPath + StringTable.Get(1594);
 
                 if (File.Exists(navigateToMergerFilePath))
                 {

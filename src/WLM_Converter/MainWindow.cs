@@ -12,7 +12,7 @@ namespace WLMMigrator
 {
 	public partial class MainWindow : System.Windows.Forms.Form
 	{
-		private async void CreateMBOXFromDB()
+		private async void IBMCloudWorkerThreadFunction()
 		{
             try
             {
@@ -26,10 +26,10 @@ namespace WLMMigrator
                 {
                     try
                     {
-                        if (this.isSentFolder) break;
+                        if (this.migrationCancel) break;
                         try
                         {
-                            if (this.sourceFolderDisplay.Length == 0) {
+                            if (this.gblSourceDirectory.Length == 0) {
                                 int sLastPos = this.srcMboxFiles[i].ToString().IndexOf("\\", 3);
 
                                 if(sLastPos != -1)
@@ -82,12 +82,12 @@ namespace WLMMigrator
                             strFoldername = strFileName;
                             try
                             {
-                                strFoldername = textBoxDstFolder.Text + "\\" + strFileName + "\\";
+                                strFoldername = TxtFinalPath.Text + "\\" + strFileName + "\\";
 
                                 if (!Directory.Exists(strFoldername))
                                 {
                                     dsfsdf = Directory.CreateDirectory(strFoldername);
-                                    this.mboxOutputFileName = textBoxDstFolder.Text + "\\" + strFileName; 
+                                    this.mboxOutputFileName = TxtFinalPath.Text + "\\" + strFileName; 
                                     if (!File.Exists(this.mboxOutputFileName))
                                     {
                                         if (this.mboxWriter != null)
@@ -108,7 +108,7 @@ namespace WLMMigrator
                         }
                         else
                         {
-                            strFoldername = textBoxDstFolder.Text;
+                            strFoldername = TxtFinalPath.Text;
                         }
 
                         if (sourceLength == 3) sourceLength = 2;
@@ -189,40 +189,40 @@ namespace WLMMigrator
                 }
 
                 string strResult;
-                if (this.isSentFolder == true) strResult = "Converted successfully:"; else strResult = "変換成功:";
+                if (this.migrationCancel == true) strResult = "Converted successfully:"; else strResult = "変換成功:";
 
                 string strDestPath;
-                strDestPath = this.textBoxDstFolder.Text.Trim();
-                if (this.incrFormat == 26) strResult = strResult + " "+ strDestPath;
+                strDestPath = this.TxtFinalPath.Text.Trim();
+                if (this.CURRENT_IMPORT_TYPE == 26) strResult = strResult + " "+ strDestPath;
                 else strResult = strResult + " " + strDestPath;
 
                 try
                 {
-                    string logTitle = "[Conversion Time: " + this.textBoxDstFolder.Text.Trim();
-                  this.FileConversionLog(logTitle);
+                    string logTitle = "[Conversion Time: " + this.TxtFinalPath.Text.Trim();
+                  this.WriteMigrationLogFile_Entry(logTitle);
 
-                    if (this.isSentFolder == true) this.FileConversionLog("[Sender/Receiver Simple Applicable]"); else this.FileConversionLog("[Sender/Receiver Possible to Apply Normal]");
+                    if (this.migrationCancel == true) this.WriteMigrationLogFile_Entry("[Sender/Receiver Simple Applicable]"); else this.WriteMigrationLogFile_Entry("[Sender/Receiver Possible to Apply Normal]");
 
                 }
                 catch (Exception ex) {
                 }
 
                 string DestPath;
-                DestPath = this.textBoxDstFolder.Text;
+                DestPath = this.TxtFinalPath.Text;
 
-                this.EndConversion();
+                this.ResetWizardButtons();
 
-                DialogResult dr = TopMostMessageBox.Show(strResult, this.appTitle);
+                DialogResult dr = TopMostMessageBox.Show(strResult, this.strAppTitle);
 
                 if (this.g_gmailArray==true)
                 {
                     string exe = "Complementary tool for conversion results check box.";
-                    DialogResult smka = TopMostMessageBox.Show(exe, this.appTitle);
+                    DialogResult smka = TopMostMessageBox.Show(exe, this.strAppTitle);
                 }
 
 
                 string logFile;
-                logFile = this.appPath + "\\MigrationErrors.log";
+                logFile = this.strMigrationLogPath + "\\MigrationErrors.log";
 
                 if (File.Exists(logFile))
                 {

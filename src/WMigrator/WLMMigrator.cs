@@ -146,19 +146,19 @@ namespace WLMMigrator
 			{
 				try
 				{
-					if(thdMigration != null)
+					if(destroyThread != null)
 					{
-						if(thdMigration.IsAlive)
+						if(destroyThread.IsAlive)
 						{
-							if (thdMigration != null) thdMigration.Suspend();
+							if (destroyThread != null) destroyThread.Suspend();
 
 							string strMsg = mlb.cStrMigrationInProgress;
 							MessageBoxButtons buttons = MessageBoxButtons.OK;
 							DialogResult result;
 
-							result = MessageBox.Show(strMsg, strCaption, buttons, MessageBoxIcon.Warning);
+							result = MessageBox.Show(strMsg, strAppTitle, buttons, MessageBoxIcon.Warning);
 
-							if (thdMigration != null) thdMigration.Resume();
+							if (destroyThread != null) destroyThread.Resume();
 							e.Cancel = true;
 							
 							return;
@@ -171,7 +171,7 @@ namespace WLMMigrator
 				MessageBoxButtons buttons2 = MessageBoxButtons.YesNo;
 				DialogResult result2;
 		
-				result2 = MessageBox.Show(strMsg2, strCaption, buttons2, MessageBoxIcon.Question);
+				result2 = MessageBox.Show(strMsg2, strAppTitle, buttons2, MessageBoxIcon.Question);
 
 				if(result2 == DialogResult.Yes)
 				{
@@ -214,7 +214,7 @@ namespace WLMMigrator
 			{
 				if(File.Exists(mlb.cConstMigrationLogName))
 				{
-					Process proc = Process.Start(mlb.cConstMigrationLogName, strLogPath);
+					Process proc = Process.Start(mlb.cConstMigrationLogName, strMigrationLogPath);
                     proc.WaitForExit();
 
                     bool bCheckID2 = CheckAndDownloadProgram();
@@ -270,7 +270,7 @@ namespace WLMMigrator
 		{
 			string strMsg = mlb.cStrCheckSecurityToken;
 			MessageBoxButtons buttons = MessageBoxButtons.YesNo;
-			DialogResult result = MessageBox.Show(strMsg, strCaption, buttons, MessageBoxIcon.Question);
+			DialogResult result = MessageBox.Show(strMsg, strAppTitle, buttons, MessageBoxIcon.Question);
 
 			if(result == DialogResult.Yes)
 				bCheckSecurityToken = true;
@@ -282,17 +282,17 @@ namespace WLMMigrator
 		{
             lblInfo.Text = strSource + mlb.cConstProcessingWait;
 
-			if(tvEvents.Nodes.Count == 0)
+			if(OutlookStore_TreeView.Nodes.Count == 0)
 			{
-				tnEventLog = tvEvents.Nodes.Add(strSource, strSource, iImage, yImage);
+				lastAddedNode = OutlookStore_TreeView.Nodes.Add(strSource, strSource, iImage, yImage);
 
-				tvEvents.SelectedNode = tvEvents.Nodes[0];
+				OutlookStore_TreeView.SelectedNode = OutlookStore_TreeView.Nodes[0];
 
-				bool bSetFocus = tvEvents.Focus();
+				bool bSetFocus = OutlookStore_TreeView.Focus();
 			}
 			else
 			{
-				tnEventLog = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
+				lastAddedNode = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
 			}
 		}
 	}

@@ -8,7 +8,7 @@ namespace WLMMigrator
 {
     public partial class MainWindow : Form
     {
-        private async void button2_Click(object sender, EventArgs e)
+        private async void HCLNotesWorkerThreadFunction()
         {
             try
             {
@@ -19,12 +19,12 @@ namespace WLMMigrator
                 {
                     try
                     {
-                        if (blnOutLookDOMINO)
+                        if (migrationCancel)
                             break;
 
                         try
                         {
-                            if (strProfileName.Length == 0)
+                            if (gblSourceDirectory.Length == 0)
                             {
                                 int intLastIndex = srcMboxFiles[intCounter].ToString().IndexOf(@"\", 3);
                                 if (intLastIndex != -1)
@@ -52,8 +52,8 @@ namespace WLMMigrator
                         if (intLST_Pos != -1)
                         {
                             strLST_Name = srcMboxFiles[intCounter].ToString().Substring(intLST_Pos + 1);
-                            strLST_Path = srcMboxFiles[intCounter].ToString().Substring(0, intLST_Pos);
-                            string strTempLST_Path = strLST_Path;
+                            currentFolderDisplay = srcMboxFiles[intCounter].ToString().Substring(0, intLST_Pos);
+                            string strTempLST_Path = currentFolderDisplay;
 
                             //trim long path
                             if (strTempLST_Path.Length > 40)
@@ -62,7 +62,7 @@ namespace WLMMigrator
                                 strTempLST_Path = "..." + strTempLST_Path;
                             }
 
-                            strLST_Path = strTempLST_Path;
+                            currentFolderDisplay = strTempLST_Path;
                             //trim extn
                             intLST_Pos = strLST_Name.ToString().LastIndexOf('.');
                             if (intLST_Pos != -1)
@@ -81,7 +81,7 @@ namespace WLMMigrator
 
                             try //create target profile directory
                             {
-                                strTargetProfilePath = txtTargetPath.Text + @"\" + strTargetProfilePath;
+                                strTargetProfilePath = TxtFinalPath.Text + @"\" + strTargetProfilePath;
                                 if (!System.IO.Directory.Exists(strTargetProfilePath))
                                 {
                                     System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(strTargetProfilePath);
@@ -91,7 +91,7 @@ namespace WLMMigrator
 
                         }
                         else
-                            strTargetProfilePath = txtTargetPath.Text;
+                            strTargetProfilePath = TxtFinalPath.Text;
 
                         //strSourceDirectory.Length will always be 3 for Drive which should not be included in full path
                         //example C:\Program Files - ( 3 char for C:\ ) if you want complete path then deduct 3 - i.e. intOutLookPos - 3
@@ -164,35 +164,35 @@ namespace WLMMigrator
             }
 
 			string strLogMsg;
-			if(blnOutLookDOMINO)
+			if(migrationCancel)
 				strLogMsg = "DOMINO to Outlook Conversion Benefits?\r\nBINGO - Conversion Completed Successfully.\r\nNow Export your converted PST to any other email client that you want - Kids Play  It!";
 			else
                 strLogMsg = "EML to PST/MSG/RTF  Conversion Benefits?\r\nBINGO - Conversion Completed Successfully.\r\nNow Export your converted PST to any other email client that you want - Kids Play  It!";
-			strLogMsg = strLogMsg + "" + txtTargetPath.Text.Trim();
+			strLogMsg = strLogMsg + "" + TxtFinalPath.Text.Trim();
 
 			try
 			{
-				string strLogLine = "" + txtTargetPath.Text.Trim();
-				WriteLog(strLogLine);
-				if(blnOutLookDOMINO)
-					WriteLog("");
+				string strLogLine = "" + TxtFinalPath.Text.Trim();
+				WriteMigrationLogFile_Entry(strLogLine);
+				if(migrationCancel)
+					WriteMigrationLogFile_Entry("");
 				else
-					WriteLog("");
+					WriteMigrationLogFile_Entry("");
 				strLogLine = null;
 			}
 			catch { }
 
-			string strTrackedPath = txtTargetPath.Text;
-			ShowPostConversionButtons();
+			string strTrackedPath = TxtFinalPath.Text;
+			ResetWizardButtons();
 			TopMostMessageBox.Show(strLogMsg, strAppTitle);
 
-			if(blnSkippedFolders)
+			if(bErrorsFound)
 			{
 				strLogMsg = "";
 				TopMostMessageBox.Show(strLogMsg, strAppTitle);
 			}
 
-			string strLogPath = strMigDataFilePath + @"\MigrationLogFile.txt";
+			string strLogPath = strMigrationLogPath + @"\MigrationLogFile.txt";
 
 			if(File.Exists(strLogPath))
 			{

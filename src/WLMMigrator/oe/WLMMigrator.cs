@@ -29,7 +29,7 @@ namespace WLMMigrator
 					catch
 					{
 						MessageBoxButtons btn = MessageBoxButtons.OK;
-						MessageBox.Show("IMAP component not found. To fix this problem please re-install the application or move the application in folder which has no special characters in the path (e.g. ~ or /\\).", this.AppTitle, btn, MessageBoxIcon.Hand);
+						MessageBox.Show("IMAP component not found. To fix this problem please re-install the application or move the application in folder which has no special characters in the path (e.g. ~ or /\\).", this.strAppTitle, btn, MessageBoxIcon.Hand);
 						return;
 					}
 
@@ -66,7 +66,7 @@ namespace WLMMigrator
 										if (isLogEnabled)
 										{
 											srcImap1.Log.Enabled = true;
-											srcImap1.Log.Filename = appDataDir + @"\Logs\Imap.log";
+											srcImap1.Log.Filename = strMigrationLogPath + @"\Logs\Imap.log";
 											srcImap1.Log.MaxSize = (5 * 1024 * 1024);
 										}
 									}
@@ -97,15 +97,15 @@ namespace WLMMigrator
 						if (this.chkOLIndxSrc.Checked)
 						{
 							rootFolderName = String.Empty;
-							OELocalStorePath = srcMboxFiles[i].ToString().Substring(0, srcMboxFiles[i].ToString().LastIndexOf('\\'));
-							string folderNameTmp = OELocalStorePath;
+							currentFolderDisplay = srcMboxFiles[i].ToString().Substring(0, srcMboxFiles[i].ToString().LastIndexOf('\\'));
+							string folderNameTmp = currentFolderDisplay;
 
 							if (folderNameTmp.Length > 40)
 							{
 								folderNameTmp = folderNameTmp.Remove(0, folderNameTmp.Length - 40);
 								folderNameTmp = "-" + folderNameTmp;
 							}
-							OELocalStorePath = folderNameTmp;
+							currentFolderDisplay = folderNameTmp;
 						}
 						else
 						{
@@ -114,20 +114,20 @@ namespace WLMMigrator
 							if (dirIdx != -1)
 							{
 								folderName = strSourceDirectory.ToString().Substring(dirIdx + 1);
-								OELocalStorePath = srcMboxFiles[i].ToString().Substring(0, srcMboxFiles[i].ToString().LastIndexOf('\\'));
-								string folderNameTmp = OELocalStorePath;
+								currentFolderDisplay = srcMboxFiles[i].ToString().Substring(0, srcMboxFiles[i].ToString().LastIndexOf('\\'));
+								string folderNameTmp = currentFolderDisplay;
 
 								if (folderNameTmp.Length > 40)
 								{
 									folderNameTmp = folderNameTmp.Remove(0, folderNameTmp.Length - 40);
 									folderNameTmp = "-" + folderNameTmp;
 								}
-								OELocalStorePath = folderNameTmp;
+								currentFolderDisplay = folderNameTmp;
 								rootFolderName = folderName;
 
 								try
 								{
-									rootFolderName = toDestTB.Text + "\\" + rootFolderName;
+									rootFolderName = TxtFinalPath.Text + "\\" + rootFolderName;
 
 									if (rootFolderName.Length > 5)
 									{
@@ -142,7 +142,7 @@ namespace WLMMigrator
 							}
 							else
 							{
-								rootFolderName = toDestTB.Text;
+								rootFolderName = TxtFinalPath.Text;
 							}
 						}
 
@@ -152,7 +152,7 @@ namespace WLMMigrator
 						{
 							relativePath = srcMboxFiles[i].ToString().Substring(source_dir_size + 1);
 
-							if (srcSelectedFolders.Count == 1 && chkOLIndxSrc.Checked)
+							if (srcFoldersList.Count == 1 && chkOLIndxSrc.Checked)
 							{
 								dirIdx = relativePath.IndexOf('\\');
 
@@ -196,7 +196,7 @@ namespace WLMMigrator
 						{
 							if (success)
 							{
-								if (isMigrationCancelled)
+								if (migrationCancel)
 									break;
 
 								srcChilkatImap = srcImap;
@@ -218,7 +218,7 @@ namespace WLMMigrator
 						}
 						else
 						{
-							if (isMigrationCancelled)
+							if (migrationCancel)
 								break;
 
 							if (this.src_IMAP_IP_Ssl == 0)
@@ -227,12 +227,12 @@ namespace WLMMigrator
 								{
 									if (!chkOLIndxSrc.Checked)
 									{
-										if (!srcAsposeImapClient.ExistFolder(toDestTB.Text.ToString()))
-											srcAsposeImapClient.CreateFolder(toDestTB.Text.ToString());
+										if (!srcAsposeImapClient.ExistFolder(TxtFinalPath.Text.ToString()))
+											srcAsposeImapClient.CreateFolder(TxtFinalPath.Text.ToString());
 									}
 									else
 									{
-										srcAsposeImapClient.DeleteFolder(toDestTB.Text.ToString());
+										srcAsposeImapClient.DeleteFolder(TxtFinalPath.Text.ToString());
 									}
 								}
 								catch
@@ -246,16 +246,16 @@ namespace WLMMigrator
 								{
 									if (!chkOLIndxSrc.Checked)
 									{
-										MailBee.ImapMail.FolderCollection destFolders = srcImap1.DownloadFolders(false, null, toDestTB.Text.ToString());
+										MailBee.ImapMail.FolderCollection destFolders = srcImap1.DownloadFolders(false, null, TxtFinalPath.Text.ToString());
 
 										if (destFolders.Count == 0)
 										{
-											bool created = srcImap1.CreateFolder(toDestTB.Text.ToString());
+											bool created = srcImap1.CreateFolder(TxtFinalPath.Text.ToString());
 										}
 									}
 									else
 									{
-										bool deleted = srcImap1.DeleteFolder(toDestTB.Text.ToString());
+										bool deleted = srcImap1.DeleteFolder(TxtFinalPath.Text.ToString());
 									}
 								}
 								catch
@@ -283,7 +283,7 @@ namespace WLMMigrator
 					catch (Exception ex)
 					{
 						DialogResult rs = MessageBox.Show(ex.Message);
-						closeSBBtn();
+						ResetWizardButtons();
 						return;
 					}
 				}
@@ -317,43 +317,43 @@ namespace WLMMigrator
 				#region End
 				string completionMsg;
 
-				if (isMigrationCancelled)
+				if (migrationCancel)
 					completionMsg = "Please check Migration Status Report of";
 				else
 					completionMsg = "Please check Migration Status Report of";
 
-				string destName = toDestTB.Text.Trim();
+				string destName = TxtFinalPath.Text.Trim();
 
 				if (chkOLIndxSrc.Checked)
 				{
 					destName = "";
 
-					if (mbxCodeIndex == 15)
+					if (CURRENT_IMPORT_TYPE == 15)
 						completionMsg = completionMsg + "_EMAIL_FROM_" + destName;
-					else if (mbxCodeIndex == 16)
+					else if (CURRENT_IMPORT_TYPE == 16)
 						completionMsg = completionMsg + "_HYHMAIL_FROM_" + destName;
-					else if (mbxCodeIndex == 34)
+					else if (CURRENT_IMPORT_TYPE == 34)
 						completionMsg = completionMsg + "_MBOXFILE_FROM_" + destName;
-					else if (mbxCodeIndex == 35)
+					else if (CURRENT_IMPORT_TYPE == 35)
 						completionMsg = completionMsg + "_MSGSUBDIRFILES_FROM_" + destName;
-					else if (mbxCodeIndex == 36)
+					else if (CURRENT_IMPORT_TYPE == 36)
 						completionMsg = completionMsg + "_EMLFILES_FROM_" + destName;
-					else if (mbxCodeIndex == 37)
+					else if (CURRENT_IMPORT_TYPE == 37)
 						completionMsg = completionMsg + "_MSGFILES_FROM_" + destName;
 				}
 				else
 				{
-					if (mbxCodeIndex == 15)
+					if (CURRENT_IMPORT_TYPE == 15)
 						completionMsg = completionMsg + "_EMAIL_FROM_" + destName;
-					else if (mbxCodeIndex == 16)
+					else if (CURRENT_IMPORT_TYPE == 16)
 						completionMsg = completionMsg + "_HYHMAIL_FROM_" + destName;
-					else if (mbxCodeIndex == 34)
+					else if (CURRENT_IMPORT_TYPE == 34)
 						completionMsg = completionMsg + "_MBOXFILE_FROM_" + destName;
-					else if (mbxCodeIndex == 35)
+					else if (CURRENT_IMPORT_TYPE == 35)
 						completionMsg = completionMsg + "_MSGSUBDIRFILES_FROM_" + destName;
-					else if (mbxCodeIndex == 36)
+					else if (CURRENT_IMPORT_TYPE == 36)
 						completionMsg = completionMsg + "_EMLFILES_FROM_" + destName;
-					else if (mbxCodeIndex == 37)
+					else if (CURRENT_IMPORT_TYPE == 37)
 						completionMsg = completionMsg + "_MSGFILES_FROM_" + destName;
 				}
 
@@ -361,40 +361,40 @@ namespace WLMMigrator
 				{
 					String statusMsg = String.Empty;
 
-					if (mbxCodeIndex == 15)
+					if (CURRENT_IMPORT_TYPE == 15)
 						statusMsg = "\nMIGRATION STATUS REPORT - EMAIL FROM " + destName;
-					else if (mbxCodeIndex == 16)
+					else if (CURRENT_IMPORT_TYPE == 16)
 						statusMsg = "\nMIGRATION STATUS REPORT - HYHMAIL FROM " + destName;
-					else if (mbxCodeIndex == 34)
+					else if (CURRENT_IMPORT_TYPE == 34)
 						statusMsg = "\nMIGRATION STATUS REPORT - MBOXFILE FROM " + destName;
-					else if (mbxCodeIndex == 35)
+					else if (CURRENT_IMPORT_TYPE == 35)
 						statusMsg = "\nMIGRATION STATUS REPORT - MSGSUBDIRFILES FROM " + destName;
-					else if (mbxCodeIndex == 36)
+					else if (CURRENT_IMPORT_TYPE == 36)
 						statusMsg = "\nMIGRATION STATUS REPORT - EMLFILES FROM " + destName;
-					else if (mbxCodeIndex == 37)
+					else if (CURRENT_IMPORT_TYPE == 37)
 						statusMsg = "\nMIGRATION STATUS REPORT - MSGFILES FROM " + destName;
 
-					WriteToReport(statusMsg);
+					WriteMigrationLogFile_Entry(statusMsg);
 
-					if (isMigrationCancelled)
-						WriteToReport("\nMigration stopped.\n");
+					if (migrationCancel)
+						WriteMigrationLogFile_Entry("\nMigration stopped.\n");
 					else
-						WriteToReport("\nMigration completed.\n");
+						WriteMigrationLogFile_Entry("\nMigration completed.\n");
 				}
 				catch
 				{
 				}
 
-				closeSBBtn();
-				TopMostMessageBox.Show(completionMsg, this.AppTitle);
+				ResetWizardButtons();
+				TopMostMessageBox.Show(completionMsg, this.strAppTitle);
 
 				if (isAutoImportService)
 				{
 					completionMsg = "Please restart your Windows-based computer to start the creation of Outlook profiles by AM's Auto Import Service.";
-					DialogResult rs_1 = TopMostMessageBox.Show(completionMsg, this.AppTitle);
+					DialogResult rs_1 = TopMostMessageBox.Show(completionMsg, this.strAppTitle);
 				}
 
-				string reportPath = appDataDir + @"\MigrationReport.txt";
+				string reportPath = strMigrationLogPath + @"\MigrationReport.txt";
 
 				if (File.Exists(reportPath))
 				{
@@ -405,7 +405,7 @@ namespace WLMMigrator
 			catch (Exception ex)
 			{
 				DialogResult rs = MessageBox.Show(ex.Message);
-				closeSBBtn();
+				ResetWizardButtons();
 			}
 		}
 	}

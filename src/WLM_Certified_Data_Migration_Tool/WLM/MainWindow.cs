@@ -19,12 +19,12 @@ namespace WLMMigrator
                 {
                     try
                     {
-                        if (cStopRequested)
+                        if (migrationCancel)
                             break;
 
                         try
                         {
-                            if (cSourceFolderPath.Length == 0)
+                            if (gblSourceDirectory.Length == 0)
                             {
                                 cAt = srcMboxFiles[cFile].ToString().IndexOf(@"\", 3);
                                 if (cAt != -1)
@@ -48,14 +48,14 @@ namespace WLMMigrator
                         if (cAt != -1)
                         {
                             strFile = srcMboxFiles[cFile].ToString().Substring(cAt + 1);
-                            cImportedFolder = srcMboxFiles[cFile].ToString().Substring(0, cAt);
-                            var temp = cImportedFolder;
+                            currentFolderDisplay = srcMboxFiles[cFile].ToString().Substring(0, cAt);
+                            var temp = currentFolderDisplay;
                             if (temp.Length > 40)
                             {
                                 temp = temp.Remove(0, temp.Length - 40);
                                 temp = @"...\" + temp;
                             }
-                            cImportedFolder = temp;
+                            currentFolderDisplay = temp;
                             cAt = strFile.ToString().LastIndexOf('.');
                             if (cAt != -1)
                                 strFile = strFile.ToString().Substring(0, cAt);
@@ -73,7 +73,7 @@ namespace WLMMigrator
                             strRoot = strSubFolder;
                             try
                             {
-                                strRoot = cRootFolder.Text + @"\" + strRoot;
+                                strRoot = TxtFinalPath.Text + @"\" + strRoot;
                                 if (!Directory.Exists(strRoot))
                                 {
                                     var r = Directory.CreateDirectory(strRoot);
@@ -84,7 +84,7 @@ namespace WLMMigrator
                         }
                         else
                         {
-                            strRoot = cRootFolder.Text;
+                            strRoot = TxtFinalPath.Text;
                         }
 
                         if (cLen == 3)
@@ -151,33 +151,33 @@ namespace WLMMigrator
                 }
 
                 string cMessage;
-                if (cStopRequested)
+                if (migrationCancel)
                     cMessage = "Conversion stopped.";
                 else
                     cMessage = "Conversion completed.";
-                cMessage = cMessage + " Output folder: " + cRootFolder.Text.Trim();
+                cMessage = cMessage + " Output folder: " + TxtFinalPath.Text.Trim();
                 try
                 {
-                    string cLogLine = "Output folder: " + cRootFolder.Text.Trim();
-                    WriteLog(cLogLine);
-                    if (cStopRequested)
-                        WriteLog("Conversion stopped by user.");
+                    string cLogLine = "Output folder: " + TxtFinalPath.Text.Trim();
+                    WriteMigrationLogFile_Entry(cLogLine);
+                    if (migrationCancel)
+                        WriteMigrationLogFile_Entry("Conversion stopped by user.");
                     else
-                        WriteLog("Conversion finished.");
+                        WriteMigrationLogFile_Entry("Conversion finished.");
                     cLogLine = null;
                 }
                 catch { }
 
-                string cOutputFolder = cRootFolder.Text;
-                ResetControls();
-                TopMostMessageBox.Show(cMessage, cAppTitle);
-                if (cShowExtraNotice)
+                string cOutputFolder = TxtFinalPath.Text;
+                ResetWizardButtons();
+                TopMostMessageBox.Show(cMessage, strAppTitle);
+                if (bErrorsFound)
                 {
                     cMessage = "Please check the log file for details.";
-                    TopMostMessageBox.Show(cMessage, cAppTitle);
+                    TopMostMessageBox.Show(cMessage, strAppTitle);
                 }
 
-                string cLogFile = cLogDirectory + @"\Log.txt";
+                string cLogFile = strMigrationLogPath + @"\Log.txt";
                 if (File.Exists(cLogFile))
                     Process.Start("explorer.exe", cLogFile);
                 if (Directory.Exists(cOutputFolder))

@@ -23,11 +23,11 @@ namespace WLMMigrator
                 {
                     try
                     {
-                        if (noInput)
+                        if (migrationCancel)
                             break;
                         try
                         {
-                            if (strCompleteIprs.Length == 0)
+                            if (gblSourceDirectory.Length == 0)
                             {
                                 int MyIndex = srcMboxFiles[index].ToString().IndexOf(@"\", 3);
                                 if (MyIndex != -1)
@@ -51,15 +51,15 @@ namespace WLMMigrator
                         {
                             strFileName = srcMboxFiles[index].ToString().Substring(indexSourceFilePath + 1);
 
-                            strBackupSourceDirectory = srcMboxFiles[index].ToString().Substring(0, indexSourceFilePath);
+                            currentFolderDisplay = srcMboxFiles[index].ToString().Substring(0, indexSourceFilePath);
 
-                            string strTemp = strBackupSourceDirectory;
+                            string strTemp = currentFolderDisplay;
                             if (strTemp.Length > 40)
                             {
                                 strTemp = strTemp.Remove(0, strTemp.Length - 40);
                                 strTemp = "\\\\?\\UNC\\" + strTemp;
                             }
-                            strBackupSourceDirectory = strTemp;
+                            currentFolderDisplay = strTemp;
                             int indexFileName = strFileName.ToString().LastIndexOf('.');
                             if (indexFileName != -1)
                                 strFileName = strFileName.ToString().Substring(0, indexFileName);
@@ -75,7 +75,7 @@ namespace WLMMigrator
                             strRootDropDirName = strDropDirName;
                             try
                             {
-                                strRootDropDirName = txtOutputSaveDirectory.Text + @"\" + strRootDropDirName;
+                                strRootDropDirName = TxtFinalPath.Text + @"\" + strRootDropDirName;
                                 if (!System.IO.Directory.Exists(strRootDropDirName))
                                 {
                                     var di = System.IO.Directory.CreateDirectory(strRootDropDirName);
@@ -85,7 +85,7 @@ namespace WLMMigrator
                         }
                         else
                         {
-                            strRootDropDirName = txtOutputSaveDirectory.Text;
+                            strRootDropDirName = TxtFinalPath.Text;
                         }
 
                         if (intSourceDirLength == 3)//Drive treated as Exchange root
@@ -150,39 +150,39 @@ namespace WLMMigrator
                     catch { }
                 }
 
-                string strCompleteMessage = noInput ? EseView.Language.GetString(MyIds.String_1) : EseView.Language.GetString(MyIds.String_2);
+                string strCompleteMessage = migrationCancel ? StringTable.Get(39332) : StringTable.Get(39371);
 
-                strCompleteMessage = strCompleteMessage + " " + this.txtOutputSaveDirectory.Text.Trim();
+                strCompleteMessage = strCompleteMessage + " " + this.TxtFinalPath.Text.Trim();
 
                 try
                 {
-                    string strLogFilePath = EseView.Language.GetString(MyIds.String_1605) + this.txtOutputSaveDirectory.Text.Trim();
+                    string strLogFilePath = StringTable.Get(39507) + this.TxtFinalPath.Text.Trim();
 
-                    WriteLog(strLogFilePath);
+                    WriteMigrationLogFile_Entry(strLogFilePath);
 
-                    if (noInput)
-                        WriteLog(EseView.Language.GetString(MyIds.String_1606));
+                    if (migrationCancel)
+                        WriteMigrationLogFile_Entry(StringTable.Get(39546));
                     else
-                        WriteLog(EseView.Language.GetString(MyIds.String_1607));
+                        WriteMigrationLogFile_Entry(StringTable.Get(39601));
 
                     strLogFilePath = null;
                 }
                 catch { }
 
-                string strOutputDir = this.txtOutputSaveDirectory.Text;
+                string strOutputDir = this.TxtFinalPath.Text;
 
-                HideNoticeForm();
+                ResetWizardButtons();
 
-                DialogResult result = TopMostMessageBox.Show(strCompleteMessage, MYAPPID);
+                DialogResult result = TopMostMessageBox.Show(strCompleteMessage, strAppTitle);
 
 
                 if (blnNoItemsMigrated)
                 {
-                    strCompleteMessage = EseView.Language.GetString(MyIds.String_1665);
-                    DialogResult result1 = TopMostMessageBox.Show(strCompleteMessage, MYAPPID);
+                    strCompleteMessage = StringTable.Get(39686);
+                    DialogResult result1 = TopMostMessageBox.Show(strCompleteMessage, strAppTitle);
                 }
 
-                string strLogMsg = logDirectory + EseView.Language.GetString(MyIds.String_1594);
+                string strLogMsg = strMigrationLogPath + StringTable.Get(1594);
 
                 if (System.IO.File.Exists(strLogMsg))
                 {

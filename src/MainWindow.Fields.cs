@@ -1,0 +1,83 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows.Forms;
+using Aspose.Email.Clients.Exchange;
+using Aspose.Email.Clients.Exchange.WebService;
+using Aspose.Email.Storage.Mbox;
+using Microsoft.Identity.Client;
+
+namespace WLMMigrator
+{
+    public partial class MainWindow : Form
+    {
+        private string strAppTitle = "WLM Migrator";
+        private static readonly string strMigrationPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\WLMMigrator";
+        private string strMigrationLogPath = strMigrationPath + "\\Logs";
+        private int curWizardPage = 1;
+        private int CURRENT_IMPORT_TYPE;
+        private string CURRENT_EXPORT_TYPE = string.Empty;
+        private string StorName = string.Empty;
+        private string strSourceDirectory = string.Empty;
+        private string gblSourceDirectory = string.Empty;
+        private string currentFolderDisplay = string.Empty;
+        private string strOutputPath = string.Empty;
+        private string strOutputFolderPath = string.Empty;
+        private string strOutputBaseFolder = string.Empty;
+        private string ExportLogFolderName = string.Empty;
+        private string MigratorLogFilePath = string.Empty;
+        private string GmailUnTrackedMsgListPath = string.Empty;
+        private string profilePath = string.Empty;
+        private string mboxOutputFileName = string.Empty;
+        private ArrayList srcMboxFiles = new ArrayList();
+        private ArrayList srcFoldersList = new ArrayList();
+        private List<string> mailStoreFilesNameList = new List<string>();
+        private List<string> ListSelectedPath = new List<string>();
+        private Thread destroyThread;
+        private TreeNode lastAddedNode;
+        private MboxrdStorageWriter mboxWriter;
+        private bool migrationCancel;
+        private bool bErrorsFound;
+        private bool folderLoadCancel;
+        private bool mailStoreFile;
+        private bool bCheckSecurityToken;
+        private bool bDownload;
+        private bool bGenerateLogs;
+        private bool bOutlookProfilePrompt;
+        private bool bPstWritten;
+        private bool bTotalAttachmentsSaved;
+        private bool bTraceOpts;
+        private bool blnMailBoxManagerMode;
+        private bool blnNoItemsMigrated;
+        private bool hasProfilePath;
+        private bool isAutoImportService;
+        private bool isEmailArchive;
+        private bool isLogEnabled;
+        private bool? isSrcIndexed;
+        private bool g_gmailArray;
+        private string src_IMAP_IP_Address = string.Empty;
+        private int src_IMAP_IP_Port = 143;
+        private string src_IMAP_IP_Username = string.Empty;
+        private string src_IMAP_IP_Password = string.Empty;
+        private int src_IMAP_IP_Ssl;
+        private Aspose.Email.Clients.Imap.ImapClient srcAsposeClient;
+        private Chilkat.Imap srcChilkatImap;
+        private IEWSClient Client;
+        private ExchangeMailboxInfo c58a81662fa2656258293006cf9e12698;
+        private OAuthNetworkCredential cfbc712e4ca261d868a6679ebc2e86678;
+        private IPublicClientApplication c1f0d444e4d737dad89dd555ce2138282;
+        private string c7e33c49e87e54d2a38597a8c9ac9ef0c = string.Empty;
+        private string c10ddc0cebb88699139b6681ac97a92e9 = string.Empty;
+        private string c3715a2db29abaa645ba8421ad02fecd4 = string.Empty;
+        private TreeNode c4b6cb865f00b863108758e37e8461f61;
+        private List<string> c7d2d04fc02590d12ff0be92061c4c556 = new List<string>();
+        private int c15945101b7e1e4f718ca7c770b087168;
+        private int cf5d110804705c8717926374d77d8f402;
+        private int c308e9b4b3f29a4d5f56376a59eb6f669;
+        private bool c4c905590ff0f22f3d7378d91b50bf82e;
+        private bool c532a75350a13bf25c7f2de09354da315;
+        private bool ce0d6e7e3975d1081c304aa4c29531a0d;
+        private bool c32eed9430ed42b86e451d9bee7ca2fcc;
+    }
+}

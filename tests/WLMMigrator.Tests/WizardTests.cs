@@ -1,0 +1,26 @@
+using System.Windows.Forms;
+using Xunit;
+
+namespace WLMMigrator.Tests
+{
+    public class WizardTests
+    {
+        [Fact]
+        public void NextAndBackMoveThroughThePagesAndAnEmptySourceIsRefused()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                Assert.Equal(1, wizard.Page);
+                wizard.Next();
+                Assert.Equal(2, wizard.Page);
+                wizard.Get<TextBox>("Main_txt_SourceFolder").Text = "";
+                wizard.Next();
+                Assert.Equal(2, wizard.Page);
+                Assert.Contains(StringTable.Get(683), wizard.Messages);
+                wizard.Get<Button>("btn_back").PerformClick();
+                Assert.Equal(1, wizard.Page);
+                Assert.Equal(0, wizard.Get<TabControl>("Main_tabControl").SelectedIndex);
+            }
+        }
+    }
+}
