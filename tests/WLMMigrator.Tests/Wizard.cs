@@ -7,6 +7,8 @@ using System.Threading;
 using System.Windows.Forms;
 using WLMMigrator;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WLMMigrator.Tests
 {
     // Drives the real MainWindow as a user would; closes every message box it raises and keeps its text.
