@@ -9,6 +9,7 @@ namespace WLMMigrator
         public MainWindow()
         {
             InitializeComponent();
+            cd5df8e5f6ca6a36ee39c9a561707340f.Text = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + "\\Microsoft\\Windows Live Mail";
             InitializeSettings();
             ShowWizardPage(curWizardPage);
         }
@@ -635,6 +636,7 @@ namespace WLMMigrator
             this.rdoDefaultStore.Click += new System.EventHandler(this.ca8b3fcd91f347a9a4379c2e9193a9324);
             this.rdoOtherStore.Click += new System.EventHandler(this.ccf4aa122c6d33fa0f8170c0df5416e66);
             this.btnHelp.Click += new System.EventHandler(this.cff3bace7a3a5e6ed96a824e55f624d15);
+            this.tpgLogin.Enter += new System.EventHandler(this.c136de0746130ea1138a53940d8fbea1b);
             this.c44d6acc2d32aa53f8c50c3388027e043.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.c908273289d326322cecbbf0548c93d79);
             this.c44d5fc2a6857d57651394ec38054c620.Click += new System.EventHandler(this.cfaf7ee8b87e7003222cb90a15e9438dc);
             this.btnLogs.Click += new System.EventHandler(this.DownloadLogs);
