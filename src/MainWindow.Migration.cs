@@ -47,7 +47,7 @@ namespace WLMMigrator
             }
             else if (kind == 21)
             {
-                imapFolder = OpenImapFolder(targetFolder, aspose, chilkat, mailbee);
+                imapFolder = OpenImapFolder(outputFolder, aspose, chilkat, mailbee);
                 if (imapFolder == null)
                 {
                     bErrorsFound = true;
@@ -123,7 +123,7 @@ namespace WLMMigrator
         // Creates the server folder (\ turned into the server's / delimiter) through whichever IMAP client is given.
         private string OpenImapFolder(string targetFolder, ImapClient aspose, Chilkat.Imap chilkat, MailBee.ImapMail.Imap mailbee)
         {
-            string imapFolder = targetFolder.Trim('\\').Replace('\\', '/');
+            string imapFolder = targetFolder.Trim('\\').Replace('\\', '/').Replace('\t', ' ');
             if (aspose != null)
             {
                 if (!aspose.ExistFolder(imapFolder))

@@ -21,6 +21,7 @@ listen = 127.0.0.1
 ssl = no
 disable_plaintext_auth = no
 auth_mechanisms = plain login
+auth_failure_delay = 0
 first_valid_uid = 8
 mail_location = maildir:$dir/mail/%u:LAYOUT=fs
 namespace inbox {

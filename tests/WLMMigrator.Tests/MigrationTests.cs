@@ -29,7 +29,8 @@ namespace WLMMigrator.Tests
             if (before != null)
                 before(wizard);
             wizard.Next();
-            Assert.True(wizard.Until(() => wizard.Get<Thread>("destroyThread") != null && !wizard.Get<Thread>("destroyThread").IsAlive, 60));
+            Assert.True(wizard.Until(() => !wizard.Get<System.ComponentModel.BackgroundWorker>("worker_access").IsBusy
+                && (wizard.Get<Thread>("destroyThread") == null || !wizard.Get<Thread>("destroyThread").IsAlive), 60));
             Wizard.Pump(300);
             return wizard;
         }
