@@ -9,6 +9,7 @@ namespace WLMMigrator
         public MainWindow()
         {
             InitializeComponent();
+            c1f0d444e4d737dad89dd555ce2138282 = Microsoft.Identity.Client.PublicClientApplicationBuilder.Create(strAppTitle).Build();
             cd5df8e5f6ca6a36ee39c9a561707340f.Text = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + "\\Microsoft\\Windows Live Mail";
             InitializeSettings();
             ShowWizardPage(curWizardPage);
@@ -361,6 +362,7 @@ namespace WLMMigrator
             this.c4e100b3ffe4fec15bd7d40d8b3d2fc02.Location = new System.Drawing.Point(5, 160);
             this.c4e100b3ffe4fec15bd7d40d8b3d2fc02.Size = new System.Drawing.Size(20, 24);
             this.c4e100b3ffe4fec15bd7d40d8b3d2fc02.Name = "c4e100b3ffe4fec15bd7d40d8b3d2fc02";
+            this.c4e100b3ffe4fec15bd7d40d8b3d2fc02.Checked = true;
             this.lblStorName.Location = new System.Drawing.Point(5, 8);
             this.lblStorName.Size = new System.Drawing.Size(1, 1);
             this.lblStorName.Text = "Stor name";

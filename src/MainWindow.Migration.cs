@@ -33,7 +33,10 @@ namespace WLMMigrator
             }
             else if (kind == 16)
             {
-                string folderPath = folderName;
+                string folderPath = sourceFolder.TrimEnd('\\');
+                if (folderPath.StartsWith(strSourceDirectory + StringTable.Get(957)))
+                    folderPath = folderPath.Substring(strSourceDirectory.Length + 1);
+                folderPath = folderPath.Substring(folderPath.IndexOf('\\') + 1);
                 string lowerName = folderName.ToLower();
                 OpenTargetFolder(kind, StringTable.Get(4082), ref exchangeFolder, folderPath, rootPrefix, true, lowerName.Contains(StringTable.Get(4089)),
                     lowerName.Contains(StringTable.Get(26631)), lowerName.Contains(StringTable.Get(26659)), lowerName.Contains(StringTable.Get(26687)),
