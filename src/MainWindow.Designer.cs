@@ -613,7 +613,7 @@ namespace WLMMigrator
                 "MM-DD-YYYY_Subject_From", "YYYY-MM-DD_From_Subject", "To_Subject_DD-MM-YYYY", "Message number" });
             this.ca3d0393c6c7fa6638fe2696fcaf19de5.Items.AddRange(new object[] { "English", "French", "German", "Spanish", "Swedish", "Norwegian", "Italian", "Finnish" });
             this.c532b048dba7182c120aa8e7a59dcfa7b.Items.Add("Default profile");
-            this.c44d6acc2d32aa53f8c50c3388027e043.AllowUserToAddRows = false;
+            this.c44d6acc2d32aa53f8c50c3388027e043.AllowUserToAddRows = true;
             this.c44d6acc2d32aa53f8c50c3388027e043.Columns.Add("Valid", "Valid");
             this.c44d6acc2d32aa53f8c50c3388027e043.Columns.Add("Item", "Item");
             this.c44d6acc2d32aa53f8c50c3388027e043.Columns.Add("Action", "...");

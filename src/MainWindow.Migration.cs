@@ -61,6 +61,8 @@ namespace WLMMigrator
             else
             {
                 Directory.CreateDirectory(outputFolder);
+                if (kind == 22)
+                    CalvaRaOPIM_WLMMigrator.RGE.WriteOPIM(outputFolder, CalvaRaOPIM.OPIMType.Directory);
             }
             strOutputPath = targetFolder;
             for (int i = 0; i < files.Length; i++)

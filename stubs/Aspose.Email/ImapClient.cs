@@ -47,19 +47,7 @@ namespace Aspose.Email.Clients.Imap
         public void CreateFolder(string folderName)
         {
             Open();
-            IMailFolder folder = imap.GetFolder(imap.PersonalNamespaces[0]);
-            foreach (string name in folderName.Split(folder.DirectorySeparator))
-            {
-                IMailFolder child = null;
-                try
-                {
-                    child = folder.GetSubfolder(name);
-                }
-                catch (FolderNotFoundException)
-                {
-                }
-                folder = child != null && child.Exists ? child : folder.Create(name, true);
-            }
+            MailKitFolders.Create(imap, folderName);
         }
 
         public void DeleteFolder(string folderName)

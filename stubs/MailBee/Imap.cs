@@ -58,19 +58,7 @@ namespace MailBee.ImapMail
         // Creates the folder, and any missing folder above it.
         public bool CreateFolder(string folderName)
         {
-            IMailFolder folder = imap.GetFolder(imap.PersonalNamespaces[0]);
-            foreach (string name in folderName.Split(folder.DirectorySeparator))
-            {
-                IMailFolder child = null;
-                try
-                {
-                    child = folder.GetSubfolder(name);
-                }
-                catch (FolderNotFoundException)
-                {
-                }
-                folder = child != null && child.Exists ? child : folder.Create(name, true);
-            }
+            MailKitFolders.Create(imap, folderName);
             Log.WriteLine("Created folder " + folderName);
             return true;
         }
