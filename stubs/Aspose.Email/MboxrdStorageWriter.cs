@@ -13,19 +13,27 @@ namespace Aspose.Email.Storage.Mbox
     public class MboxrdStorageWriter : IDisposable
     {
         private static readonly byte[] FromPrefix = Encoding.ASCII.GetBytes("From ");
+        private readonly string fileName;
+        private readonly bool append;
         private Stream output;
+        private bool disposed;
 
-        // Creates the mbox file, or adds to the end of an existing one when append is true.
+        // The mbox file is created (or, when append is true, added to) with the first message written.
         public MboxrdStorageWriter(string fileName, bool append)
         {
-            output = new FileStream(fileName, append ? FileMode.Append : FileMode.Create, FileAccess.Write);
+            this.fileName = fileName;
+            this.append = append;
         }
 
         public void WriteMessage(MailMessage message)
         {
-            if (output == null)
+            if (disposed)
             {
                 throw new ObjectDisposedException(nameof(MboxrdStorageWriter));
+            }
+            if (output == null)
+            {
+                output = new FileStream(fileName, append ? FileMode.Append : FileMode.Create, FileAccess.Write);
             }
 
             byte[] data;
@@ -60,6 +68,7 @@ namespace Aspose.Email.Storage.Mbox
 
         public void Dispose()
         {
+            disposed = true;
             if (output != null)
             {
                 output.Dispose();
