@@ -5,29 +5,23 @@ namespace Chilkat
 {
     public class Zip
     {
-        public string LastErrorText { get; private set; } = string.Empty;
-
         public bool UnlockComponent(string unlockCode)
         {
-            LastErrorText = Licence.Refusal("Zip.UnlockComponent");
             return false;
         }
 
         public bool NewZip(string zipPath)
         {
-            LastErrorText = Licence.Refusal("Zip.NewZip");
             return false;
         }
 
         public bool AppendFiles(string filePattern, bool recurse)
         {
-            LastErrorText = Licence.Refusal("Zip.AppendFiles");
             return false;
         }
 
         public bool WriteZipAndClose()
         {
-            LastErrorText = Licence.Refusal("Zip.WriteZipAndClose");
             return false;
         }
     }

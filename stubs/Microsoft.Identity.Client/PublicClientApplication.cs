@@ -91,13 +91,10 @@ namespace Microsoft.Identity.Client
 
     public class MsalUiRequiredException : Exception
     {
-        public MsalUiRequiredException(string errorCode, string errorMessage)
+        public MsalUiRequiredException(string errorMessage)
             : base(errorMessage)
         {
-            ErrorCode = errorCode;
         }
-
-        public string ErrorCode { get; }
     }
 
     internal class Account : IAccount
@@ -135,11 +132,11 @@ namespace Microsoft.Identity.Client
         {
             if (account == null)
             {
-                throw new MsalUiRequiredException("user_null", "No account was passed to AcquireTokenSilent: the user must sign in.");
+                throw new MsalUiRequiredException("No account was passed to AcquireTokenSilent: the user must sign in.");
             }
             if (account.Username != signedIn.Username)
             {
-                throw new MsalUiRequiredException("no_tokens_found", account.Username + " is not signed in on this machine.");
+                throw new MsalUiRequiredException(account.Username + " is not signed in on this machine.");
             }
             string key = string.Join(" ", scopes);
             lock (tokens)
