@@ -7,7 +7,5 @@ packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //'
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 export MONO_IOMAP=all
 export PATH="$PWD/stubs/bin:$PATH"
-tests/dovecot.sh start
-trap 'tests/dovecot.sh stop' EXIT
 xvfb-run -a mono "$runner" tests/WLMMigrator.Tests/bin/Debug/net48/WLMMigrator.Tests.dll -noshadow -xml TestResults.xml
 python3 -c "import xml.etree.ElementTree as E; a=E.parse('TestResults.xml').getroot().find('assembly'); print(int(a.get('passed')), 'passed,', int(a.get('failed')), 'failed')"

@@ -21,7 +21,7 @@ namespace WLMMigrator
                 string[] arrSubDirs =
                     Directory.GetDirectories(
                         strRootDirectory,
-                        StringTable.Get(30441),
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30441),
                         SearchOption.TopDirectoryOnly);
 
                 for (int i = 0; i < arrSubDirs.Length; i++)
@@ -35,7 +35,7 @@ namespace WLMMigrator
                     try
                     {
                         if (strDir.IndexOf(
-                                StringTable.Get(30448),
+                                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30448),
                                 0) == -1)
                         {
                             string strFolderDisplayName = string.Empty;
@@ -52,7 +52,7 @@ namespace WLMMigrator
                                 string[] arrDataFiles =
                                     Directory.GetFiles(
                                         strDir,
-                                        StringTable.Get(30465),
+                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30465),
                                         SearchOption.TopDirectoryOnly);
                                 if (arrDataFiles.Length != 0)
                                 {
@@ -62,18 +62,18 @@ namespace WLMMigrator
                                     {
                                         string strDataString = dataItem;
                                         int startPos = strDataString.IndexOf(
-                                            StringTable.Get(30488),
+                                            A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30488),
                                             0);
                                         if (startPos != -1)
                                         {
                                             int endPos = strDataString.IndexOf(
-                                                StringTable.Get(30537),
+                                                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30537),
                                                 startPos);
                                             if (endPos != -1)
                                             {
                                                 strDataString = strDataString.Substring(startPos, endPos - startPos);
                                                 strDataString = strDataString.Replace(
-                                                    StringTable.Get(30580),
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30580),
                                                     "");
                                                 strItemDisplayName = strDataString;
                                             }
@@ -90,7 +90,7 @@ namespace WLMMigrator
                             {
                                 string[] arrdirs =
                                     Directory.GetFiles(strDir,
-                                        StringTable.Get(30441),
+                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30441),
                                         SearchOption.AllDirectories);
                                 if (arrdirs.Length != 0)
                                 {
@@ -105,11 +105,11 @@ namespace WLMMigrator
 
                                         curdir = arrdirs[j];
                                         if (curdir.ToLower()
-                                                .EndsWith(StringTable.Get(30641)) ||
+                                                .EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30641)) ||
                                             curdir.ToLower()
-                                                .EndsWith(StringTable.Get(30650)) ||
+                                                .EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30650)) ||
                                             curdir.ToLower()
-                                                .EndsWith(StringTable.Get(30661)))
+                                                .EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30661)))
                                         {
                                             foldderexists = true;
                                             break;
@@ -120,12 +120,12 @@ namespace WLMMigrator
                                     if (foldderexists)
                                     {
                                         if (!curdir.ToLower()
-                                                .EndsWith(StringTable.Get(30661)))
+                                                .EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30661)))
                                         {
                                             arrdirs =
                                                 Directory.GetFiles(
                                                     strDir,
-                                                    StringTable.Get(30668),
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30668),
                                                     SearchOption.TopDirectoryOnly);
                                             string displayName = string.Empty;
                                             if (strItemDisplayName.Length > 0)
@@ -136,69 +136,69 @@ namespace WLMMigrator
                                             {
                                                 displayName =
                                                     strFolderDisplayName +
-                                                    StringTable.Get(952) +
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(952) +
                                                     arrdirs.Length +
-                                                    StringTable.Get(15953);
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(15953);
                                             }
 
                                             int itemType = 6;
                                             if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                    StringTable.Get(4089)) ||
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4089)) ||
                                                 strFolderDisplayName.ToLower().Trim().Contains(
-                                                    StringTable.Get(30681)) ||
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30681)) ||
                                                 strFolderDisplayName.ToLower().Trim().Contains(
-                                                    StringTable.Get(30700)) ||
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30700)) ||
                                                 strFolderDisplayName.ToLower().Trim().Contains(
-                                                    StringTable.Get(30739)) ||
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30739)) ||
                                                 strFolderDisplayName.ToLower().Trim().Contains(
-                                                    StringTable.Get(30780)) ||
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30780)) ||
                                                 strFolderDisplayName.ToLower().Trim().Contains(
-                                                    StringTable.Get(30799)) ||
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30799)) ||
                                                 strFolderDisplayName.ToLower().Trim().Contains(
-                                                    StringTable.Get(30818)))
+                                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30818)))
                                             {
                                                 itemType = 3;
                                             }
                                             else
                                             {
                                                 if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                        StringTable.Get(26631)) ||
+                                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26631)) ||
                                                     strFolderDisplayName.ToLower().Trim().Contains(
-                                                        StringTable.Get(30835)) ||
+                                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30835)) ||
                                                     strFolderDisplayName.ToLower().EndsWith(
-                                                        StringTable.Get(30856)))
+                                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30856)))
                                                 {
                                                     itemType = 2;
                                                 }
                                                 else if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                             StringTable.Get(26557)))
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26557)))
                                                 {
                                                     itemType = 4;
                                                 }
                                                 else if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                             StringTable.Get(26597)))
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26597)))
                                                 {
                                                     itemType = 5;
                                                 }
                                                 else if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                             StringTable.Get(22582)))
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22582)))
                                                 {
                                                     itemType = 8;
                                                 }
                                                 else if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                             StringTable.Get(26610)) ||
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26610)) ||
                                                          strFolderDisplayName.ToLower().Trim().Contains(
-                                                             StringTable.Get(26698)))
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26698)))
                                                 {
                                                     itemType = 17;
                                                 }
                                                 else if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                             StringTable.Get(26687)))
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26687)))
                                                 {
                                                     itemType = 13;
                                                 }
                                                 else if (strFolderDisplayName.ToLower().Trim().Contains(
-                                                             StringTable.Get(26659)))
+                                                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26659)))
                                                 {
                                                     itemType = 18;
                                                 }
@@ -233,7 +233,7 @@ namespace WLMMigrator
                                             childTreeNode = this.lastAddedNode;
                                             childTreeNode.Tag =
                                                 strDir +
-                                                StringTable.Get(957);
+                                                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957);
                                         }
 
                                         c18de7f4eef9d40ef2192108ddd240190(strDir, childTreeNode);
@@ -399,7 +399,7 @@ namespace WLMMigrator
                         int pos =
                             itemPath
                                 .IndexOf(
-                                    StringTable.Get(952), 0);
+                                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(952), 0);
                         if (pos != -1)
                         {
                             itemPath =
@@ -408,11 +408,11 @@ namespace WLMMigrator
                             itemPath =
                                 itemPath
                                     .Replace(
-                                        StringTable.Get(30877), "");
+                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30877), "");
                             itemPath =
                                 itemPath
                                     .Replace(
-                                        StringTable.Get(15953), "");
+                                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(15953), "");
                         }
                     }
                     catch
@@ -422,7 +422,7 @@ namespace WLMMigrator
                     this.c7d2d04fc02590d12ff0be92061c4c556.Add(
                         itemPath);
                     if (
-                        StringTable.Get(4082) !=
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4082) !=
                         itemPath)
                     {
                         allInvalid = false;
@@ -436,7 +436,7 @@ namespace WLMMigrator
             if (allInvalid)
             {
                 string message =
-                    StringTable.Get(30880);
+                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30880);
                 MessageBoxButtons buttons
                     =
                     MessageBoxButtons.OK;
@@ -469,7 +469,7 @@ namespace WLMMigrator
             this.c53795f66712f8fcfa2fe626918eb5380.Visible = false;
             this.c53795f66712f8fcfa2fe626918eb5380.Text = string.Empty;
             this.CURRENT_EXPORT_TYPE =
-                StringTable.Get(3534);
+                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3534);
             this.c532b048dba7182c120aa8e7a59dcfa7b.Enabled = false;
             this.c532b048dba7182c120aa8e7a59dcfa7b.Visible = false;
             this.c7d111c2827716ce8e5d885458b47c1a6.Visible = false;
@@ -498,7 +498,7 @@ namespace WLMMigrator
             this.cc5698b7e3a04e17fb6acfeb159df2afa.Enabled = true;
             this.cc784c61e2176b43144f25a52ceec396d.Enabled = true;
             this.c3c7d994d67a84cbf165507ce28ff2a07.Text =
-                StringTable.Get(666);
+                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
         }
 
         private void c253158ebf5d65816378d0dab0afdab65(object sender, EventArgs e)
@@ -507,10 +507,10 @@ namespace WLMMigrator
                 this.tabControl1.SelectedTab.Text
                     .Trim();
             if (selectedTabText ==
-                StringTable.Get(620))
+                A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(620))
             {
                 this.c3c7d994d67a84cbf165507ce28ff2a07.Text =
-                    StringTable.Get(649);
+                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(649);
                 if ((32 == this.CURRENT_IMPORT_TYPE ||
                         31 == this.CURRENT_IMPORT_TYPE)
                     || 33 ==
@@ -520,7 +520,7 @@ namespace WLMMigrator
                             .Checked)
                     {
                         this.c3c7d994d67a84cbf165507ce28ff2a07.Text =
-                            StringTable.Get(666);
+                            A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
                     }
                 }
             }
@@ -531,11 +531,11 @@ namespace WLMMigrator
             if (true == this.cf4ceec9eaef128b1fcd44c3f9436b59a.Checked)
                 this.c3c7d994d67a84cbf165507ce28ff2a07
                         .Text =
-                    StringTable.Get(666);
+                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
             else
                 this.c3c7d994d67a84cbf165507ce28ff2a07
                         .Text =
-                    StringTable.Get(605);
+                    A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(605);
         }
         private void cb3c14b1a819eb1404bc4c40357a099dd( object sender, EventArgs e)
         {
@@ -587,11 +587,11 @@ namespace WLMMigrator
                         .SelectedPath = string.Empty;
                     timeStamp =
                         DateTime.Now.ToString(
-                            StringTable.Get(22593));
+                            A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22593));
                     string fileName
                         =
                         this.StorName
-                        + StringTable.Get(3531)
+                        + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3531)
                         +
                         timeStamp;
                     this.BrowseDestinationDialog
@@ -602,27 +602,27 @@ namespace WLMMigrator
                             System.Environment.SpecialFolder.Desktop);
                     outputPath =
                         outputPath
-                        + StringTable.Get(957)
+                        + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957)
                         + this.StorName
-                        + StringTable.Get(3531)
+                        + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3531)
                         +
                         timeStamp;
                     this.TxtFinalPath
                             .Text =
                         outputPath;
                     this.CURRENT_EXPORT_TYPE =
-                        StringTable.Get(3624);
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3624);
                 }
                 else
                 {
                     this.CURRENT_EXPORT_TYPE =
-                        StringTable.Get(3624);
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3624);
                     timeStamp =
                         DateTime.Now.ToString(
-                            StringTable.Get(22593));
+                            A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22593));
                     string fileName =
                         this.StorName
-                        + StringTable.Get(3531)
+                        + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3531)
                         +
                         timeStamp;
                     this.BrowseDestinationDialog
@@ -636,9 +636,9 @@ namespace WLMMigrator
                             .Text =
                         this.TxtFinalPath
                             .Text +
-                        StringTable.Get(957) +
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957) +
                         fileName +
-                        StringTable.Get(13904);
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(13904);
                 }
             }
         }
@@ -735,20 +735,20 @@ namespace WLMMigrator
             {
                 Process process = Process.Start(
                     new ProcessStartInfo(
-                        StringTable.Get(31174)));
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31174)));
             }
             else if (this.CURRENT_IMPORT_TYPE == 15 ||
                      this.CURRENT_IMPORT_TYPE == 34)
             {
                 Process.Start(
                     new ProcessStartInfo(
-                        StringTable.Get(31295)));
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31295)));
             }
             else
             {
                 Process.Start(
                     new ProcessStartInfo(
-                        StringTable.Get(31394)));
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31394)));
             }
         }
 

@@ -49,7 +49,7 @@ namespace WLMMigrator
                     System.IO.Directory.CreateDirectory(strDestDirectory);
                     CalvaRaOPIM_WLMMigrator.RGE.WriteOPIM(strDestDirectory, OPIMType.Directory);
                 }
-                strLogFileName = strDestDirectory + "\\" + StringTable.Get(53809);
+                strLogFileName = strDestDirectory + "\\" + EncodedStrings.Get(53809);
                 if (!File.Exists(strLogFileName))
                 {
                     fs = new FileStream(strDestDirectory + "\\.info", FileMode.Create, FileAccess.Write);
@@ -58,7 +58,7 @@ namespace WLMMigrator
                     CalvaRaOPIM_WLMMigrator.RGE.WriteOPIM(strDestDirectory + "\\.info", OPIMType.Info);
                     fs = null;
                 }
-                strLogFileName = strDestDirectory + "\\" + StringTable.Get(37260);
+                strLogFileName = strDestDirectory + "\\" + EncodedStrings.Get(37260);
                 if (!File.Exists(strLogFileName))
                 {
                     fs1 = new FileStream(strDestDirectory + "\\pkginfo", FileMode.Create, FileAccess.Write);
@@ -215,7 +215,7 @@ namespace WLMMigrator
                         if (bSuccess == true)
                         {
                             bool recurse = true;
-                            string dirToZip = TxtFinalPath.Text + StringTable.Get(53850);
+                            string dirToZip = TxtFinalPath.Text + EncodedStrings.Get(53850);
                             bSuccess = zip.AppendFiles(dirToZip, recurse);
                             if (bSuccess == true)
                             {
@@ -243,10 +243,10 @@ namespace WLMMigrator
                 }
 
                 if (migrationCancel)
-                    strTemp = StringTable.Get(39332);
+                    strTemp = EncodedStrings.Get(39332);
                 else
-                    strTemp = StringTable.Get(39371);
-                strTemp = strTemp + StringTable.Get(39440) + TxtFinalPath.Text.Trim();
+                    strTemp = EncodedStrings.Get(39371);
+                strTemp = strTemp + EncodedStrings.Get(39440) + TxtFinalPath.Text.Trim();
                 string strInnerFolder = string.Empty;
                 if (bFileCreated == true)
                 {
@@ -265,12 +265,12 @@ namespace WLMMigrator
                 {
 
                     ////save folder location to INI file
-                    string strINIEntry = StringTable.Get(39507) + strInnerFolder;
+                    string strINIEntry = EncodedStrings.Get(39507) + strInnerFolder;
                     WriteMigrationLogFile_Entry(strINIEntry);
                     if (migrationCancel)
-                        WriteMigrationLogFile_Entry(StringTable.Get(39546));
+                        WriteMigrationLogFile_Entry(EncodedStrings.Get(39546));
                     else
-                        WriteMigrationLogFile_Entry(StringTable.Get(39601));
+                        WriteMigrationLogFile_Entry(EncodedStrings.Get(39601));
 
                 }
                 catch { }
@@ -279,16 +279,16 @@ namespace WLMMigrator
 
                 if (bErrorsFound == true)
                 {
-                    strTemp = StringTable.Get(39686);
+                    strTemp = EncodedStrings.Get(39686);
                     TopMostMessageBox.Show(strTemp, strAppTitle);
                 }
                 string strErrorLogFile = strMigrationLogPath + @"\ErrorLog.txt";
                 if (File.Exists(strErrorLogFile))
                 {
-                    System.Diagnostics.Process.Start(StringTable.Get(39924), strErrorLogFile);
+                    System.Diagnostics.Process.Start(EncodedStrings.Get(39924), strErrorLogFile);
                 }
                 if (System.IO.Directory.Exists(strInnerFolder))
-                    System.Diagnostics.Process.Start(StringTable.Get(39924), strInnerFolder);
+                    System.Diagnostics.Process.Start(EncodedStrings.Get(39924), strInnerFolder);
             }
             catch (Exception eerr)
             {

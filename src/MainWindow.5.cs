@@ -27,7 +27,7 @@ namespace WLMMigrator
                         {
                             if (this.gblSourceDirectory.Length == 0)
                             {
-                                int index = this.srcMboxFiles[i].ToString().IndexOf(StringTable.Get(957), 3);
+                                int index = this.srcMboxFiles[i].ToString().IndexOf(StringResources.Get(957), 3);
                                 if (index != -1)
                                 {
                                     string sourceRoot = this.srcMboxFiles[i].ToString().Substring(0, index);
@@ -54,7 +54,7 @@ namespace WLMMigrator
                             if(text2.Length > 40)
                             {
                                 text2 = text2.Remove(0, text2.Length - 40);
-                                text2 = StringTable.Get(4082) + text2;
+                                text2 = StringResources.Get(4082) + text2;
                             }
                             this.currentFolderDisplay = text2;
                             num = text.ToString().LastIndexOf('.');
@@ -72,7 +72,7 @@ namespace WLMMigrator
                             text3 = text4;
                             try
                             {
-                                text3 = this.TxtFinalPath.Text + StringTable.Get(54167) + text3;
+                                text3 = this.TxtFinalPath.Text + StringResources.Get(54167) + text3;
                                 if (!Directory.Exists(text3))
                                 {
                                     DirectoryInfo directoryInfo = Directory.CreateDirectory(text3);
@@ -102,14 +102,14 @@ namespace WLMMigrator
                                     if (num != -1)
                                     {
                                         string text6 = text5.Substring(0, num);
-                                        if (!Directory.Exists(text3 + StringTable.Get(957) + text6))
+                                        if (!Directory.Exists(text3 + StringResources.Get(957) + text6))
                                         {
-                                            text3 = text3 + StringTable.Get(957) + text6;
+                                            text3 = text3 + StringResources.Get(957) + text6;
                                             DirectoryInfo directoryInfo = Directory.CreateDirectory(text3);
                                         }
                                         else
                                         {
-                                            text3 = text3 + StringTable.Get(957) + text6;
+                                            text3 = text3 + StringResources.Get(957) + text6;
                                         }
                                         text5 = text5.Remove(0, num + 1);
                                     }
@@ -150,49 +150,49 @@ namespace WLMMigrator
                 try
                 {
                     DateTime now = DateTime.Now;
-                    string timeStamp = now.ToString(StringTable.Get(1623));
+                    string timeStamp = now.ToString(StringResources.Get(1623));
                     string filename = string.Concat(new string[]
                     {
-                        StringTable.Get(54232),
+                        StringResources.Get(54232),
                         timeStamp,
-                        StringTable.Get(54281)
+                        StringResources.Get(54281)
                     });
-                    string text8 = this.TxtFinalPath.Text.ToString() + StringTable.Get(957) + filename;
+                    string text8 = this.TxtFinalPath.Text.ToString() + StringResources.Get(957) + filename;
                     this.GenerateReport(this.TxtFinalPath.Text.ToString(), text8);
                 }
                 catch { }
                 try
                 {
-                    string text9 = this.TxtFinalPath.Text.ToString() + StringTable.Get(957) + StringTable.Get(54290);
+                    string text9 = this.TxtFinalPath.Text.ToString() + StringResources.Get(957) + StringResources.Get(54290);
                     this.ReleaseTempFiles(-2);
                     Directory.Delete(text9, true);
                 }catch { }
                 string message;
                 if (this.migrationCancel)
                 {
-                    message = StringTable.Get(39332);
+                    message = StringResources.Get(39332);
                 }
                 else
                 {
-                    message = StringTable.Get(39371);
+                    message = StringResources.Get(39371);
                 }
                 message = string.Concat(new string[]
                 {
                     message,
-                    StringTable.Get(39440),
+                    StringResources.Get(39440),
                     this.TxtFinalPath.Text.Trim()
                 });
                 try
                 {
-                    string text10 = StringTable.Get(39507) + this.TxtFinalPath.Text.Trim();
+                    string text10 = StringResources.Get(39507) + this.TxtFinalPath.Text.Trim();
                     this.WriteMigrationLogFile_Entry(text10);
                     if (this.migrationCancel)
                     {
-                        this.WriteMigrationLogFile_Entry(StringTable.Get(39546));
+                        this.WriteMigrationLogFile_Entry(StringResources.Get(39546));
                     }
                     else
                     {
-                        this.WriteMigrationLogFile_Entry(StringTable.Get(39601));
+                        this.WriteMigrationLogFile_Entry(StringResources.Get(39601));
                     }
                 }
                 catch { }
@@ -201,19 +201,19 @@ namespace WLMMigrator
                 TopMostMessageBox.Show(message, this.strAppTitle);
                 if (this.bErrorsFound)
                 {
-                    message = StringTable.Get(39686);
+                    message = StringResources.Get(39686);
                     TopMostMessageBox.Show(message, this.strAppTitle);
                 }
-                string logFile = this.strMigrationLogPath + StringTable.Get(1594);
+                string logFile = this.strMigrationLogPath + StringResources.Get(1594);
                 if (File.Exists(logFile))
                 {
-                    using (Process process = Process.Start(StringTable.Get(39924), logFile))
+                    using (Process process = Process.Start(StringResources.Get(39924), logFile))
                     {
                     }
                 }
                 if (Directory.Exists(outputDirectory))
                 {
-                    using (Process process = Process.Start(StringTable.Get(39924), outputDirectory))
+                    using (Process process = Process.Start(StringResources.Get(39924), outputDirectory))
                     {
                     }
                 }

@@ -605,9 +605,12 @@ namespace WLMMigrator
             this.combodestination.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.c9d97d0ada1e391a830d93859ecbefe67.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.ca3d0393c6c7fa6638fe2696fcaf19de5.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            foreach (int id in new int[] { 1855, 1890, 1925, 1960, 1997, 2032, 2069, 2106, 2141, 2176, 2211, 2246, 2309, 2344, 2383, 2418, 2457, 2496, 2533, 2568,
-                2603, 2640, 2675, 2710, 2761, 2802, 2845, 2896, 2983, 3042, 3113, 3164, 3213, 3272, 3345, 3388, 3435, 3494 })
-                this.combodestination.Items.Add(StringTable.Get(id));
+            // One item per CURRENT_IMPORT_TYPE (the item's index), named by what that type writes.
+            string[] typeOutputs = { "MSG", "MSG", "EML", "EML", "MBOX", "EML", "EML", "MSG", "MSG", "EML", "EML", "EML", "MBOX", "EML", "EML", "IMAP",
+                "Exchange", "EML", "EML", "EML", "EML", "IMAP", "MSG archive", "MSG", "MBOX", "MSG", "EML", "EML", "EML", "EML", "IMAP", "IMAP", "IMAP",
+                "IMAP", "IMAP", "IMAP", "IMAP", "IMAP" };
+            for (int type = 0; type < typeOutputs.Length; type++)
+                this.combodestination.Items.Add("Type " + type + ": " + typeOutputs[type]);
             this.c9d97d0ada1e391a830d93859ecbefe67.Items.AddRange(new object[] { "Source file name", "Subject_DD-MM-YYYY", "From_Subject_YYYY-MM-DD",
                 "From_Subject_DD-MM-YYYY", "DD-MM-YYYY_From_Subject", "YYYY-MM-DD HH_MM_SS_From_Subject", "YYYY-MM-DD-HHMM", "From_YYYY-MM-DD-HHMM",
                 "MM-DD-YYYY_Subject_From", "YYYY-MM-DD_From_Subject", "To_Subject_DD-MM-YYYY", "Message number" });

@@ -19,9 +19,9 @@ namespace WLMMigrator
             int written = 0;
             string folderName = sourceFolder.TrimEnd('\\', '/');
             folderName = folderName.Substring(folderName.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
-            string[] files = Directory.GetFiles(sourceFolder, StringTable.Get(30668), SearchOption.TopDirectoryOnly);
+            string[] files = Directory.GetFiles(sourceFolder, "*.eml", SearchOption.TopDirectoryOnly);
             Array.Sort(files, StringComparer.OrdinalIgnoreCase);
-            string outputFolder = targetFolder + StringTable.Get(957) + folderName;
+            string outputFolder = targetFolder + "\\" + folderName;
             ExchangeFolderInfo exchangeFolder = null;
             string imapFolder = targetFolder;
             if (kind == 4 || kind == 12)
@@ -34,13 +34,13 @@ namespace WLMMigrator
             else if (kind == 16)
             {
                 string folderPath = sourceFolder.TrimEnd('\\');
-                if (folderPath.StartsWith(strSourceDirectory + StringTable.Get(957)))
+                if (folderPath.StartsWith(strSourceDirectory + "\\"))
                     folderPath = folderPath.Substring(strSourceDirectory.Length + 1);
                 folderPath = folderPath.Substring(folderPath.IndexOf('\\') + 1);
                 string lowerName = folderName.ToLower();
-                OpenTargetFolder(kind, StringTable.Get(4082), ref exchangeFolder, folderPath, rootPrefix, true, lowerName.Contains(StringTable.Get(4089)),
-                    lowerName.Contains(StringTable.Get(26631)), lowerName.Contains(StringTable.Get(26659)), lowerName.Contains(StringTable.Get(26687)),
-                    lowerName.Contains(StringTable.Get(29640)));
+                OpenTargetFolder(kind, string.Empty, ref exchangeFolder, folderPath, rootPrefix, true, lowerName.Contains("contacts"),
+                    lowerName.Contains("calendar"), lowerName.Contains("tasks"), lowerName.Contains("notes"),
+                    lowerName.Contains("journal"));
                 if (exchangeFolder == null)
                 {
                     bErrorsFound = true;
@@ -92,8 +92,8 @@ namespace WLMMigrator
                         AppendImapMessage(imapFolder, files[i], mailMessage, aspose, chilkat, mailbee);
                     else if (message != null)
                     {
-                        string uniqueName = UniqueFileName(outputFolder, fileName, StringTable.Get(13904));
-                        message.Save(outputFolder + StringTable.Get(957) + uniqueName + StringTable.Get(13904));
+                        string uniqueName = UniqueFileName(outputFolder, fileName, ".msg");
+                        message.Save(outputFolder + "\\" + uniqueName + ".msg");
                         if (kind == 1 && message.Attachments.Count > 0)
                         {
                             MergeOlookRTFBody(message, uniqueName, folderName);
@@ -103,7 +103,7 @@ namespace WLMMigrator
                     else
                     {
                         string uniqueName = UniqueFileName(outputFolder, fileName, ".eml");
-                        mailMessage.Save(outputFolder + StringTable.Get(957) + uniqueName + ".eml");
+                        mailMessage.Save(outputFolder + "\\" + uniqueName + ".eml");
                     }
                     written++;
                 }
@@ -160,8 +160,8 @@ namespace WLMMigrator
         private string UniqueFileName(string folder, string fileName, string extension)
         {
             string uniqueName = fileName;
-            for (int n = 1; File.Exists(folder + StringTable.Get(957) + uniqueName + extension); n++)
-                uniqueName = fileName + StringTable.Get(3531) + n;
+            for (int n = 1; File.Exists(folder + "\\" + uniqueName + extension); n++)
+                uniqueName = fileName + "_" + n;
             return uniqueName;
         }
 

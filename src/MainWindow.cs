@@ -18,8 +18,8 @@ namespace WLMMigrator
             {
                 if (Main_txt_SourceFolder.Text.Length == 0)
                 {
-                    Main_tabControl.SelectedTab.Text = StringTable.Get(547);
-                    string message = StringTable.Get(683);
+                    Main_tabControl.SelectedTab.Text = Strings.Messages(547);
+                    string message = Strings.Messages(683);
                     MessageBoxButtons buttons = MessageBoxButtons.OK;
                     DialogResult result = MessageBox.Show(message, strAppTitle, buttons, MessageBoxIcon.Exclamation);
                     return;
@@ -33,7 +33,7 @@ namespace WLMMigrator
 
                 if (mysl.Count == 0)
                 {
-                    string strmsg = StringTable.Get(784);
+                    string strmsg = Strings.Messages(784);
                     MessageBoxButtons msgbuttons = MessageBoxButtons.OK;
                     DialogResult msgres = MessageBox.Show(strmsg, strAppTitle, msgbuttons, MessageBoxIcon.Exclamation);
                     return;
@@ -151,11 +151,11 @@ namespace WLMMigrator
             {
                 try
                 {
-                    if (btn_Next.Text == StringTable.Get(960))
+                    if (btn_Next.Text == Strings.Messages(960))
                     {
                         if (destroyThread != null)
                             destroyThread.Suspend();
-                        string strmsg = StringTable.Get(969);
+                        string strmsg = Strings.Messages(969);
                         MessageBoxButtons msgbuttons = MessageBoxButtons.YesNo;
                         DialogResult msgres = MessageBox.Show(strmsg, strAppTitle, msgbuttons, MessageBoxIcon.Question);
                         if (msgres == DialogResult.Yes)
@@ -172,19 +172,19 @@ namespace WLMMigrator
                         mboxProgressBar.Maximum = srcMboxFiles.Count;
                         if (srcMboxFiles.Count == 0)
                         {
-                            string datacaption = StringTable.Get(1032);
+                            string datacaption = Strings.Messages(1032);
                             MessageBoxButtons datamsgbuttons = MessageBoxButtons.OK;
                             DialogResult datamsgres = MessageBox.Show(datacaption, strAppTitle, datamsgbuttons, MessageBoxIcon.Exclamation);
                             return;
                         }
-                        ExportLogFolderName = StringTable.Get(1095);
+                        ExportLogFolderName = Strings.Messages(1095);
                         if (chk_ApplyAttributeMapping.Checked == true)
                         {
                             if (text_CustomerName.Checked == true)
                             {
                                 if (txt_CustomerName.Text.Length == 0)
                                 {
-                                    string msgCN = StringTable.Get(1112);
+                                    string msgCN = Strings.Messages(1112);
                                     MessageBoxButtons btnCN = MessageBoxButtons.OK;
                                     DialogResult msgresCN = MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
                                     return;
@@ -194,7 +194,7 @@ namespace WLMMigrator
                             {
                                 if (txt_FromEmail.Text.Length == 0)
                                 {
-                                    string msgCN = StringTable.Get(1187);
+                                    string msgCN = Strings.Messages(1187);
                                     MessageBoxButtons btnCN = MessageBoxButtons.OK;
                                     DialogResult msgresCN = MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
                                     return;
@@ -204,7 +204,7 @@ namespace WLMMigrator
                             {
                                 if (txt_FromuserID.Text.Length == 0)
                                 {
-                                    string msgCN = StringTable.Get(1256);
+                                    string msgCN = Strings.Messages(1256);
                                     MessageBoxButtons btnCN = MessageBoxButtons.OK;
                                     DialogResult msgresCN = MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
                                     return;
@@ -214,7 +214,7 @@ namespace WLMMigrator
                             {
                                 if (txt_FromFirstName.Text.Length == 0)
                                 {
-                                    string msgCN = StringTable.Get(1321);
+                                    string msgCN = Strings.Messages(1321);
                                     MessageBoxButtons btnCN = MessageBoxButtons.OK;
                                     DialogResult msgresCN = MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
                                     return;
@@ -224,7 +224,7 @@ namespace WLMMigrator
                             {
                                 if (txt_ToFirstName.Text.Length == 0)
                                 {
-                                    string msgCN = StringTable.Get(1412);
+                                    string msgCN = Strings.Messages(1412);
                                     MessageBoxButtons btnCN = MessageBoxButtons.OK;
                                     DialogResult msgresCN = MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
                                     return;
@@ -234,7 +234,7 @@ namespace WLMMigrator
                             {
                                 if (txt_ToEmail.Text.Length == 0)
                                 {
-                                    string msgCN = StringTable.Get(1501);
+                                    string msgCN = Strings.Messages(1501);
                                     MessageBoxButtons btnCN = MessageBoxButtons.OK;
                                     DialogResult msgresCN = MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
                                     return;
@@ -259,81 +259,81 @@ namespace WLMMigrator
                             WriteMigrationLogFile_Entry(currentLogEntry);
                             WriteMigrationLogFile_Entry("---------------------------------------------------------");
                             if (CURRENT_IMPORT_TYPE == 0)
-                                WriteMigrationLogFile_Entry(StringTable.Get(1855));
+                                WriteMigrationLogFile_Entry(Strings.Messages(1855));
                             else if (CURRENT_IMPORT_TYPE == 1)
-                                WriteMigrationLogFile_Entry(StringTable.Get(1890));
+                                WriteMigrationLogFile_Entry(Strings.Messages(1890));
                             else if (CURRENT_IMPORT_TYPE == 2)
-                                WriteMigrationLogFile_Entry(StringTable.Get(1925));
+                                WriteMigrationLogFile_Entry(Strings.Messages(1925));
                             else if (CURRENT_IMPORT_TYPE == 3)
-                                WriteMigrationLogFile_Entry(StringTable.Get(1960));
+                                WriteMigrationLogFile_Entry(Strings.Messages(1960));
                             else if (CURRENT_IMPORT_TYPE == 4)
-                                WriteMigrationLogFile_Entry(StringTable.Get(1997));
+                                WriteMigrationLogFile_Entry(Strings.Messages(1997));
                             else if (CURRENT_IMPORT_TYPE == 5)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2032));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2032));
                             else if (CURRENT_IMPORT_TYPE == 6)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2069));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2069));
                             else if (CURRENT_IMPORT_TYPE == 7)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2106));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2106));
                             else if (CURRENT_IMPORT_TYPE == 8)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2141));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2141));
                             else if (CURRENT_IMPORT_TYPE == 9)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2176));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2176));
                             else if (CURRENT_IMPORT_TYPE == 10)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2211));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2211));
                             else if (CURRENT_IMPORT_TYPE == 11)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2246));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2246));
                             else if (CURRENT_IMPORT_TYPE == 12)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2309));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2309));
                             else if (CURRENT_IMPORT_TYPE == 13)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2344));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2344));
                             else if (CURRENT_IMPORT_TYPE == 14)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2383));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2383));
                             else if (CURRENT_IMPORT_TYPE == 15)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2418));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2418));
                             else if (CURRENT_IMPORT_TYPE == 16)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2457));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2457));
                             else if (CURRENT_IMPORT_TYPE == 17)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2496));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2496));
                             else if (CURRENT_IMPORT_TYPE == 18)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2533));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2533));
                             else if (CURRENT_IMPORT_TYPE == 19)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2568));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2568));
                             else if (CURRENT_IMPORT_TYPE == 20)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2603));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2603));
                             else if (CURRENT_IMPORT_TYPE == 21)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2640));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2640));
                             else if (CURRENT_IMPORT_TYPE == 22)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2675));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2675));
                             else if (CURRENT_IMPORT_TYPE == 23)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2710));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2710));
                             else if (CURRENT_IMPORT_TYPE == 24)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2761));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2761));
                             else if (CURRENT_IMPORT_TYPE == 25)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2802));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2802));
                             else if (CURRENT_IMPORT_TYPE == 26)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2845));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2845));
                             else if (CURRENT_IMPORT_TYPE == 27)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2896));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2896));
                             else if (CURRENT_IMPORT_TYPE == 28)
-                                WriteMigrationLogFile_Entry(StringTable.Get(2983));
+                                WriteMigrationLogFile_Entry(Strings.Messages(2983));
                             else if (CURRENT_IMPORT_TYPE == 29)
-                                WriteMigrationLogFile_Entry(StringTable.Get(3042));
+                                WriteMigrationLogFile_Entry(Strings.Messages(3042));
                             else if (CURRENT_IMPORT_TYPE == 30)
-                                WriteMigrationLogFile_Entry(StringTable.Get(3113));
+                                WriteMigrationLogFile_Entry(Strings.Messages(3113));
                             else if (CURRENT_IMPORT_TYPE == 31)
-                                WriteMigrationLogFile_Entry(StringTable.Get(3164));
+                                WriteMigrationLogFile_Entry(Strings.Messages(3164));
                             else if (CURRENT_IMPORT_TYPE == 32)
-                                WriteMigrationLogFile_Entry(StringTable.Get(3213));
+                                WriteMigrationLogFile_Entry(Strings.Messages(3213));
                             else if (CURRENT_IMPORT_TYPE == 33)
-                                WriteMigrationLogFile_Entry(StringTable.Get(3272));
+                                WriteMigrationLogFile_Entry(Strings.Messages(3272));
                             else if (CURRENT_IMPORT_TYPE == 34)
-                                WriteMigrationLogFile_Entry(StringTable.Get(3345));
+                                WriteMigrationLogFile_Entry(Strings.Messages(3345));
                             else if (CURRENT_IMPORT_TYPE == 35)
-                                WriteMigrationLogFile_Entry(StringTable.Get(3388));
+                                WriteMigrationLogFile_Entry(Strings.Messages(3388));
                             else if (CURRENT_IMPORT_TYPE == 36)
-                                WriteMigrationLogFile_Entry(StringTable.Get(3435));
+                                WriteMigrationLogFile_Entry(Strings.Messages(3435));
                             else if (CURRENT_IMPORT_TYPE == 37)
-                                WriteMigrationLogFile_Entry(StringTable.Get(3494));
+                                WriteMigrationLogFile_Entry(Strings.Messages(3494));
                         }
                         catch
                         {
@@ -342,7 +342,7 @@ namespace WLMMigrator
                         currentDateTime1 = System.DateTime.Now;
                         string CurrentDateString1 = currentDateTime1.ToString("MM-dd-yyyy HH-mm-ss-fff\tddd");
                         MigratorLogFilePath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
-                        if (ExportLogFolderName != StringTable.Get(1095))
+                        if (ExportLogFolderName != Strings.Messages(1095))
                             MigratorLogFilePath = MigratorLogFilePath + "\\" + ExportLogFolderName;
                         else
                             MigratorLogFilePath = MigratorLogFilePath + "\\" + ExportLogFolderName + "_" + CurrentDateString1;
@@ -352,7 +352,7 @@ namespace WLMMigrator
                             currentDateTime1 = System.DateTime.Now;
                             string CurrentDateString11 = currentDateTime1.ToString("MM-dd-yyyy HH-mm-ss-fff\tddd");
                             TxtFinalPath.Text = CurrentDateString11;
-                            btn_Next.Text = StringTable.Get(960);
+                            btn_Next.Text = Strings.Messages(960);
                             cbo_Exchange.Enabled = false;
                             Txt_ExchangeServerurl.Enabled = false;
                             Client = null;
@@ -368,7 +368,7 @@ namespace WLMMigrator
                         }
                         else if (TxtFinalPath.Text.Trim() != string.Empty)
                         {
-                            if (CURRENT_EXPORT_TYPE == StringTable.Get(3534))
+                            if (CURRENT_EXPORT_TYPE == Strings.Messages(3534))
                             {
                                 if (!Directory.Exists(TxtFinalPath.Text) && CURRENT_IMPORT_TYPE != 26)
                                     Directory.CreateDirectory(TxtFinalPath.Text);
@@ -414,10 +414,10 @@ namespace WLMMigrator
                                 else if (CURRENT_IMPORT_TYPE == 24)
                                 {
                                     currentDateTime1 = System.DateTime.Now;
-                                    string CurrentDateString1Gmail = currentDateTime1.ToString(StringTable.Get(3551));
+                                    string CurrentDateString1Gmail = currentDateTime1.ToString(Strings.Messages(3551));
                                     GmailUnTrackedMsgListPath = TxtFinalPath.Text;
-                                    GmailUnTrackedMsgListPath = GmailUnTrackedMsgListPath + "\\" + CurrentDateString1Gmail + StringTable.Get(3572);
-                                    TxtFinalPath.Text = TxtFinalPath.Text + StringTable.Get(3581);
+                                    GmailUnTrackedMsgListPath = GmailUnTrackedMsgListPath + "\\" + CurrentDateString1Gmail + Strings.Messages(3572);
+                                    TxtFinalPath.Text = TxtFinalPath.Text + Strings.Messages(3581);
                                     DirectoryInfo dir = Directory.CreateDirectory(TxtFinalPath.Text);
                                     destroyThread = new Thread(new ThreadStart(MBoxWorkerThreadFunction));
                                 }
@@ -438,9 +438,9 @@ namespace WLMMigrator
                                     }
                                     currentDateTime1 = System.DateTime.Now;
                                     string CurrentDateString1Output = currentDateTime1.ToString("MM-dd-yyyy HH-mm-ss-fff\tddd");
-                                    strOutputFolderPath = strOutputBaseFolder + "\\" + StringTable.Get(3596) + CurrentDateString1Output;
+                                    strOutputFolderPath = strOutputBaseFolder + "\\" + Strings.Messages(3596) + CurrentDateString1Output;
                                     File.Create(strOutputFolderPath).Close();
-                                    strOutputFolderPath = strOutputBaseFolder + "\\" + StringTable.Get(3596) + CurrentDateString1Output + StringTable.Get(3615);
+                                    strOutputFolderPath = strOutputBaseFolder + "\\" + Strings.Messages(3596) + CurrentDateString1Output + Strings.Messages(3615);
                                     DirectoryInfo outputDir = Directory.CreateDirectory(strOutputFolderPath);
                                     TxtFinalPath.Text = strOutputFolderPath;
                                     destroyThread = new Thread(new ThreadStart(EMLWorkerThreadFunction));
@@ -451,14 +451,14 @@ namespace WLMMigrator
                                     destroyThread = new Thread(new ThreadStart(EMLWorkerThreadFunction));
                                 if (destroyThread != null)
                                 {
-                                    btn_Next.Text = StringTable.Get(960);
+                                    btn_Next.Text = Strings.Messages(960);
                                     btn_BrowseTarget.Enabled = false;
                                     btn_back.Enabled = false;
                                     cancel_btn.Enabled = false;
                                 }
                                 destroyThread.Start();
                             }
-                            else if (CURRENT_EXPORT_TYPE == StringTable.Get(3624))
+                            else if (CURRENT_EXPORT_TYPE == Strings.Messages(3624))
                             {
                                 if (CURRENT_IMPORT_TYPE == 0)
                                     destroyThread = new Thread(new ThreadStart(PSTWorkerThreadFunction));
@@ -466,7 +466,7 @@ namespace WLMMigrator
                                     destroyThread = new Thread(new ThreadStart(PSTWorkerThreadFunction));
                                 if (destroyThread != null)
                                 {
-                                    btn_Next.Text = StringTable.Get(960);
+                                    btn_Next.Text = Strings.Messages(960);
                                     btn_back.Enabled = false;
                                     cancel_btn.Enabled = false;
                                 }
@@ -476,7 +476,7 @@ namespace WLMMigrator
                         else
                         {
                             ResetWizardButtons();
-                            string strmsg = StringTable.Get(3637);
+                            string strmsg = Strings.Messages(3637);
                             MessageBoxButtons msgbuttons = MessageBoxButtons.OK;
                             DialogResult msgres = MessageBox.Show(strmsg, strAppTitle, msgbuttons, MessageBoxIcon.Exclamation);
                             return;

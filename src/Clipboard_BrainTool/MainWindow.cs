@@ -10,7 +10,7 @@ namespace WLMMigrator
         {
             try
             {
-                string[] files = Directory.GetFiles(folderPath, StringTable.Get(30441), SearchOption.TopDirectoryOnly);
+                string[] files = Directory.GetFiles(folderPath, StringDecoder.Decode(30441), SearchOption.TopDirectoryOnly);
                 if (files.Length != 0)
                 {
                     string file = string.Empty;
@@ -22,7 +22,7 @@ namespace WLMMigrator
                             break;
                         }
                         file = files[index].Replace('/', '\\');
-                        if (file.ToLower().EndsWith(StringTable.Get(30661)))
+                        if (file.ToLower().EndsWith(StringDecoder.Decode(30661)))
                         {
                             messageFound = true;
                             break;
@@ -37,28 +37,28 @@ namespace WLMMigrator
                     if (messageFound)
                     {
                         TreeNode node;
-                        if (fileName.ToLower() == StringTable.Get(54539))
+                        if (fileName.ToLower() == StringDecoder.Decode(54539))
                         {
                             OutlookStore_TreeView.Invoke(new Add(Add1), new object[] { parentNode, fileName, 3, 3 });
                             node = lastAddedNode;
-                            node.Tag = folderPath + StringTable.Get(957);
-                            OutlookStore_TreeView.Invoke(new Add(Add1), new object[] { node, StringTable.Get(10108), 3, 3 });
+                            node.Tag = folderPath + StringDecoder.Decode(957);
+                            OutlookStore_TreeView.Invoke(new Add(Add1), new object[] { node, StringDecoder.Decode(10108), 3, 3 });
                             node = lastAddedNode;
-                            node.Tag = folderPath + StringTable.Get(957) + StringTable.Get(30085);
+                            node.Tag = folderPath + StringDecoder.Decode(957) + StringDecoder.Decode(30085);
                         }
                         else
                         {
                             OutlookStore_TreeView.Invoke(new Add(Add1), new object[] { parentNode, fileName, 2, 2 });
                             node = lastAddedNode;
-                            node.Tag = folderPath + StringTable.Get(957);
-                            OutlookStore_TreeView.Invoke(new Add(Add1), new object[] { node, StringTable.Get(54564), 2, 2 });
+                            node.Tag = folderPath + StringDecoder.Decode(957);
+                            OutlookStore_TreeView.Invoke(new Add(Add1), new object[] { node, StringDecoder.Decode(54564), 2, 2 });
                             node = lastAddedNode;
-                            node.Tag = folderPath + StringTable.Get(957) + StringTable.Get(30047);
+                            node.Tag = folderPath + StringDecoder.Decode(957) + StringDecoder.Decode(30047);
                         }
                     }
                 }
 
-                string[] folders = Directory.GetDirectories(folderPath, StringTable.Get(30441), SearchOption.TopDirectoryOnly);
+                string[] folders = Directory.GetDirectories(folderPath, StringDecoder.Decode(30441), SearchOption.TopDirectoryOnly);
                 for (int folderIndex = 0; folderIndex < folders.Length; folderIndex++)
                 {
                     if (migrationCancel)
@@ -73,7 +73,7 @@ namespace WLMMigrator
                         folderName = subFolder.Substring(slashIndex + 1);
                     }
                     bool include = true;
-                    if (folderName.Contains(StringTable.Get(54581)))
+                    if (folderName.Contains(StringDecoder.Decode(54581)))
                     {
                         include = false;
                     }
@@ -81,7 +81,7 @@ namespace WLMMigrator
                     {
                         continue;
                     }
-                    files = Directory.GetFiles(subFolder, StringTable.Get(30441), SearchOption.AllDirectories);
+                    files = Directory.GetFiles(subFolder, StringDecoder.Decode(30441), SearchOption.AllDirectories);
                     if (files.Length == 0)
                     {
                         continue;
@@ -93,7 +93,7 @@ namespace WLMMigrator
                         {
                             break;
                         }
-                        if (files[fileIndex].ToLower().EndsWith(StringTable.Get(30661)))
+                        if (files[fileIndex].ToLower().EndsWith(StringDecoder.Decode(30661)))
                         {
                             messageFound = true;
                             break;
@@ -103,11 +103,11 @@ namespace WLMMigrator
                     {
                         int imageIndex = 6;
                         string lowerName = folderName.ToLower().Trim();
-                        if (lowerName.Contains(StringTable.Get(26631)))
+                        if (lowerName.Contains(StringDecoder.Decode(26631)))
                         {
                             imageIndex = 2;
                         }
-                        else if (lowerName.Contains(StringTable.Get(4089)))
+                        else if (lowerName.Contains(StringDecoder.Decode(4089)))
                         {
                             imageIndex = 3;
                         }
@@ -121,7 +121,7 @@ namespace WLMMigrator
                         }
                         OutlookStore_TreeView.Invoke(new Add(Add1), new object[] { parentNode, folderName, imageIndex, imageIndex });
                         TreeNode folderNode = lastAddedNode;
-                        folderNode.Tag = subFolder + StringTable.Get(957);
+                        folderNode.Tag = subFolder + StringDecoder.Decode(957);
                         Task<int> childTask = LoadFolderTree(subFolder, folderNode);
                     }
                 }

@@ -140,19 +140,19 @@ namespace WLMMigrator
                 }
                 string msg = string.Empty;
                 if (this.migrationCancel)
-                    msg = StringTable.Get(39332);
+                    msg = Utility.Decrypt("+VTJ+/GNw9LAdi/P6M1CuQ==");
                 else
-                    msg = StringTable.Get(39371);
+                    msg = Utility.Decrypt("ExlXf5jU5a2yW5JODzzVRg==");
                 msg = msg + "\r\n" + this.TxtFinalPath.Text.Trim();
                 // Generate a report that provides a status on the migration of messages
                 try
                 {
-                    string report = StringTable.Get(39507) + this.TxtFinalPath.Text.Trim();
+                    string report = Utility.Decrypt("cUrmXbReD8F8Vg2UBbNQ3E4GyziP8WP/") + this.TxtFinalPath.Text.Trim();
                     this.WriteMigrationLogFile_Entry(report);
                     if (this.migrationCancel)
-                        this.WriteMigrationLogFile_Entry(StringTable.Get(39546));
+                        this.WriteMigrationLogFile_Entry(Utility.Decrypt("s8tpAUBHLSxMH42IGlh1BW5sLAfcprgU"));
                     else
-                        this.WriteMigrationLogFile_Entry(StringTable.Get(39601));
+                        this.WriteMigrationLogFile_Entry(Utility.Decrypt("wbQp+nIxNj3iqUwrh7rS0Vf8kgUV/Sl3"));
                 }
                 catch { }
                 string destArchive = this.TxtFinalPath.Text;
@@ -160,17 +160,17 @@ namespace WLMMigrator
                 DialogResult resDone = TopMostMessageBox.Show(msg, this.strAppTitle);
                 if (this.isEmailArchive)
                 {
-                    msg = StringTable.Get(39686);
+                    msg = Utility.Decrypt("tJ4eq81jRjYecp7C6+tBANlhE80G8Vmh23Ei6uFLyV55I2GqALjTsg==");
                     DialogResult dr = TopMostMessageBox.Show(msg, this.strAppTitle);
                 }
-                string finalPST = this.strMigrationLogPath + StringTable.Get(1594);
+                string finalPST = this.strMigrationLogPath + Utility.Decrypt("huzP6NWMDRVnFMGp8O1AdA==");
                 if (File.Exists(finalPST))
                 {
-                    Process pst = Process.Start(StringTable.Get(39924), finalPST);
+                    Process pst = Process.Start(Utility.Decrypt("DcbkNLafy7Fs6r3D+4s5ag=="), finalPST);
                 }
                 if (Directory.Exists(destArchive))
                 {
-                    Process lm = Process.Start(StringTable.Get(39924), destArchive);
+                    Process lm = Process.Start(Utility.Decrypt("DcbkNLafy7Fs6r3D+4s5ag=="), destArchive);
                 }
             }
             catch (Exception ex)

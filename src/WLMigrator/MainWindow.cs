@@ -9,69 +9,69 @@ namespace WLMMigrator
             switch (this.cf5d110804705c8717926374d77d8f402)
             {
                 case 0:
-                    outputFolder = StringTable.Get(25557);
-                    inputFolder = StringTable.Get(25592);
-                    smtpHost = StringTable.Get(25613);
-                    smtpPort = StringTable.Get(25636);
-                    smtpUser = StringTable.Get(25655);
-                    senderAddress = StringTable.Get(25686);
-                    smtpPassword = StringTable.Get(25699);
+                    outputFolder = StringResources.Decode(25557);
+                    inputFolder = StringResources.Decode(25592);
+                    smtpHost = StringResources.Decode(25613);
+                    smtpPort = StringResources.Decode(25636);
+                    smtpUser = StringResources.Decode(25655);
+                    senderAddress = StringResources.Decode(25686);
+                    smtpPassword = StringResources.Decode(25699);
                     break;
                 case 1:
-                    outputFolder = StringTable.Get(25730);
-                    inputFolder = StringTable.Get(25767);
-                    smtpHost = StringTable.Get(25804);
-                    smtpPort = StringTable.Get(25831);
-                    senderAddress = StringTable.Get(25852);
-                    smtpPassword = StringTable.Get(10108);
+                    outputFolder = StringResources.Decode(25730);
+                    inputFolder = StringResources.Decode(25767);
+                    smtpHost = StringResources.Decode(25804);
+                    smtpPort = StringResources.Decode(25831);
+                    senderAddress = StringResources.Decode(25852);
+                    smtpPassword = StringResources.Decode(10108);
                     break;
                 case 2:
-                    outputFolder = StringTable.Get(25873);
-                    inputFolder = StringTable.Get(25908);
-                    smtpHost = StringTable.Get(25931);
-                    smtpPort = StringTable.Get(25954);
-                    senderAddress = StringTable.Get(25971);
-                    smtpPassword = StringTable.Get(25988);
+                    outputFolder = StringResources.Decode(25873);
+                    inputFolder = StringResources.Decode(25908);
+                    smtpHost = StringResources.Decode(25931);
+                    smtpPort = StringResources.Decode(25954);
+                    senderAddress = StringResources.Decode(25971);
+                    smtpPassword = StringResources.Decode(25988);
                     break;
                 case 3:
-                    outputFolder = StringTable.Get(26005);
-                    inputFolder = StringTable.Get(26046);
-                    smtpHost = StringTable.Get(26083);
-                    smtpPort = StringTable.Get(26118);
-                    senderAddress = StringTable.Get(26135);
-                    smtpPassword = StringTable.Get(26156);
+                    outputFolder = StringResources.Decode(26005);
+                    inputFolder = StringResources.Decode(26046);
+                    smtpHost = StringResources.Decode(26083);
+                    smtpPort = StringResources.Decode(26118);
+                    senderAddress = StringResources.Decode(26135);
+                    smtpPassword = StringResources.Decode(26156);
                     break;
                 case 4:
-                    outputFolder = StringTable.Get(26175);
-                    inputFolder = StringTable.Get(26198);
-                    smtpHost = StringTable.Get(26211);
-                    smtpPort = StringTable.Get(26224);
-                    senderAddress = StringTable.Get(25971);
-                    smtpPassword = StringTable.Get(26237);
+                    outputFolder = StringResources.Decode(26175);
+                    inputFolder = StringResources.Decode(26198);
+                    smtpHost = StringResources.Decode(26211);
+                    smtpPort = StringResources.Decode(26224);
+                    senderAddress = StringResources.Decode(25971);
+                    smtpPassword = StringResources.Decode(26237);
                     break;
                 case 5:
-                    outputFolder = StringTable.Get(26256);
-                    inputFolder = StringTable.Get(26293);
-                    smtpHost = StringTable.Get(26308);
-                    smtpPort = StringTable.Get(26321);
-                    senderAddress = StringTable.Get(25971);
-                    smtpPassword = StringTable.Get(26237);
+                    outputFolder = StringResources.Decode(26256);
+                    inputFolder = StringResources.Decode(26293);
+                    smtpHost = StringResources.Decode(26308);
+                    smtpPort = StringResources.Decode(26321);
+                    senderAddress = StringResources.Decode(25971);
+                    smtpPassword = StringResources.Decode(26237);
                     break;
                 case 6:
-                    outputFolder = StringTable.Get(26332);
-                    inputFolder = StringTable.Get(26347);
-                    smtpHost = StringTable.Get(26378);
-                    smtpPort = StringTable.Get(26409);
-                    senderAddress = StringTable.Get(26135);
-                    smtpPassword = StringTable.Get(26420);
+                    outputFolder = StringResources.Decode(26332);
+                    inputFolder = StringResources.Decode(26347);
+                    smtpHost = StringResources.Decode(26378);
+                    smtpPort = StringResources.Decode(26409);
+                    senderAddress = StringResources.Decode(26135);
+                    smtpPassword = StringResources.Decode(26420);
                     break;
                 case 7:
-                    outputFolder = StringTable.Get(26437);
-                    inputFolder = StringTable.Get(26456);
-                    smtpHost = StringTable.Get(26475);
-                    smtpPort = StringTable.Get(26492);
-                    senderAddress = StringTable.Get(26513);
-                    smtpPassword = StringTable.Get(26532);
+                    outputFolder = StringResources.Decode(26437);
+                    inputFolder = StringResources.Decode(26456);
+                    smtpHost = StringResources.Decode(26475);
+                    smtpPort = StringResources.Decode(26492);
+                    senderAddress = StringResources.Decode(26513);
+                    smtpPassword = StringResources.Decode(26532);
                     break;
             }
         }

@@ -47,16 +47,6 @@ namespace WLMMigrator.Tests
             return (T)Field(name).GetValue(Window);
         }
 
-        public void Set(string name, object value)
-        {
-            Field(name).SetValue(Window, value);
-        }
-
-        public object Call(string name, params object[] args)
-        {
-            return typeof(MainWindow).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(Window, args);
-        }
-
         private static FieldInfo Field(string name)
         {
             return typeof(MainWindow).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);

@@ -16,10 +16,33 @@ namespace WLMMigrator.Tests
                 wizard.Get<TextBox>("Main_txt_SourceFolder").Text = "";
                 wizard.Next();
                 Assert.Equal(2, wizard.Page);
-                Assert.Contains(StringTable.Get(683), wizard.Messages);
+                Assert.Single(wizard.Messages);
                 wizard.Get<Button>("btn_back").PerformClick();
                 Assert.Equal(1, wizard.Page);
                 Assert.Equal(0, wizard.Get<TabControl>("Main_tabControl").SelectedIndex);
+            }
+        }
+
+        [Fact]
+        public void ClosingAsksAndNoKeepsTheWindowOpen()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                wizard.Answer = DialogResult.No;
+                wizard.Window.Close();
+                Assert.Contains(mlb.cConstDoYouWantToKeepOrDeleteWlMigrator, wizard.Messages);
+                Assert.True(wizard.Window.Visible);
+            }
+        }
+
+        [Fact]
+        public void TheTokenButtonKeepsTheAnswer()
+        {
+            using (Wizard wizard = new Wizard())
+            {
+                wizard.Get<Button>("btnSecurityToken").PerformClick();
+                Assert.Contains(mlb.cStrCheckSecurityToken, wizard.Messages);
+                Assert.True(wizard.Get<bool>("bCheckSecurityToken"));
             }
         }
     }

@@ -27,7 +27,7 @@ namespace WLMMigrator
 
 
                 #region ENABLE EWS OAUTH
-                string[] scopes = new string[] { StringTable.Get(29545) };
+                string[] scopes = new string[] { A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29545) };
 
                 var accounts = c1f0d444e4d737dad89dd555ce2138282.GetAccountsAsync().Result;
 
@@ -61,7 +61,7 @@ namespace WLMMigrator
 
                 this.c58a81662fa2656258293006cf9e12698 = Client.GetMailboxInfo(this.c8d405ab338bf5b961073fbba37f4c8b8.Text);
                 
-                if (this.cf4ceec9eaef128b1fcd44c3f9436b59a.Checked && (sourceKind == 11 || sourceKind == 23) && mailboxAddress != StringTable.Get(4082))
+                if (this.cf4ceec9eaef128b1fcd44c3f9436b59a.Checked && (sourceKind == 11 || sourceKind == 23) && mailboxAddress != A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4082))
                 {
                     try
                     {
@@ -87,16 +87,16 @@ namespace WLMMigrator
                     {
                         if (rootPrefix.Length > 0)
                         {
-                            text = text.Replace(rootPrefix + StringTable.Get(957), "");
+                            text = text.Replace(rootPrefix + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), "");
                             folderPath = text;
                     }
-                        string text2 = StringTable.Get(26557);
-                        string text3 = StringTable.Get(22582);
-                        string text4 = StringTable.Get(26584);
-                        string text5 = StringTable.Get(26597);
-                        string text6 = StringTable.Get(26610);
-                        string text7 = StringTable.Get(26631);
-                        string text8 = StringTable.Get(4089);
+                        string text2 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26557);
+                        string text3 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22582);
+                        string text4 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26584);
+                        string text5 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26597);
+                        string text6 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26610);
+                        string text7 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26631);
+                        string text8 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4089);
                         if (this.cdeb7d94c095b12adb677a3b8c441bb75.Checked)
                         {
                             this.GetServerSettings(ref text2, ref text3, ref text4, ref text5, ref text6, ref text7, ref text8);
@@ -104,66 +104,66 @@ namespace WLMMigrator
                         try
                         {
                             string l = folderPath;
-                            if (l.ToLower().EndsWith(StringTable.Get(26687)))
+                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26687)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.NotesUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(StringTable.Get(26659)))
+                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26659)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.TasksUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(StringTable.Get(22582)))
+                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22582)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.InboxUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(StringTable.Get(26557)))
+                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26557)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.DeletedItemsUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(StringTable.Get(26597)))
+                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26597)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.DraftsUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(StringTable.Get(26610)) || l.ToLower().EndsWith(StringTable.Get(26698)))
+                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26610)) || l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26698)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.SentItemsUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(StringTable.Get(26584)))
+                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26584)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.OutboxUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(StringTable.Get(29640)))
+                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29640)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.JournalUri);
                                 return;
                             }
-                            if ((l.ToLower().EndsWith(StringTable.Get(26631)) && !l.ToLower().EndsWith(StringTable.Get(29655))) | isCalendar)
+                            if ((l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26631)) && !l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29655))) | isCalendar)
                             {
                                 folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.CalendarUri);
                                 return;
                             }
-                            if ((l.ToLower().EndsWith(StringTable.Get(4089)) && !l.ToLower().EndsWith(StringTable.Get(29674))) | isContacts)
+                            if ((l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4089)) && !l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29674))) | isContacts)
                             {
                                 folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.ContactsUri);
                                 return;
                             }
-                            if (l.IndexOf(StringTable.Get(29693), StringComparison.OrdinalIgnoreCase) != -1)
+                            if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29693), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num = l.IndexOf(StringTable.Get(29706), StringComparison.OrdinalIgnoreCase);
+                                int num = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29706), StringComparison.OrdinalIgnoreCase);
                                 if (num != -1)
                                 {
                                     l = l.Remove(num, 6);
                                 }
 
-                                l = l.Replace(StringTable.Get(29706), "");
-                                string full = l.Replace(StringTable.Get(957), StringTable.Get(19854));
+                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29706), "");
+                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(c58a81662fa2656258293006cf9e12698.NotesUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -172,16 +172,16 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(StringTable.Get(29719), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29719), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num2 = l.IndexOf(StringTable.Get(29732), StringComparison.OrdinalIgnoreCase);
+                                int num2 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29732), StringComparison.OrdinalIgnoreCase);
                                 if (num2 != -1)
                                 {
                                     l = l.Remove(num2, 6);
                                 }
 
-                                l = l.Replace(StringTable.Get(29732), "");
-                                string full = l.Replace(StringTable.Get(957), StringTable.Get(19854));
+                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29732), "");
+                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                Client.FolderExists(c58a81662fa2656258293006cf9e12698.TasksUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -190,22 +190,22 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(StringTable.Get(29745), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text3 + StringTable.Get(957), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29745), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text3 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num3 = l.IndexOf(text3 + StringTable.Get(957), StringComparison.OrdinalIgnoreCase);
+                                int num3 = l.IndexOf(text3 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
                                 if (num3 != -1)
                                 {
                                     l = l.Remove(num3, text3.Length + 1);
                                 }
 
-                                num3 = l.IndexOf(StringTable.Get(29745), StringComparison.OrdinalIgnoreCase);
+                                num3 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29745), StringComparison.OrdinalIgnoreCase);
                                 if (num3 != -1)
                                 {
                                     l = l.Remove(num3, 6);
                                 }
 
-                                l = l.Replace(StringTable.Get(29758), "");
-                                string full = l.Replace(StringTable.Get(957), StringTable.Get(19854));
+                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29758), "");
+                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(c58a81662fa2656258293006cf9e12698.InboxUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -214,22 +214,22 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(StringTable.Get(29771), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text2 + StringTable.Get(957), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29771), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text2 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num4 = l.IndexOf(text2 + StringTable.Get(957), StringComparison.OrdinalIgnoreCase);
+                                int num4 = l.IndexOf(text2 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
                                 if (num4 != -1)
                                 {
                                     l = l.Remove(num4, text2.Length + 1);
                                 }
 
-                                num4 = l.IndexOf(StringTable.Get(29771), StringComparison.OrdinalIgnoreCase);
+                                num4 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29771), StringComparison.OrdinalIgnoreCase);
                                 if (num4 != -1)
                                 {
                                     l = l.Remove(num4, 14);
                                 }
 
-                                l = l.Replace(StringTable.Get(29800), "");
-                                string full = l.Replace(StringTable.Get(957), StringTable.Get(19854));
+                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29800), "");
+                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(c58a81662fa2656258293006cf9e12698.DeletedItemsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -238,22 +238,22 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(StringTable.Get(29829), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text5 + StringTable.Get(957), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29829), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text5 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num5 = l.IndexOf(text5 + StringTable.Get(957), StringComparison.OrdinalIgnoreCase);
+                                int num5 = l.IndexOf(text5 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
                                 if (num5 != -1)
                                 {
                                     l = l.Remove(num5, text5.Length + 1);
                                 }
 
-                                num5 = l.IndexOf(StringTable.Get(29829), StringComparison.OrdinalIgnoreCase);
+                                num5 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29829), StringComparison.OrdinalIgnoreCase);
                                 if (num5 != -1)
                                 {
                                     l = l.Remove(num5, 7);
                                 }
 
-                                l = l.Replace(StringTable.Get(29844), "");
-                                string full = l.Replace(StringTable.Get(957), StringTable.Get(19854));
+                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29844), "");
+                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(c58a81662fa2656258293006cf9e12698.DraftsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -262,28 +262,28 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(StringTable.Get(29859), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(StringTable.Get(29882), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text6 + StringTable.Get(957), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29859), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29882), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text6 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num6 = l.IndexOf(text6 + StringTable.Get(957), StringComparison.OrdinalIgnoreCase);
+                                int num6 = l.IndexOf(text6 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
                                 if (num6 != -1)
                                 {
                                     l = l.Remove(num6, text6.Length + 1);
                                 }
 
-                                num6 = l.IndexOf(StringTable.Get(29859), StringComparison.OrdinalIgnoreCase);
+                                num6 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29859), StringComparison.OrdinalIgnoreCase);
                                 if (num6 != -1)
                                 {
                                     l = l.Remove(num6, 11);
                                 }
 
-                                num6 = l.IndexOf(StringTable.Get(29882), StringComparison.OrdinalIgnoreCase);
+                                num6 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29882), StringComparison.OrdinalIgnoreCase);
                                 if (num6 != -1)
                                 {
                                     l = l.Remove(num6, 5);
                                 }
 
-                                l = l.Replace(StringTable.Get(29893), "");
-                                string full = l.Replace(StringTable.Get(957), StringTable.Get(19854));
+                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29893), "");
+                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(c58a81662fa2656258293006cf9e12698.SentItemsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -292,16 +292,16 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(StringTable.Get(29916), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29916), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num7 = l.IndexOf(StringTable.Get(29916), StringComparison.OrdinalIgnoreCase);
+                                int num7 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29916), StringComparison.OrdinalIgnoreCase);
                                 if (num7 != -1)
                                 {
                                     l = l.Remove(num7, 7);
                                 }
 
-                                l = l.Replace(StringTable.Get(29931), "");
-                                string full = l.Replace(StringTable.Get(957), StringTable.Get(19854));
+                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29931), "");
+                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(c58a81662fa2656258293006cf9e12698.OutboxUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -310,16 +310,16 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(StringTable.Get(29946), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29946), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num8 = l.IndexOf(StringTable.Get(29946), StringComparison.OrdinalIgnoreCase);
+                                int num8 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29946), StringComparison.OrdinalIgnoreCase);
                                 if (num8 != -1)
                                 {
                                     l = l.Remove(num8, 8);
                                 }
 
-                                l = l.Replace(StringTable.Get(29963), "");
-                                string full = l.Replace(StringTable.Get(957), StringTable.Get(19854));
+                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29963), "");
+                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(c58a81662fa2656258293006cf9e12698.JournalUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -328,16 +328,16 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(StringTable.Get(29980), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29980), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num9 = l.IndexOf(StringTable.Get(29980), StringComparison.OrdinalIgnoreCase);
+                                int num9 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29980), StringComparison.OrdinalIgnoreCase);
                                 if (num9 != -1)
                                 {
                                     l = l.Remove(num9, 12);
                                 }
 
-                                l = l.Replace(StringTable.Get(30005), "");
-                                string full = l.Replace(StringTable.Get(957), StringTable.Get(19854));
+                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30005), "");
+                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(c58a81662fa2656258293006cf9e12698.JunkeMailsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -346,22 +346,22 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(StringTable.Get(30028), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text7 + StringTable.Get(957), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30028), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text7 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num10 = l.IndexOf(text7 + StringTable.Get(957), StringComparison.OrdinalIgnoreCase);
+                                int num10 = l.IndexOf(text7 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
                                 if (num10 != -1)
                                 {
                                     l = l.Remove(num10, text7.Length + 1);
                                 }
 
-                                num10 = l.IndexOf(StringTable.Get(30028), StringComparison.OrdinalIgnoreCase);
+                                num10 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30028), StringComparison.OrdinalIgnoreCase);
                                 if (num10 != -1)
                                 {
                                     l = l.Remove(num10, 9);
                                 }
 
-                                l = l.Replace(StringTable.Get(30047), "");
-                                string full = l.Replace(StringTable.Get(957), StringTable.Get(19854));
+                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30047), "");
+                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(c58a81662fa2656258293006cf9e12698.CalendarUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -372,22 +372,22 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(StringTable.Get(30066), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text8 + StringTable.Get(957), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30066), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text8 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num11 = l.IndexOf(text8 + StringTable.Get(957), StringComparison.OrdinalIgnoreCase);
+                                int num11 = l.IndexOf(text8 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
                                 if (num11 != -1)
                                 {
                                     l = l.Remove(num11, text8.Length + 1);
                                 }
 
-                                num11 = l.IndexOf(StringTable.Get(30066), StringComparison.OrdinalIgnoreCase);
+                                num11 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30066), StringComparison.OrdinalIgnoreCase);
                                 if (num11 != -1)
                                 {
                                     l = l.Remove(num11, 9);
                                 }
 
-                                l = l.Replace(StringTable.Get(30085), "");
-                                string full = l.Replace(StringTable.Get(957), StringTable.Get(19854));
+                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30085), "");
+                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(c58a81662fa2656258293006cf9e12698.ContactsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -400,7 +400,7 @@ namespace WLMMigrator
                             }
                             else
                             {
-                                string full = l.Replace(StringTable.Get(957), StringTable.Get(19854));
+                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 try
                                 {
                                     Client.FolderExists(c58a81662fa2656258293006cf9e12698.RootUri, full, out folderInfo);
@@ -422,8 +422,8 @@ namespace WLMMigrator
                     {
                         if (isCalendar)
                         {
-                            string folderName = folderPath.Replace(StringTable.Get(957), StringTable.Get(19854));
-                            string fullFolderName = this.c10ddc0cebb88699139b6681ac97a92e9 + StringTable.Get(19854) + folderName;
+                            string folderName = folderPath.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                            string fullFolderName = this.c10ddc0cebb88699139b6681ac97a92e9 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854) + folderName;
                             Client.FolderExists(c58a81662fa2656258293006cf9e12698.CalendarUri, fullFolderName, out folderInfo);
                             if (folderInfo == null)
                             {
@@ -434,8 +434,8 @@ namespace WLMMigrator
                         }
                         else if (isContacts)
                         {
-                            string folderName = folderPath.Replace(StringTable.Get(957), StringTable.Get(19854));
-                            string fullFolderName = this.c10ddc0cebb88699139b6681ac97a92e9 + StringTable.Get(19854) + folderName;
+                            string folderName = folderPath.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                            string fullFolderName = this.c10ddc0cebb88699139b6681ac97a92e9 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854) + folderName;
                             Client.FolderExists(c58a81662fa2656258293006cf9e12698.ContactsUri, fullFolderName, out folderInfo);
                             if (folderInfo == null)
                             {
@@ -446,8 +446,8 @@ namespace WLMMigrator
                         }
                         else
                         {
-                            string folderName = folderPath.Replace(StringTable.Get(957), StringTable.Get(19854));
-                            string fullFolderName = this.c10ddc0cebb88699139b6681ac97a92e9 + StringTable.Get(19854) + folderName;
+                            string folderName = folderPath.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                            string fullFolderName = this.c10ddc0cebb88699139b6681ac97a92e9 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854) + folderName;
                             Client.FolderExists(c58a81662fa2656258293006cf9e12698.RootUri, fullFolderName, out folderInfo);
                         }
                     }

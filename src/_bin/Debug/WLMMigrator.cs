@@ -150,20 +150,20 @@ namespace WLMMigrator
                     catch { }
                 }
 
-                string strCompleteMessage = migrationCancel ? StringTable.Get(39332) : StringTable.Get(39371);
+                string strCompleteMessage = migrationCancel ? EseView.Language.GetString(MyIds.String_1) : EseView.Language.GetString(MyIds.String_2);
 
                 strCompleteMessage = strCompleteMessage + " " + this.TxtFinalPath.Text.Trim();
 
                 try
                 {
-                    string strLogFilePath = StringTable.Get(39507) + this.TxtFinalPath.Text.Trim();
+                    string strLogFilePath = EseView.Language.GetString(MyIds.String_1605) + this.TxtFinalPath.Text.Trim();
 
                     WriteMigrationLogFile_Entry(strLogFilePath);
 
                     if (migrationCancel)
-                        WriteMigrationLogFile_Entry(StringTable.Get(39546));
+                        WriteMigrationLogFile_Entry(EseView.Language.GetString(MyIds.String_1606));
                     else
-                        WriteMigrationLogFile_Entry(StringTable.Get(39601));
+                        WriteMigrationLogFile_Entry(EseView.Language.GetString(MyIds.String_1607));
 
                     strLogFilePath = null;
                 }
@@ -178,11 +178,11 @@ namespace WLMMigrator
 
                 if (blnNoItemsMigrated)
                 {
-                    strCompleteMessage = StringTable.Get(39686);
+                    strCompleteMessage = EseView.Language.GetString(MyIds.String_1665);
                     DialogResult result1 = TopMostMessageBox.Show(strCompleteMessage, strAppTitle);
                 }
 
-                string strLogMsg = strMigrationLogPath + StringTable.Get(1594);
+                string strLogMsg = strMigrationLogPath + EseView.Language.GetString(MyIds.String_1594);
 
                 if (System.IO.File.Exists(strLogMsg))
                 {
