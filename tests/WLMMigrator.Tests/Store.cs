@@ -33,14 +33,13 @@ namespace WLMMigrator.Tests
                 "<?xml version=\"1.0\"?>\r\n<MessageAccount>\r\n<Account_Name type=\"SZ\">" + name + "</Account_Name>\r\n</MessageAccount>\r\n");
         }
 
-        public static string Message(string root, string folder, string file, string subject, string from, string to, string extraHeaders = "", string body = "Body text")
+        public static void Message(string root, string folder, string file, string subject, string from, string to)
         {
             string dir = Path.Combine(root, folder.Replace('\\', Path.DirectorySeparatorChar));
             Directory.CreateDirectory(dir);
             string path = Path.Combine(dir, file);
             File.WriteAllText(path, "From: " + from + "\r\nTo: " + to + "\r\nSubject: " + subject + "\r\nDate: Mon, 02 Mar 2015 10:20:30 +0000\r\n" +
-                "Message-ID: <" + Guid.NewGuid().ToString("N") + "@example.com>\r\n" + extraHeaders + "\r\n" + body + "\r\n");
-            return path;
+                "Message-ID: <" + Guid.NewGuid().ToString("N") + "@example.com>\r\n\r\nBody text\r\n");
         }
     }
 }
