@@ -47,6 +47,11 @@ namespace WLMMigrator.Tests
             return (T)Field(name).GetValue(Window);
         }
 
+        public void Set(string name, object value)
+        {
+            Field(name).SetValue(Window, value);
+        }
+
         private static FieldInfo Field(string name)
         {
             return typeof(MainWindow).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
