@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.IO;
 using System.Threading;
@@ -13,11 +14,19 @@ namespace WLMMigrator.Tests
         // Each folder is "Account\Folder" below the store; its tree node is "Name\Folder" under the account's name.
         public static Wizard Run(string store, int type, string destination, params string[] folders)
         {
+            return Run(store, type, destination, null, folders);
+        }
+
+        // before runs once the worker has started (e.g. to press Stop).
+        public static Wizard Run(string store, int type, string destination, Action<Wizard> before, params string[] folders)
+        {
             Wizard wizard = Ticked(store, folders);
             wizard.Set("CURRENT_IMPORT_TYPE", type);
             wizard.Set("CURRENT_EXPORT_TYPE", StringTable.Get(3534));
             wizard.Get<TextBox>("TxtFinalPath").Text = destination;
             wizard.Next();
+            if (before != null)
+                before(wizard);
             Assert.True(wizard.Until(() => !wizard.Get<BackgroundWorker>("worker_access").IsBusy
                 && (wizard.Get<Thread>("destroyThread") == null || !wizard.Get<Thread>("destroyThread").IsAlive), 60));
             Wizard.Pump(300);

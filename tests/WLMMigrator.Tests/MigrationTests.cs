@@ -15,5 +15,19 @@ namespace WLMMigrator.Tests
                 Assert.False(wizard.Get<bool>("bErrorsFound"));
             }
         }
+
+        [Fact]
+        public void StopEndsTheMigrationEarly()
+        {
+            string store = Store.Make();
+            for (int i = 0; i < 300; i++)
+                Store.Message(store, "Account1\\Inbox", "m" + i + ".eml", "Bulk " + i, "a@example.com", "b@example.com");
+            string destination = Store.NewFolder();
+            using (Wizard wizard = Migration.Run(store, 5, destination, w => w.Next(), "Account1\\Inbox"))
+            {
+                Assert.True(wizard.Get<bool>("migrationCancel"));
+                Assert.True(Directory.GetFiles(destination, "*.eml", SearchOption.AllDirectories).Length < 302);
+            }
+        }
     }
 }
