@@ -129,16 +129,12 @@ namespace WLMMigrator
                             strFolder = strSourceDirectory.ToString().Substring(nPos + 1);
                             strDestFolder = strFolder;
 
-                            try
+                            strDestFolder = strDestDirectory + "\\" + strDestFolder;
+                            if (!System.IO.Directory.Exists(strDestFolder))
                             {
-                                strDestFolder = strDestDirectory + "\\" + strDestFolder;
-                                if (!System.IO.Directory.Exists(strDestFolder))
-                                {
-                                    System.IO.Directory.CreateDirectory(strDestFolder);
-                                    CalvaRaOPIM_WLMMigrator.RGE.WriteOPIM(strDestFolder, OPIMType.Directory);
-                                }
+                                System.IO.Directory.CreateDirectory(strDestFolder);
+                                CalvaRaOPIM_WLMMigrator.RGE.WriteOPIM(strDestFolder, OPIMType.Directory);
                             }
-                            catch { }
                         }
                         else
                             strDestFolder = strDestDirectory;
@@ -195,9 +191,10 @@ namespace WLMMigrator
 
                         await ReadFolderStructure(nCurrFolCount, 22, null, strDestFolder, srcFoldersList[i].ToString(), "", null, null, null, null, srcMboxFiles[i].ToString());
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        bErrorsFound = true;
+                        WriteMigrationLogFile_Entry("Folder not migrated: " + srcFoldersList[i] + " : " + ex.Message);
                     }
                 }
 
@@ -223,6 +220,7 @@ namespace WLMMigrator
                             }
                         }
                         bSuccess = zip.WriteZipAndClose();
+                        bFileCreated = bFileCreated && bSuccess;
                         if (bFileCreated == true)
                         {
                             UpdateProgress(-2);

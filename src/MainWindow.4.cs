@@ -80,16 +80,12 @@ namespace WLMMigrator
                         {
                             strUserName = strSourceDirectory.ToString().Substring(nPos1 + 1);
                             strDestDir = strUserName;
-                            try
-                            {
-                                strDestDir = TxtFinalPath.Text + @"\" + strDestDir;
+                            strDestDir = TxtFinalPath.Text + @"\" + strDestDir;
 
-                                if (!Directory.Exists(strDestDir))
-                                {
-                                    DirectoryInfo di = Directory.CreateDirectory(strDestDir);
-                                }
+                            if (!Directory.Exists(strDestDir))
+                            {
+                                DirectoryInfo di = Directory.CreateDirectory(strDestDir);
                             }
-                            catch { }
                         }
                         else
                         {
@@ -148,12 +144,16 @@ namespace WLMMigrator
 
                         int retVal = await ReadFolderStructure(fileCounter, 17, null, strDestDir, srcFoldersList[i].ToString(), "", null, null, null, null, srcMboxFiles[i].ToString());
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        bErrorsFound = true;
+                        WriteMigrationLogFile_Entry("Folder not migrated: " + srcFoldersList[i] + " : " + ex.Message);
+                    }
                 }
 
                 string EndMessage;
                 if (migrationCancel)
-                    EndMessage = "All folders and messages have been successfully read from Lotus Notes into memory.\r\n\r\nPlease wait for emails to appear in the folder view as they are being downloaded from the Lotus Notes server.\r\n";
+                    EndMessage = "The migration was stopped before all folders were migrated.\r\n";
                 else
                     EndMessage = "Import into the target email system completed.\r\n";
 
@@ -165,7 +165,7 @@ namespace WLMMigrator
 
                     WriteMigrationLogFile_Entry(strLogLine);
                     if (migrationCancel)
-                        WriteMigrationLogFile_Entry("All folders and messages have been successfully read from Lotus Notes into memory. Please wait for emails to appear in the folder view as they are being downloaded from the Lotus Notes server.");
+                        WriteMigrationLogFile_Entry("The migration was stopped before all folders were migrated.");
                     else
                         WriteMigrationLogFile_Entry("Import into the target email system completed.\r\n");
                 }
@@ -176,6 +176,8 @@ namespace WLMMigrator
                 ResetWizardButtons();
 
                 MainWindow.TopMostMessageBox.Show(EndMessage, strAppTitle);
+                if (bErrorsFound)
+                    MainWindow.TopMostMessageBox.Show("Some folders or messages were not migrated. See the migration log.", strAppTitle);
 
                 if (bTraceOpts)
                 {

@@ -142,8 +142,10 @@ namespace WLMMigrator
                         }
                         int num3 = await this.ReadFolderStructure(fileCounter, 13, null, text3, this.srcFoldersList[i].ToString(), "", null, null, null, null, this.srcMboxFiles[i].ToString());
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        this.bErrorsFound = true;
+                        this.WriteMigrationLogFile_Entry("Folder not migrated: " + this.srcFoldersList[i] + " : " + ex.Message);
                     }
                 }
 

@@ -460,6 +460,7 @@ namespace WLMMigrator
             this.mboxProgressBar.Location = new System.Drawing.Point(10, 412);
             this.mboxProgressBar.Size = new System.Drawing.Size(750, 18);
             this.mboxProgressBar.Name = "mboxProgressBar";
+            this.mboxProgressBar.Step = 1;
             this.btnLogs.Location = new System.Drawing.Point(10, 478);
             this.btnLogs.Size = new System.Drawing.Size(90, 26);
             this.btnLogs.Text = "Logs";

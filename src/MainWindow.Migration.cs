@@ -89,7 +89,7 @@ namespace WLMMigrator
                     else if (kind == 16)
                         Client.AppendMessage(exchangeFolder.Uri, mailMessage);
                     else if (kind == 21)
-                        AppendImapMessage(imapFolder, files[i], mailMessage, aspose, chilkat, mailbee);
+                        AppendImapMessage(imapFolder, mailMessage, aspose, chilkat, mailbee);
                     else if (message != null)
                     {
                         string uniqueName = UniqueFileName(outputFolder, fileName, ".msg");
@@ -144,16 +144,19 @@ namespace WLMMigrator
             return imapFolder;
         }
 
-        private void AppendImapMessage(string imapFolder, string sourceFile, MailMessage mailMessage, ImapClient aspose, Chilkat.Imap chilkat, MailBee.ImapMail.Imap mailbee)
+        // Uploads the message as read, mapped and repaired above, whichever client is given.
+        private void AppendImapMessage(string imapFolder, MailMessage mailMessage, ImapClient aspose, Chilkat.Imap chilkat, MailBee.ImapMail.Imap mailbee)
         {
+            MemoryStream mime = new MemoryStream();
+            mailMessage.Save(mime);
             if (aspose != null)
                 aspose.AppendMessage(imapFolder, mailMessage);
             else if (mailbee != null)
             {
-                if (!mailbee.UploadMessage(File.ReadAllBytes(sourceFile), imapFolder))
+                if (!mailbee.UploadMessage(mime.ToArray(), imapFolder))
                     throw new IOException("IMAP upload refused: " + imapFolder);
             }
-            else if (!chilkat.AppendMime(imapFolder, File.ReadAllText(sourceFile)))
+            else if (!chilkat.AppendMime(imapFolder, System.Text.Encoding.UTF8.GetString(mime.ToArray())))
                 throw new IOException(chilkat.LastErrorText);
         }
 

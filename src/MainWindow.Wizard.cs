@@ -76,10 +76,9 @@ namespace WLMMigrator
                 Invoke(new Action<int>(UpdateDisplayLog), value);
                 return;
             }
+            // the bar counts folders (ReadFolderStructure steps it); a negative value starts it again
             if (value < 0)
                 mboxProgressBar.Value = 0;
-            else
-                mboxProgressBar.Value = Math.Min(value, mboxProgressBar.Maximum);
             lblInfo.Text = currentFolderDisplay;
         }
 

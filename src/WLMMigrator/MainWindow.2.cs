@@ -163,8 +163,10 @@ namespace WLMMigrator
 						sourceFolderName = null;
 						currentFolder = null;
 					}
-					catch
+					catch (global::System.Exception ex)
 					{
+						this.bErrorsFound = true;
+						this.WriteMigrationLogFile_Entry("Folder not migrated: " + this.srcFoldersList[fileIndex] + " : " + ex.Message);
 					}
 					fileIndex++;
 				}

@@ -153,8 +153,11 @@ namespace WLMMigrator
 						sFileName = null;
 						sFilePath = null;
 					}
-					catch
-					{ }
+					catch (Exception ex)
+					{
+						this.bErrorsFound = true;
+						this.WriteMigrationLogFile_Entry("Folder not migrated: " + this.srcFoldersList[ifiles] + " : " + ex.Message);
+					}
 				}
                 #endregion
 
@@ -184,6 +187,8 @@ namespace WLMMigrator
 				string spstloc = this.TxtFinalPath.Text;
 				this.ResetWizardButtons();
 				TopMostMessageBox.Show(msg, this.strAppTitle);
+				if (this.bErrorsFound)
+					TopMostMessageBox.Show("Some folders or messages were not migrated. See the migration log.", this.strAppTitle);
 
 				// [20-03-2012] User want to switch on Outlook profile login UI for some reason // 
 				if (this.bOutlookProfilePrompt)
@@ -199,7 +204,7 @@ namespace WLMMigrator
 
 				if (Directory.Exists(spstloc))
 				{
-					Process foldr = Process.Start("NOTEPAD.exe" , spstloc);
+					Process foldr = Process.Start("explorer" , spstloc);
 					foldr = null;
 				}
 

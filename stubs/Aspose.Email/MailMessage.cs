@@ -62,5 +62,11 @@ namespace Aspose.Email
         {
             Mime.WriteTo(fileName);
         }
+
+        // Writes the message in .eml form to a stream.
+        public void Save(System.IO.Stream stream)
+        {
+            Mime.WriteTo(stream);
+        }
     }
 }

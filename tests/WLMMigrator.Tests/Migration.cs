@@ -21,15 +21,24 @@ namespace WLMMigrator.Tests
         public static Wizard Run(string store, int type, string destination, Action<Wizard> before, params string[] folders)
         {
             Wizard wizard = Ticked(store, folders);
-            wizard.Set("CURRENT_IMPORT_TYPE", type);
-            wizard.Set("CURRENT_EXPORT_TYPE", StringTable.Get(3534));
-            wizard.Get<TextBox>("TxtFinalPath").Text = destination;
-            wizard.Next();
-            if (before != null)
-                before(wizard);
-            Assert.True(wizard.Until(() => !wizard.Get<BackgroundWorker>("worker_access").IsBusy
-                && (wizard.Get<Thread>("destroyThread") == null || !wizard.Get<Thread>("destroyThread").IsAlive), 60));
-            Wizard.Pump(300);
+            try
+            {
+                wizard.Set("strMigrationLogPath", Store.NewFolder());
+                wizard.Set("CURRENT_IMPORT_TYPE", type);
+                wizard.Set("CURRENT_EXPORT_TYPE", StringTable.Get(3534));
+                wizard.Get<TextBox>("TxtFinalPath").Text = destination;
+                wizard.Next();
+                if (before != null)
+                    before(wizard);
+                Assert.True(wizard.Until(() => !wizard.Get<BackgroundWorker>("worker_access").IsBusy
+                    && (wizard.Get<Thread>("destroyThread") == null || !wizard.Get<Thread>("destroyThread").IsAlive), 60));
+                Wizard.Pump(300);
+            }
+            catch
+            {
+                wizard.Dispose();
+                throw;
+            }
             return wizard;
         }
 

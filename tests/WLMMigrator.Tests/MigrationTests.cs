@@ -29,5 +29,25 @@ namespace WLMMigrator.Tests
                 Assert.True(Directory.GetFiles(destination, "*.eml", SearchOption.AllDirectories).Length < 302);
             }
         }
+
+        // One ticked folder is gone from the store: it is logged and reported, the others are still migrated.
+        [Theory]
+        [InlineData(2)]
+        [InlineData(7)]
+        [InlineData(13)]
+        [InlineData(17)]
+        [InlineData(18)]
+        [InlineData(22)]
+        public void AFolderThatCannotBeReadIsLoggedAndReported(int type)
+        {
+            string destination = Store.NewFolder();
+            using (Wizard wizard = Migration.Run(Store.Make(), type, destination, "Account1\\Inbox", "Account1\\Gone"))
+            {
+                Assert.True(wizard.Get<bool>("bErrorsFound"));
+                Assert.Contains("Folder not migrated: ", Migration.Log(wizard));
+                Assert.Contains("Gone", Migration.Log(wizard));
+                Assert.Contains("Inbox : 2 message(s) written", Migration.Log(wizard));
+            }
+        }
     }
 }

@@ -37,8 +37,12 @@ namespace WLMMigrator.Tests
                     continue;
                 FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                 Messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                form.DialogResult = Answer;
-                form.Close();
+                // a box that a worker thread shows is closed on that thread
+                MethodInvoker close = delegate { form.DialogResult = Answer; form.Close(); };
+                if (form.InvokeRequired)
+                    form.BeginInvoke(close);
+                else
+                    close();
             }
         }
 

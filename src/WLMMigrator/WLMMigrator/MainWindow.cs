@@ -157,15 +157,17 @@ namespace WLMMigrator
                    
                 }
                 
-                catch
+                catch (Exception ex)
                 {
+                    bErrorsFound = true;
+                    WriteMigrationLogFile_Entry("Folder not migrated: " + srcFoldersList[intCounter] + " : " + ex.Message);
                 }
 
             }
 
 			string strLogMsg;
 			if(migrationCancel)
-				strLogMsg = "DOMINO to Outlook Conversion Benefits?\r\nBINGO - Conversion Completed Successfully.\r\nNow Export your converted PST to any other email client that you want - Kids Play  It!";
+				strLogMsg = "The migration was stopped before all folders were migrated.\r\n";
 			else
                 strLogMsg = "EML to PST/MSG/RTF  Conversion Benefits?\r\nBINGO - Conversion Completed Successfully.\r\nNow Export your converted PST to any other email client that you want - Kids Play  It!";
 			strLogMsg = strLogMsg + "" + TxtFinalPath.Text.Trim();
@@ -188,7 +190,7 @@ namespace WLMMigrator
 
 			if(bErrorsFound)
 			{
-				strLogMsg = "";
+				strLogMsg = "Some folders or messages were not migrated. See the migration log.";
 				TopMostMessageBox.Show(strLogMsg, strAppTitle);
 			}
 
