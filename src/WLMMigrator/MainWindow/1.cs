@@ -63,21 +63,9 @@ namespace WLMMigrator
                 
                 if (this.cf4ceec9eaef128b1fcd44c3f9436b59a.Checked && (sourceKind == 11 || sourceKind == 23) && mailboxAddress != A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4082))
                 {
-                    try
-                    {
-                        try
-                        {
-                            Client.ImpersonateUser(ItemChoice.SmtpAddress, mailboxAddress);
-                        }
-                        catch (Exception)
-                        {
-                        }
-                        ExchangeMailboxInfo info = Client.GetMailboxInfo(mailboxAddress);
-                        this.c58a81662fa2656258293006cf9e12698 = info;
-                    }
-                    catch
-                    {
-                    }
+                    Client.ImpersonateUser(ItemChoice.SmtpAddress, mailboxAddress);
+                    ExchangeMailboxInfo info = Client.GetMailboxInfo(mailboxAddress);
+                    this.c58a81662fa2656258293006cf9e12698 = info;
                 }
 
                 try
@@ -401,20 +389,18 @@ namespace WLMMigrator
                             else
                             {
                                 string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                                try
+                                Client.FolderExists(c58a81662fa2656258293006cf9e12698.RootUri, full, out folderInfo);
+                                if (folderInfo == null)
                                 {
-                                    Client.FolderExists(c58a81662fa2656258293006cf9e12698.RootUri, full, out folderInfo);
-                                    if (folderInfo == null)
-                                    {
-                                        folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.RootUri, full);
-                                    }
+                                    folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.RootUri, full);
                                 }
-                                catch { }
                                 return;
                             }
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            folderInfo = null;
+                            WriteMigrationLogFile_Entry("Exchange server error: " + ex.Message);
                         }
                         return;
                     }
@@ -449,15 +435,23 @@ namespace WLMMigrator
                             string folderName = folderPath.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                             string fullFolderName = this.c10ddc0cebb88699139b6681ac97a92e9 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854) + folderName;
                             Client.FolderExists(c58a81662fa2656258293006cf9e12698.RootUri, fullFolderName, out folderInfo);
+                            if (folderInfo == null)
+                            {
+                                folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.RootUri, fullFolderName);
+                            }
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    folderInfo = null;
+                    WriteMigrationLogFile_Entry("Exchange server error: " + ex.Message);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                folderInfo = null;
+                WriteMigrationLogFile_Entry("Exchange server error: " + ex.Message);
             }
         }
 
