@@ -37,6 +37,7 @@ namespace WLMMigrator
 					srcImap.Port = this.src_IMAP_IP_Port;
 
 					bool conn = srcImap.Connect(this.src_IMAP_IP_Address);
+					success = conn;
 
 					if (conn)
 						success = srcImap.Login(this.src_IMAP_IP_Username, this.src_IMAP_IP_Password);
@@ -53,31 +54,25 @@ namespace WLMMigrator
 					else
 					{
 						#region MailBee
-						try
-						{
-							srcImap1 = new MailBee.ImapMail.Imap();
+						srcImap1 = new MailBee.ImapMail.Imap();
 
-							if (srcImap1.Connect(this.src_IMAP_IP_Address, this.src_IMAP_IP_Port))
+						if (srcImap1.Connect(this.src_IMAP_IP_Address, this.src_IMAP_IP_Port))
+						{
+							if (srcImap1.Login(this.src_IMAP_IP_Username, this.src_IMAP_IP_Password))
 							{
-								if (srcImap1.Login(this.src_IMAP_IP_Username, this.src_IMAP_IP_Password))
+								try
 								{
-									try
+									if (isLogEnabled)
 									{
-										if (isLogEnabled)
-										{
-											srcImap1.Log.Enabled = true;
-											srcImap1.Log.Filename = strMigrationLogPath + @"\Logs\Imap.log";
-											srcImap1.Log.MaxSize = (5 * 1024 * 1024);
-										}
-									}
-									catch
-									{
+										srcImap1.Log.Enabled = true;
+										srcImap1.Log.Filename = strMigrationLogPath + @"\Logs\Imap.log";
+										srcImap1.Log.MaxSize = (5 * 1024 * 1024);
 									}
 								}
+								catch
+								{
+								}
 							}
-						}
-						catch
-						{
 						}
 						#endregion MailBee
 					}
@@ -131,7 +126,7 @@ namespace WLMMigrator
 
 									if (rootFolderName.Length > 5)
 									{
-										string rootFolderNameLast5Chars = rootFolderName.Substring(rootFolderName.Length - 5, 5);
+										string rootFolderNameLast5Chars = rootFolderName.Substring(rootFolderName.Length - 6, 6);
 										if (rootFolderNameLast5Chars == "\\INBOX")
 											rootFolderName = rootFolderName.Replace("\\INBOX", "");
 									}
@@ -214,6 +209,11 @@ namespace WLMMigrator
 									srcImap, 
 									null,
 									srcMboxFiles[i].ToString());
+							}
+							else
+							{
+								bErrorsFound = true;
+								WriteMigrationLogFile_Entry("Folder not migrated: " + srcFoldersList[i] + " : " + srcImap.LastErrorText);
 							}
 						}
 						else
@@ -387,6 +387,8 @@ namespace WLMMigrator
 
 				ResetWizardButtons();
 				TopMostMessageBox.Show(completionMsg, this.strAppTitle);
+				if (bErrorsFound)
+					TopMostMessageBox.Show("Some folders or messages were not migrated. See the migration log.", strAppTitle);
 
 				if (isAutoImportService)
 				{
