@@ -187,7 +187,7 @@ namespace WLMMigrator
 				}
 				else
 				{
-					e.Cancel = true;
+					e.Cancel = false;
 				}
 			}
 			catch{}

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -24,14 +25,16 @@ namespace WLMMigrator.Tests
         }
 
         [Fact]
-        public void ClosingAsksAndNoKeepsTheWindowOpen()
+        public void ClosingAsksAndNoClosesKeepingTheWorkingFolder()
         {
             using (Wizard wizard = new Wizard())
             {
+                Directory.CreateDirectory(wizard.Get<string>("strMigrationLogPath"));
                 wizard.Answer = DialogResult.No;
                 wizard.Window.Close();
                 Assert.Contains(mlb.cConstDoYouWantToKeepOrDeleteWlMigrator, wizard.Messages);
-                Assert.True(wizard.Window.Visible);
+                Assert.False(wizard.Window.Visible);
+                Assert.True(Directory.Exists(wizard.Get<string>("strMigrationLogPath")));
             }
         }
 
