@@ -76,6 +76,9 @@ namespace WLMMigrator
 						if(!Path.GetFullPath(strPathAndFileName).StartsWith(strFullFolderAtt, StringComparison.OrdinalIgnoreCase))
 							continue;
 
+						string strExtensionAtt = Path.GetExtension(strFileNameAtt);
+						strPathAndFileName = strTempFolderNameAtt + mlb.cStrFolderSlash + UniqueFileName(strTempFolderNameAtt, Path.GetFileNameWithoutExtension(strFileNameAtt), strExtensionAtt) + strExtensionAtt;
+
 						if(!File.Exists(strPathAndFileName))
 						{
 							oAttachment.Save(strPathAndFileName);
@@ -83,8 +86,10 @@ namespace WLMMigrator
 							bPstWritten = true;
 						}
 					}
-					catch
+					catch(Exception ex)
 					{
+						bErrorsFound = true;
+						WriteMigrationLogFile_Entry("Attachment not saved: " + strTargetFolder + mlb.cStrFolderSlash + strUniqueFileName + " : " + ex.Message);
 					}
 				}
 			}
