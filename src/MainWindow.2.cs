@@ -240,8 +240,9 @@ namespace WLMMigrator
                                     }
                                 }
                             }
-                            catch
+                            catch (Exception ex)
                             {
+                                TopMostMessageBox.Show("Folder not read: " + strDir + " : " + ex.Message, strAppTitle);
                             }
                         }
                     }
@@ -250,8 +251,9 @@ namespace WLMMigrator
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                TopMostMessageBox.Show("Folder not read: " + strRootDirectory + " : " + ex.Message, strAppTitle);
             }
         }
 
@@ -365,8 +367,9 @@ namespace WLMMigrator
             {
                 this.FillTree();
             }
-            catch
+            catch (Exception ex)
             {
+                TopMostMessageBox.Show("The folder tree could not be loaded: " + ex.Message, strAppTitle);
             }
         }
 

@@ -126,7 +126,11 @@ namespace WLMMigrator
                     }
                 }
             }
-            catch { }
+            catch (System.Exception ex)
+            {
+                TopMostMessageBox.Show("Folder not read: " + folderPath + " : " + ex.Message, strAppTitle);
+                return 0;
+            }
             return 1;
         }
     }
