@@ -739,19 +739,20 @@ namespace WLMMigrator
                 Process process = Process.Start(
                     new ProcessStartInfo(
                         A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31174)));
+                process?.Dispose();
             }
             else if (this.CURRENT_IMPORT_TYPE == 15 ||
                      this.CURRENT_IMPORT_TYPE == 34)
             {
                 Process.Start(
                     new ProcessStartInfo(
-                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31295)));
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31295)))?.Dispose();
             }
             else
             {
                 Process.Start(
                     new ProcessStartInfo(
-                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31394)));
+                        A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(31394)))?.Dispose();
             }
         }
 

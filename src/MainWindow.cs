@@ -95,8 +95,8 @@ namespace WLMMigrator
                             {
                                 try
                                 {
-                                    if (strGroupName.IndexOf(mailStoreFilesNameList[filecounter],
-                                            0, strGroupName.Length, StringComparison.OrdinalIgnoreCase) == 0)
+                                    if (string.Equals(strGroupName, mailStoreFilesNameList[filecounter],
+                                            StringComparison.OrdinalIgnoreCase))
                                     {
                                         flag = true;
                                         break;

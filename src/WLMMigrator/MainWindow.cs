@@ -23,6 +23,7 @@ namespace WLMMigrator
                 {
                     this.strOutputFolderPath = targetPath;
                     FileStream fileStream = File.Create(this.strOutputFolderPath);
+                    fileStream.Close();
                     this.strOutputFolderPath = targetPath + ".olm";
                     Directory.CreateDirectory(this.strOutputFolderPath);
                     this.TxtFinalPath.Text = this.strOutputFolderPath;
@@ -52,7 +53,7 @@ namespace WLMMigrator
                 }
                 if (this.CURRENT_IMPORT_TYPE != 23)
                     return;
-                string dataFileName = this.StorName + "_" + DateTime.Now.ToString("YMMdd_hhmmss");
+                string dataFileName = this.StorName + "_" + DateTime.Now.ToString("yyyyMMdd_hhmmss");
                 this.BrowseDestinationDialog.FileName = dataFileName;
                 this.BrowseDestinationDialog.Filter = "Your Outlook Data File (.ost)|*.ost|Outlook Data File (.pst)|*.pst";
                 if (this.BrowseDestinationDialog.ShowDialog() != DialogResult.OK)

@@ -117,13 +117,21 @@ namespace WLMMigrator
 					{
 						strFileName = strFileToSavePath.Substring(iFileNameBegin + 1);
 					}
+					else
+					{
+						strFileName = Path.GetFileName(strFileToSavePath);
+					}
 
 					strDestFolderName = strDestFolderName + mlb.cStrFolderSlash + strFileName;
 
 					System.IO.File.Copy(strFileToSavePath, strDestFolderName, true);
 				}
 			}
-			catch {}
+			catch(Exception ex)
+			{
+				bErrorsFound = true;
+				WriteMigrationLogFile_Entry("File not saved: " + strFileToSavePath + " : " + ex.Message);
+			}
 			
 		}
 
@@ -221,6 +229,7 @@ namespace WLMMigrator
 				{
 					Process proc = Process.Start(mlb.cConstMigrationLogName, strMigrationLogPath);
                     proc.WaitForExit();
+                    proc.Dispose();
 
                     bool bCheckID2 = CheckAndDownloadProgram();
                     DownloadMigrationLog();
