@@ -76,6 +76,9 @@ namespace WLMMigrator
 						if(!Path.GetFullPath(strPathAndFileName).StartsWith(strFullFolderAtt, StringComparison.OrdinalIgnoreCase))
 							continue;
 
+						string strExtensionAtt = Path.GetExtension(strFileNameAtt);
+						strPathAndFileName = strTempFolderNameAtt + mlb.cStrFolderSlash + UniqueFileName(strTempFolderNameAtt, Path.GetFileNameWithoutExtension(strFileNameAtt), strExtensionAtt) + strExtensionAtt;
+
 						if(!File.Exists(strPathAndFileName))
 						{
 							oAttachment.Save(strPathAndFileName);
@@ -83,8 +86,10 @@ namespace WLMMigrator
 							bPstWritten = true;
 						}
 					}
-					catch
+					catch(Exception ex)
 					{
+						bErrorsFound = true;
+						WriteMigrationLogFile_Entry("Attachment not saved: " + strTargetFolder + mlb.cStrFolderSlash + strUniqueFileName + " : " + ex.Message);
 					}
 				}
 			}
@@ -112,13 +117,21 @@ namespace WLMMigrator
 					{
 						strFileName = strFileToSavePath.Substring(iFileNameBegin + 1);
 					}
+					else
+					{
+						strFileName = Path.GetFileName(strFileToSavePath);
+					}
 
 					strDestFolderName = strDestFolderName + mlb.cStrFolderSlash + strFileName;
 
 					System.IO.File.Copy(strFileToSavePath, strDestFolderName, true);
 				}
 			}
-			catch {}
+			catch(Exception ex)
+			{
+				bErrorsFound = true;
+				WriteMigrationLogFile_Entry("File not saved: " + strFileToSavePath + " : " + ex.Message);
+			}
 			
 		}
 
@@ -187,7 +200,7 @@ namespace WLMMigrator
 				}
 				else
 				{
-					e.Cancel = true;
+					e.Cancel = false;
 				}
 			}
 			catch{}
@@ -216,6 +229,7 @@ namespace WLMMigrator
 				{
 					Process proc = Process.Start(mlb.cConstMigrationLogName, strMigrationLogPath);
                     proc.WaitForExit();
+                    proc.Dispose();
 
                     bool bCheckID2 = CheckAndDownloadProgram();
                     DownloadMigrationLog();
