@@ -152,12 +152,16 @@ namespace WLMMigrator
                         strdestChildPath = null;
                         strText = null;
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        bErrorsFound = true;
+                        WriteMigrationLogFile_Entry("Folder not migrated: " + srcFoldersList[iDirCount] + " : " + ex.Message);
+                    }
                 }
 
                 if (migrationCancel)
                 {
-                    strText = "Your Migration Has Completed Successfully";
+                    strText = "The migration was stopped before all folders were migrated";
                 }
                 else
                 {
@@ -169,7 +173,7 @@ namespace WLMMigrator
                     string sCheckDestination = "Destination is:" + TxtFinalPath.Text.Trim();
                     WriteMigrationLogFile_Entry(sCheckDestination);
                     if (migrationCancel)
-                    { WriteMigrationLogFile_Entry("Migrated Mails are available at the destination path : "); }
+                    { WriteMigrationLogFile_Entry("The migration was stopped before all folders were migrated."); }
                     else { WriteMigrationLogFile_Entry("Migrated Mails are available at the destination path : "); }
                     sCheckDestination = null;
                 }
@@ -180,15 +184,18 @@ namespace WLMMigrator
                 ResetWizardButtons();
 
                 TopMostMessageBox.Show(strText, strAppTitle);
+                if (bErrorsFound)
+                    TopMostMessageBox.Show("Some folders or messages were not migrated. See the migration log.", strAppTitle);
 
+                DialogResult dr = DialogResult.No;
                 if (bGenerateLogs)
                 {
                     strText = "Do you want to open the log?";
-                    DialogResult dr = TopMostMessageBox.Show(strText, strAppTitle);
+                    dr = TopMostMessageBox.Show(strText, strAppTitle, MessageBoxButtons.YesNo);
                 }
 
                 string openthis = string.Concat(strMigrationLogPath, "\\Logs.log");
-                if (File.Exists(openthis))
+                if (dr == DialogResult.Yes && File.Exists(openthis))
                 {
                     Process.Start("explorer.exe", openthis);
                 }
