@@ -165,7 +165,11 @@ namespace WLMMigrator
 						strDirectoryName = null;
 						strCurrentFolder = null;
 					}
-					catch {}
+					catch (Exception ex)
+					{
+						this.bErrorsFound = true;
+						this.WriteMigrationLogFile_Entry("Folder not migrated: " + this.srcFoldersList[iMboxIndex] + " : " + ex.Message);
+					}
 				}
 
 				if (this.migrationCancel)
@@ -194,6 +198,8 @@ namespace WLMMigrator
 				this.ResetWizardButtons();
 
 				TopMostMessageBox.Show(strMessage, this.strAppTitle);
+				if (this.bErrorsFound)
+					TopMostMessageBox.Show("Some folders or messages were not migrated. See the migration log.", this.strAppTitle);
 
 				if (this.blnMailBoxManagerMode)
 				{
@@ -210,7 +216,7 @@ namespace WLMMigrator
 
 				if (Directory.Exists(strTargetFolderWithFiles))
 				{
-					Process startInfo = Process.Start("notepad.EXE", strTargetFolderWithFiles);
+					Process startInfo = Process.Start("explorer", strTargetFolderWithFiles);
 				}
 
 				strCurrentPrefix = null;
