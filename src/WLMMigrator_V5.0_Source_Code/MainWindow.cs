@@ -72,18 +72,11 @@ namespace WLMMigrator
                         {
                             sourceFolderName = strSourceDirectory.ToString().Substring(index + 1);
                             destDirPath = sourceFolderName;
-                            try
+                            destDirPath = TxtFinalPath.Text + @"\" + destDirPath;
+                            if (!Directory.Exists(destDirPath))
                             {
-                                destDirPath = TxtFinalPath.Text + @"\" + destDirPath;
-                                if (!Directory.Exists(destDirPath))
-                                {
-                                    DirectoryInfo dirInfo = Directory.CreateDirectory(destDirPath);
-                                    dirInfo = null;
-                                }
-                            }
-                            catch
-                            {
-                                ;
+                                DirectoryInfo dirInfo = Directory.CreateDirectory(destDirPath);
+                                dirInfo = null;
                             }
                         }//end if (index != -1)
                         else
@@ -146,14 +139,15 @@ namespace WLMMigrator
                         sourceFolderName = null;
                         parentFolder = null;
                     }
-                    catch
+                    catch (Exception ex)
                     {
-                        ;
+                        bErrorsFound = true;
+                        WriteMigrationLogFile_Entry("Folder not migrated: " + srcFoldersList[idx] + " : " + ex.Message);
                     }
                 }//end for (int idx=0;idx < srcMboxFiles.Count;idx++)
                 string message;
                 if (migrationCancel)
-                    message = @"Migration Successfully Completed.";
+                    message = @"The migration was stopped before all folders were migrated.";
                 else
                     message = @"Conversion Successfully Completed.";
                 message += "\n" + TxtFinalPath.Text.Trim();
@@ -186,7 +180,7 @@ namespace WLMMigrator
                 }//end if (File.Exists(logFile))
                 if (Directory.Exists(folderName))
                 {
-                    Process.Start("notepad.exe", folderName);
+                    Process.Start("explorer", folderName);
                 }//end if (Directory.Exists(folderName))
                 previousFolder = null;
                 message = null;
