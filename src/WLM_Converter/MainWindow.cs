@@ -80,30 +80,23 @@ namespace WLMMigrator
                         {
                             strFileName = this.strSourceDirectory.ToString().Substring(str0sLastPos + 1);
                             strFoldername = strFileName;
-                            try
-                            {
-                                strFoldername = TxtFinalPath.Text + "\\" + strFileName + "\\";
+                            strFoldername = TxtFinalPath.Text + "\\" + strFileName + "\\";
 
-                                if (!Directory.Exists(strFoldername))
+                            if (!Directory.Exists(strFoldername))
+                            {
+                                dsfsdf = Directory.CreateDirectory(strFoldername);
+                                this.mboxOutputFileName = TxtFinalPath.Text + "\\" + strFileName + ".mbox"; 
+                                if (!File.Exists(this.mboxOutputFileName))
                                 {
-                                    dsfsdf = Directory.CreateDirectory(strFoldername);
-                                    this.mboxOutputFileName = TxtFinalPath.Text + "\\" + strFileName; 
-                                    if (!File.Exists(this.mboxOutputFileName))
+                                    if (this.mboxWriter != null)
                                     {
-                                        if (this.mboxWriter != null)
-                                        {
-                                            mboxWriter.Dispose();
-                                            mboxWriter = null;
-                                        }
-                                        mboxWriter = new MboxrdStorageWriter(this.mboxOutputFileName, false);
+                                        mboxWriter.Dispose();
+                                        mboxWriter = null;
                                     }
-
-                                    dsfsdf = null;
+                                    mboxWriter = new MboxrdStorageWriter(this.mboxOutputFileName, false);
                                 }
-                            }
-                            catch (Exception ex)
-                            {
 
+                                dsfsdf = null;
                             }
                         }
                         else
@@ -130,7 +123,7 @@ namespace WLMMigrator
                                             string mboxPath = strFoldername + "\\" + tempPath;
                                             strFoldername = strFoldername + "\\" + tempPath + "\\";
                                             dsfsdf = Directory.CreateDirectory(strFoldername);
-                                            this.mboxOutputFileName = mboxPath;
+                                            this.mboxOutputFileName = mboxPath + ".mbox";
 
                                             if (!File.Exists(this.mboxOutputFileName))
                                             {
@@ -178,7 +171,11 @@ namespace WLMMigrator
                         strFileName = null;
                         currentDirectory = null;
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        this.bErrorsFound = true;
+                        this.WriteMigrationLogFile_Entry("Folder not migrated: " + this.srcFoldersList[i] + " : " + ex.Message);
+                    }
 
                 }
 
@@ -189,7 +186,7 @@ namespace WLMMigrator
                 }
 
                 string strResult;
-                if (this.migrationCancel == true) strResult = "Converted successfully:"; else strResult = "変換成功:";
+                if (this.migrationCancel == true) strResult = "The migration was stopped before all folders were migrated."; else strResult = "変換成功:";
 
                 string strDestPath;
                 strDestPath = this.TxtFinalPath.Text.Trim();
@@ -213,6 +210,8 @@ namespace WLMMigrator
                 this.ResetWizardButtons();
 
                 DialogResult dr = TopMostMessageBox.Show(strResult, this.strAppTitle);
+                if (this.bErrorsFound)
+                    TopMostMessageBox.Show("Some folders or messages were not migrated. See the migration log.", this.strAppTitle);
 
                 if (this.g_gmailArray==true)
                 {
