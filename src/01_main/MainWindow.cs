@@ -77,17 +77,13 @@ namespace WLMMigrator
 
                             strDstDirectory = strSrcDirectory;
 
-                            try
-                            {
-                                strDstDirectory = TxtFinalPath.Text + @"\" + strDstDirectory;
+                            strDstDirectory = TxtFinalPath.Text + @"\" + strDstDirectory;
 
-                                if (!Directory.Exists(strDstDirectory))
-                                {
-                                    DirectoryInfo dstDirectory = Directory.CreateDirectory(strDstDirectory);
-                                    dstDirectory = null;
-                                }
+                            if (!Directory.Exists(strDstDirectory))
+                            {
+                                DirectoryInfo dstDirectory = Directory.CreateDirectory(strDstDirectory);
+                                dstDirectory = null;
                             }
-                            catch { }
 
                         }
                         else
@@ -156,7 +152,11 @@ namespace WLMMigrator
                         strSrcDirectory = null;
                         strFileName = null;
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        bErrorsFound = true;
+                        WriteMigrationLogFile_Entry("Folder not migrated: " + srcFoldersList[i1] + " : " + ex.Message);
+                    }
                 }
 
                 string strMailCount = String.Empty;
@@ -183,6 +183,8 @@ namespace WLMMigrator
 
 
                 TopMostMessageBox.Show(strMailCount, strAppTitle);
+                if (bErrorsFound)
+                    TopMostMessageBox.Show("Some folders or messages were not migrated. See the migration log.", strAppTitle);
                 if (bTotalAttachmentsSaved)
                 {
                     strMailCount = "Note : \n\n- All the attachments are saved to a particular folder.\nSource Folder Location : ";
