@@ -186,8 +186,10 @@ namespace WLMMigrator
                             topSubFolderName = null;
                             mboxSource = null;
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            bErrorsFound = true;
+                            WriteMigrationLogFile_Entry("Folder not migrated: " + srcFoldersList[index] + " : " + ex.Message);
                         }
                     }
                 }
