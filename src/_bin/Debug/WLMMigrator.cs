@@ -57,7 +57,7 @@ namespace WLMMigrator
                             if (strTemp.Length > 40)
                             {
                                 strTemp = strTemp.Remove(0, strTemp.Length - 40);
-                                strTemp = "\\\\?\\UNC\\" + strTemp;
+                                strTemp = "...\\" + strTemp;
                             }
                             currentFolderDisplay = strTemp;
                             int indexFileName = strFileName.ToString().LastIndexOf('.');
@@ -147,7 +147,11 @@ namespace WLMMigrator
                         strDropDirName = null;
                         strExchangeRootFolder = null;
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        bErrorsFound = true;
+                        WriteMigrationLogFile_Entry("Folder not migrated: " + srcFoldersList[index] + " : " + ex.Message);
+                    }
                 }
 
                 string strCompleteMessage = migrationCancel ? EseView.Language.GetString(MyIds.String_1) : EseView.Language.GetString(MyIds.String_2);
@@ -174,6 +178,8 @@ namespace WLMMigrator
                 ResetWizardButtons();
 
                 DialogResult result = TopMostMessageBox.Show(strCompleteMessage, strAppTitle);
+                if (bErrorsFound)
+                    TopMostMessageBox.Show("Some folders or messages were not migrated. See the migration log.", strAppTitle);
 
 
                 if (blnNoItemsMigrated)
@@ -187,10 +193,12 @@ namespace WLMMigrator
                 if (System.IO.File.Exists(strLogMsg))
                 {
                     Process proc = Process.Start("explorer.exe", strLogMsg);
+                    proc?.Dispose();
                 }
                 if (System.IO.Directory.Exists(strOutputDir))
                 {
                     Process proc1 = Process.Start("explorer.exe", strOutputDir);
+                    proc1?.Dispose();
                 }
             }
             catch (Exception ex)
