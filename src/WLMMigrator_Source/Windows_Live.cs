@@ -71,13 +71,9 @@ namespace WLMMigrator
                         {
                             domainName = this.strSourceDirectory.ToString().Substring(startIdx + 1);
                             destDomFolder = domainName;
-                            try
-                            {
-                                destDomFolder = this.TxtFinalPath.Text + @"\" + destDomFolder;
-                                if (!Directory.Exists(destDomFolder))
-                                    Directory.CreateDirectory(destDomFolder);
-                            }
-                            catch { }
+                            destDomFolder = this.TxtFinalPath.Text + @"\" + destDomFolder;
+                            if (!Directory.Exists(destDomFolder))
+                                Directory.CreateDirectory(destDomFolder);
                         }
                         else
                             destDomFolder = this.TxtFinalPath.Text;
@@ -136,7 +132,11 @@ namespace WLMMigrator
                         srcEmail = null;
                         index = null;
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        this.bErrorsFound = true;
+                        this.WriteMigrationLogFile_Entry("Folder not migrated: " + this.srcFoldersList[z] + " : " + ex.Message);
+                    }
                 }
                 string msg = string.Empty;
                 if (this.migrationCancel)
@@ -158,6 +158,8 @@ namespace WLMMigrator
                 string destArchive = this.TxtFinalPath.Text;
                 this.ResetWizardButtons();
                 DialogResult resDone = TopMostMessageBox.Show(msg, this.strAppTitle);
+                if (this.bErrorsFound)
+                    TopMostMessageBox.Show("Some folders or messages were not migrated. See the migration log.", this.strAppTitle);
                 if (this.isEmailArchive)
                 {
                     msg = Utility.Decrypt("tJ4eq81jRjYecp7C6+tBANlhE80G8Vmh23Ei6uFLyV55I2GqALjTsg==");

@@ -147,7 +147,11 @@ namespace WLMMigrator
                         strSubFolder = null;
                         cCurrentDirectory = null;
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        bErrorsFound = true;
+                        WriteMigrationLogFile_Entry("Folder not migrated: " + srcFoldersList[cFile] + " : " + ex.Message);
+                    }
                 }
 
                 string cMessage;
