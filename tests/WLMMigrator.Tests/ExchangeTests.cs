@@ -61,5 +61,18 @@ namespace WLMMigrator.Tests
                 Assert.Contains(Migration.Log(wizard).Split('\n'), line => line.StartsWith("Exchange server error: ") && line.Contains(mailbox));
             }
         }
+
+        [Fact]
+        public void ASourceFolderThatCannotBeReadIsLoggedAndReported()
+        {
+            string mailbox = Store.NewFolder();
+            using (Wizard wizard = Upload(Store.Make(), "file://" + mailbox, true, "Account1\\Gone", "Account1\\Inbox"))
+            {
+                Assert.True(wizard.Get<bool>("bErrorsFound"));
+                Assert.Contains("Folder not migrated: ", Migration.Log(wizard));
+                Assert.Contains("Gone", Migration.Log(wizard));
+                Assert.NotEmpty(Directory.GetFiles(mailbox, "*.eml", SearchOption.AllDirectories));
+            }
+        }
     }
 }

@@ -23,7 +23,6 @@ namespace WLMMigrator.Tests
             Wizard wizard = Ticked(store, folders);
             try
             {
-                wizard.Set("strMigrationLogPath", Store.NewFolder());
                 wizard.Set("CURRENT_IMPORT_TYPE", type);
                 wizard.Set("CURRENT_EXPORT_TYPE", StringTable.Get(3534));
                 wizard.Get<TextBox>("TxtFinalPath").Text = destination;
@@ -45,6 +44,7 @@ namespace WLMMigrator.Tests
         public static Wizard Ticked(string store, params string[] folders)
         {
             Wizard wizard = new Wizard();
+            wizard.Set("strMigrationLogPath", Store.NewFolder());
             wizard.Next();
             wizard.Get<TextBox>("Main_txt_SourceFolder").Text = store;
             wizard.Next();
