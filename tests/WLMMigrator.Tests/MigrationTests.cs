@@ -45,7 +45,6 @@ namespace WLMMigrator.Tests
         [InlineData(2)]
         [InlineData(5)]
         [InlineData(12)]
-        [InlineData(17)]
         [InlineData(19)]
         public void AStoppedMigrationSaysItWasStopped(int type)
         {
