@@ -29,15 +29,15 @@ namespace WLMMigrator
                 #region ENABLE EWS OAUTH
                 string[] scopes = new string[] { A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29545) };
 
-                var accounts = c1f0d444e4d737dad89dd555ce2138282.GetAccountsAsync().Result;
+                var accounts = publicClientApplication.GetAccountsAsync().Result;
 
 
-                AuthenticationResult result = c1f0d444e4d737dad89dd555ce2138282.AcquireTokenSilent(scopes, accounts.FirstOrDefault()).
+                AuthenticationResult result = publicClientApplication.AcquireTokenSilent(scopes, accounts.FirstOrDefault()).
                     WithForceRefresh(true).ExecuteAsync().Result;
 
                 string accessToken = result.AccessToken;
 
-                cfbc712e4ca261d868a6679ebc2e86678 = new OAuthNetworkCredential(accessToken);
+                oauthCredential = new OAuthNetworkCredential(accessToken);
                 #endregion
 
 
@@ -46,32 +46,32 @@ namespace WLMMigrator
 
 
 
-                if (cfbc712e4ca261d868a6679ebc2e86678 != null)
+                if (oauthCredential != null)
                 {
-                    Client = EWSClient.GetEWSClient(this.c7e33c49e87e54d2a38597a8c9ac9ef0c, this.cfbc712e4ca261d868a6679ebc2e86678);
+                    Client = EWSClient.GetEWSClient(this.exchangeServerUrl, this.oauthCredential);
 
                     Client.UseSlashAsFolderSeparator = true;
                 }
                 else
                 {
-                    Client = EWSClient.GetEWSClient(this.c7e33c49e87e54d2a38597a8c9ac9ef0c, this.c8d405ab338bf5b961073fbba37f4c8b8.Text, this.ca3858e11950f318bd855f312c5ed1881.Text);
+                    Client = EWSClient.GetEWSClient(this.exchangeServerUrl, this.txtUserName.Text, this.txtPassword.Text);
                     
                     Client.UseSlashAsFolderSeparator = true;
                 }
 
-                this.c58a81662fa2656258293006cf9e12698 = Client.GetMailboxInfo(this.c8d405ab338bf5b961073fbba37f4c8b8.Text);
+                this.mailboxInfo = Client.GetMailboxInfo(this.txtUserName.Text);
                 
-                if (this.cf4ceec9eaef128b1fcd44c3f9436b59a.Checked && (sourceKind == 11 || sourceKind == 23) && mailboxAddress != A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4082))
+                if (this.chkAdministrator.Checked && (sourceKind == 11 || sourceKind == 23) && mailboxAddress != A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4082))
                 {
                     Client.ImpersonateUser(ItemChoice.SmtpAddress, mailboxAddress);
                     ExchangeMailboxInfo info = Client.GetMailboxInfo(mailboxAddress);
-                    this.c58a81662fa2656258293006cf9e12698 = info;
+                    this.mailboxInfo = info;
                 }
 
                 try
                 {
                     string text = folderPath;
-                    if (this.c4e100b3ffe4fec15bd7d40d8b3d2fc02.Checked)
+                    if (this.chkMapWellKnownFolders.Checked)
                     {
                         if (rootPrefix.Length > 0)
                         {
@@ -85,7 +85,7 @@ namespace WLMMigrator
                         string text6 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26610);
                         string text7 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26631);
                         string text8 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4089);
-                        if (this.cdeb7d94c095b12adb677a3b8c441bb75.Checked)
+                        if (this.chkLocalizedFolders.Checked)
                         {
                             this.GetServerSettings(ref text2, ref text3, ref text4, ref text5, ref text6, ref text7, ref text8);
                     }
@@ -94,52 +94,52 @@ namespace WLMMigrator
                             string l = folderPath;
                             if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26687)))
                             {
-                                folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.NotesUri);
+                                folderInfo = Client.GetFolderInfo(this.mailboxInfo.NotesUri);
                                 return;
                             }
                             if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26659)))
                             {
-                                folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.TasksUri);
+                                folderInfo = Client.GetFolderInfo(this.mailboxInfo.TasksUri);
                                 return;
                             }
                             if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22582)))
                             {
-                                folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.InboxUri);
+                                folderInfo = Client.GetFolderInfo(this.mailboxInfo.InboxUri);
                                 return;
                             }
                             if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26557)))
                             {
-                                folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.DeletedItemsUri);
+                                folderInfo = Client.GetFolderInfo(this.mailboxInfo.DeletedItemsUri);
                                 return;
                             }
                             if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26597)))
                             {
-                                folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.DraftsUri);
+                                folderInfo = Client.GetFolderInfo(this.mailboxInfo.DraftsUri);
                                 return;
                             }
                             if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26610)) || l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26698)))
                             {
-                                folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.SentItemsUri);
+                                folderInfo = Client.GetFolderInfo(this.mailboxInfo.SentItemsUri);
                                 return;
                             }
                             if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26584)))
                             {
-                                folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.OutboxUri);
+                                folderInfo = Client.GetFolderInfo(this.mailboxInfo.OutboxUri);
                                 return;
                             }
                             if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29640)))
                             {
-                                folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.JournalUri);
+                                folderInfo = Client.GetFolderInfo(this.mailboxInfo.JournalUri);
                                 return;
                             }
                             if ((l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26631)) && !l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29655))) | isCalendar)
                             {
-                                folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.CalendarUri);
+                                folderInfo = Client.GetFolderInfo(this.mailboxInfo.CalendarUri);
                                 return;
                             }
                             if ((l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4089)) && !l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29674))) | isContacts)
                             {
-                                folderInfo = Client.GetFolderInfo(this.c58a81662fa2656258293006cf9e12698.ContactsUri);
+                                folderInfo = Client.GetFolderInfo(this.mailboxInfo.ContactsUri);
                                 return;
                             }
                             if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29693), StringComparison.OrdinalIgnoreCase) != -1)
@@ -152,10 +152,10 @@ namespace WLMMigrator
 
                                 l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29706), "");
                                 string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                                Client.FolderExists(c58a81662fa2656258293006cf9e12698.NotesUri, full, out folderInfo);
+                                Client.FolderExists(mailboxInfo.NotesUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
-                                    folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.NotesUri, full);
+                                    folderInfo = Client.CreateFolder(mailboxInfo.NotesUri, full);
                                 }
 
                                 return;
@@ -170,10 +170,10 @@ namespace WLMMigrator
 
                                 l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29732), "");
                                 string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                               Client.FolderExists(c58a81662fa2656258293006cf9e12698.TasksUri, full, out folderInfo);
+                               Client.FolderExists(mailboxInfo.TasksUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
-                                    folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.TasksUri, full);
+                                    folderInfo = Client.CreateFolder(mailboxInfo.TasksUri, full);
                                 }
 
                                 return;
@@ -194,10 +194,10 @@ namespace WLMMigrator
 
                                 l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29758), "");
                                 string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                                Client.FolderExists(c58a81662fa2656258293006cf9e12698.InboxUri, full, out folderInfo);
+                                Client.FolderExists(mailboxInfo.InboxUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
-                                    folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.InboxUri, full);
+                                    folderInfo = Client.CreateFolder(mailboxInfo.InboxUri, full);
                                 }
 
                                 return;
@@ -218,10 +218,10 @@ namespace WLMMigrator
 
                                 l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29800), "");
                                 string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                                Client.FolderExists(c58a81662fa2656258293006cf9e12698.DeletedItemsUri, full, out folderInfo);
+                                Client.FolderExists(mailboxInfo.DeletedItemsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
-                                    folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.DeletedItemsUri, full);
+                                    folderInfo = Client.CreateFolder(mailboxInfo.DeletedItemsUri, full);
                                 }
 
                                 return;
@@ -242,10 +242,10 @@ namespace WLMMigrator
 
                                 l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29844), "");
                                 string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                                Client.FolderExists(c58a81662fa2656258293006cf9e12698.DraftsUri, full, out folderInfo);
+                                Client.FolderExists(mailboxInfo.DraftsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
-                                    folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.DraftsUri, full);
+                                    folderInfo = Client.CreateFolder(mailboxInfo.DraftsUri, full);
                                 }
 
                                 return;
@@ -272,10 +272,10 @@ namespace WLMMigrator
 
                                 l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29893), "");
                                 string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                                Client.FolderExists(c58a81662fa2656258293006cf9e12698.SentItemsUri, full, out folderInfo);
+                                Client.FolderExists(mailboxInfo.SentItemsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
-                                    folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.SentItemsUri, full);
+                                    folderInfo = Client.CreateFolder(mailboxInfo.SentItemsUri, full);
                                 }
 
                                 return;
@@ -290,10 +290,10 @@ namespace WLMMigrator
 
                                 l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29931), "");
                                 string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                                Client.FolderExists(c58a81662fa2656258293006cf9e12698.OutboxUri, full, out folderInfo);
+                                Client.FolderExists(mailboxInfo.OutboxUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
-                                    folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.OutboxUri, full);
+                                    folderInfo = Client.CreateFolder(mailboxInfo.OutboxUri, full);
                                 }
 
                                 return;
@@ -308,10 +308,10 @@ namespace WLMMigrator
 
                                 l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29963), "");
                                 string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                                Client.FolderExists(c58a81662fa2656258293006cf9e12698.JournalUri, full, out folderInfo);
+                                Client.FolderExists(mailboxInfo.JournalUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
-                                    folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.JournalUri, full);
+                                    folderInfo = Client.CreateFolder(mailboxInfo.JournalUri, full);
                                 }
 
                                 return;
@@ -326,10 +326,10 @@ namespace WLMMigrator
 
                                 l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30005), "");
                                 string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                                Client.FolderExists(c58a81662fa2656258293006cf9e12698.JunkeMailsUri, full, out folderInfo);
+                                Client.FolderExists(mailboxInfo.JunkeMailsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
-                                    folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.JunkeMailsUri, full);
+                                    folderInfo = Client.CreateFolder(mailboxInfo.JunkeMailsUri, full);
                                 }
 
                                 return;
@@ -350,11 +350,11 @@ namespace WLMMigrator
 
                                 l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30047), "");
                                 string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                                Client.FolderExists(c58a81662fa2656258293006cf9e12698.CalendarUri, full, out folderInfo);
+                                Client.FolderExists(mailboxInfo.CalendarUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
                                     Client.UseSlashAsFolderSeparator = false;
-                                    folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.CalendarUri, full, ExchangeFolderType.Appointment);
+                                    folderInfo = Client.CreateFolder(mailboxInfo.CalendarUri, full, ExchangeFolderType.Appointment);
                                     Client.UseSlashAsFolderSeparator = true;
                                 }
 
@@ -376,11 +376,11 @@ namespace WLMMigrator
 
                                 l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30085), "");
                                 string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                                Client.FolderExists(c58a81662fa2656258293006cf9e12698.ContactsUri, full, out folderInfo);
+                                Client.FolderExists(mailboxInfo.ContactsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
                                     Client.UseSlashAsFolderSeparator = false;
-                                    folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.ContactsUri, full, ExchangeFolderType.Contact);
+                                    folderInfo = Client.CreateFolder(mailboxInfo.ContactsUri, full, ExchangeFolderType.Contact);
                                     Client.UseSlashAsFolderSeparator = true;
                                 }
 
@@ -389,10 +389,10 @@ namespace WLMMigrator
                             else
                             {
                                 string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                                Client.FolderExists(c58a81662fa2656258293006cf9e12698.RootUri, full, out folderInfo);
+                                Client.FolderExists(mailboxInfo.RootUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
-                                    folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.RootUri, full);
+                                    folderInfo = Client.CreateFolder(mailboxInfo.RootUri, full);
                                 }
                                 return;
                             }
@@ -409,35 +409,35 @@ namespace WLMMigrator
                         if (isCalendar)
                         {
                             string folderName = folderPath.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                            string fullFolderName = this.c10ddc0cebb88699139b6681ac97a92e9 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854) + folderName;
-                            Client.FolderExists(c58a81662fa2656258293006cf9e12698.CalendarUri, fullFolderName, out folderInfo);
+                            string fullFolderName = this.targetRootFolderName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854) + folderName;
+                            Client.FolderExists(mailboxInfo.CalendarUri, fullFolderName, out folderInfo);
                             if (folderInfo == null)
                             {
                                 Client.UseSlashAsFolderSeparator = false;
-                                folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.CalendarUri, fullFolderName, ExchangeFolderType.Appointment);
+                                folderInfo = Client.CreateFolder(mailboxInfo.CalendarUri, fullFolderName, ExchangeFolderType.Appointment);
                                 Client.UseSlashAsFolderSeparator = true;
                             }
                         }
                         else if (isContacts)
                         {
                             string folderName = folderPath.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                            string fullFolderName = this.c10ddc0cebb88699139b6681ac97a92e9 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854) + folderName;
-                            Client.FolderExists(c58a81662fa2656258293006cf9e12698.ContactsUri, fullFolderName, out folderInfo);
+                            string fullFolderName = this.targetRootFolderName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854) + folderName;
+                            Client.FolderExists(mailboxInfo.ContactsUri, fullFolderName, out folderInfo);
                             if (folderInfo == null)
                             {
                                 Client.UseSlashAsFolderSeparator = false;
-                                folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.ContactsUri, fullFolderName, ExchangeFolderType.Contact);
+                                folderInfo = Client.CreateFolder(mailboxInfo.ContactsUri, fullFolderName, ExchangeFolderType.Contact);
                                 Client.UseSlashAsFolderSeparator = true;
                             }
                         }
                         else
                         {
                             string folderName = folderPath.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
-                            string fullFolderName = this.c10ddc0cebb88699139b6681ac97a92e9 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854) + folderName;
-                            Client.FolderExists(c58a81662fa2656258293006cf9e12698.RootUri, fullFolderName, out folderInfo);
+                            string fullFolderName = this.targetRootFolderName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854) + folderName;
+                            Client.FolderExists(mailboxInfo.RootUri, fullFolderName, out folderInfo);
                             if (folderInfo == null)
                             {
-                                folderInfo = Client.CreateFolder(c58a81662fa2656258293006cf9e12698.RootUri, fullFolderName);
+                                folderInfo = Client.CreateFolder(mailboxInfo.RootUri, fullFolderName);
                             }
                         }
                     }

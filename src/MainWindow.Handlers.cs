@@ -276,25 +276,25 @@ namespace WLMMigrator
                 if (!this.OutlookStore_TreeView
                         .InvokeRequired)
                 {
-                    if (!c4c905590ff0f22f3d7378d91b50bf82e && this.c05e248f2df3754cfdf39ab24e2c33d8a.Checked &&
-                        this.c532a75350a13bf25c7f2de09354da315)
+                    if (!skipOtherStores && this.chkMultipleStores.Checked &&
+                        this.moreStoresToLoad)
                     {
-                        this.c308e9b4b3f29a4d5f56376a59eb6f669--;
+                        this.currentStoreIndex--;
                         this.c3a8df6c9f09770d826425264967a911d(
-                            this.c308e9b4b3f29a4d5f56376a59eb6f669);
+                            this.currentStoreIndex);
                     }
                     else
                     {
-                        this.c026472e12dbe629e439e7332ac172160.Visible
+                        this.lblLoadingFolders.Visible
                             = false;
                         this.folderLoadCancel = false;
-                        this.c4204b90fd27338cf8097793bb0c64b27
+                        this.folderLoadProgressBar
                             .Visible = false;
                         this.OutlookStore_TreeView.Sort();
                         if (this.OutlookStore_TreeView.Nodes
                                 .Count > 0)
                         {
-                            this.c3715a2db29abaa645ba8421ad02fecd4
+                            this.selectedStorePath
                                 =
                                 this.OutlookStore_TreeView
                                     .Nodes[0].FullPath;
@@ -307,7 +307,7 @@ namespace WLMMigrator
                                 =
                                 this.OutlookStore_TreeView
                                     .Focus();
-                            if (this.c05e248f2df3754cfdf39ab24e2c33d8a
+                            if (this.chkMultipleStores
                                     .Checked)
                             {
                                 try
@@ -334,7 +334,7 @@ namespace WLMMigrator
                         }
                         else
                         {
-                            this.c3715a2db29abaa645ba8421ad02fecd4
+                            this.selectedStorePath
                                 =
                                 this.strSourceDirectory;
                             this.OutlookStore_TreeView
@@ -379,19 +379,19 @@ namespace WLMMigrator
             if (e.RowIndex >= 0 &&
                 e.ColumnIndex == 2)
             {
-                this.cbdbba61c054314a031914071d94186f8.Tag =
+                this.gridActionMenu.Tag =
                     e.RowIndex;
-                this.cbdbba61c054314a031914071d94186f8.Show(Cursor.Position);
+                this.gridActionMenu.Show(Cursor.Position);
             }
         }
 
         private void cfaf7ee8b87e7003222cb90a15e9438dc(object sender, EventArgs e)
         {
             bool allInvalid = true;
-            this.c7d2d04fc02590d12ff0be92061c4c556.Clear();
+            this.mappedFolderPaths.Clear();
             foreach (DataGridViewRow
                 row in
-                this.c44d6acc2d32aa53f8c50c3388027e043.Rows)
+                this.gridFolderMapping.Rows)
             {
                 try
                 {
@@ -422,7 +422,7 @@ namespace WLMMigrator
                     {
                     }
 
-                    this.c7d2d04fc02590d12ff0be92061c4c556.Add(
+                    this.mappedFolderPaths.Add(
                         itemPath);
                     if (
                         A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4082) !=
@@ -451,7 +451,7 @@ namespace WLMMigrator
             }
             else
             {
-                this.c44d5fc2a6857d57651394ec38054c620.Enabled = false;
+                this.btnStartMapping.Enabled = false;
                 this.tabControl1.SelectedIndex = 0;
                 if (31 == this.CURRENT_IMPORT_TYPE)
                 {
@@ -473,34 +473,34 @@ namespace WLMMigrator
             this.c53795f66712f8fcfa2fe626918eb5380.Text = string.Empty;
             this.CURRENT_EXPORT_TYPE =
                 A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(3534);
-            this.c532b048dba7182c120aa8e7a59dcfa7b.Enabled = false;
-            this.c532b048dba7182c120aa8e7a59dcfa7b.Visible = false;
-            this.c7d111c2827716ce8e5d885458b47c1a6.Visible = false;
+            this.cboProfile.Enabled = false;
+            this.cboProfile.Visible = false;
+            this.lblProfile.Visible = false;
             this.cb8b7246d095c99821fe38ee76db85892.Visible = false;
             this.TxtFinalPath.Visible = false;
             this.c4cf5d730fb8ca6b09aab19e9e100d09a.Visible = false;
             this.c3fcbc5fd140e0149adc5a5e44b811f36.Visible = true;
-            this.c8d405ab338bf5b961073fbba37f4c8b8.Visible = true;
+            this.txtUserName.Visible = true;
             if (31 == this.CURRENT_IMPORT_TYPE)
             {
-                this.ccc3c9ecd2aa2474b486bb7e8b70a2725
+                this.lblPassword
                     .Visible = false;
-                this.ca3858e11950f318bd855f312c5ed1881
+                this.txtPassword
                     .Visible = false;
             }
             else
             {
-                this.ccc3c9ecd2aa2474b486bb7e8b70a2725
+                this.lblPassword
                     .Visible = true;
-                this.ca3858e11950f318bd855f312c5ed1881
+                this.txtPassword
                     .Visible = true;
             }
 
-            this.c8d405ab338bf5b961073fbba37f4c8b8.Enabled = true;
-            this.ca3858e11950f318bd855f312c5ed1881.Enabled = true;
-            this.cc5698b7e3a04e17fb6acfeb159df2afa.Enabled = true;
-            this.cc784c61e2176b43144f25a52ceec396d.Enabled = true;
-            this.c3c7d994d67a84cbf165507ce28ff2a07.Text =
+            this.txtUserName.Enabled = true;
+            this.txtPassword.Enabled = true;
+            this.lblExchangeServer.Enabled = true;
+            this.lblExchangeServerUrl.Enabled = true;
+            this.lblLogin.Text =
                 A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
         }
 
@@ -512,17 +512,17 @@ namespace WLMMigrator
             if (selectedTabText ==
                 A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(620))
             {
-                this.c3c7d994d67a84cbf165507ce28ff2a07.Text =
+                this.lblLogin.Text =
                     A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(649);
                 if ((32 == this.CURRENT_IMPORT_TYPE ||
                         31 == this.CURRENT_IMPORT_TYPE)
                     || 33 ==
                     this.CURRENT_IMPORT_TYPE)
                 {
-                    if (true == this.cf4ceec9eaef128b1fcd44c3f9436b59a
+                    if (true == this.chkAdministrator
                             .Checked)
                     {
-                        this.c3c7d994d67a84cbf165507ce28ff2a07.Text =
+                        this.lblLogin.Text =
                             A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
                     }
                 }
@@ -531,45 +531,45 @@ namespace WLMMigrator
 
         private void cbc6897195fedfe6984abfcc00c512c57(object sender, EventArgs e)
         {
-            if (true == this.cf4ceec9eaef128b1fcd44c3f9436b59a.Checked)
-                this.c3c7d994d67a84cbf165507ce28ff2a07
+            if (true == this.chkAdministrator.Checked)
+                this.lblLogin
                         .Text =
                     A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
             else
-                this.c3c7d994d67a84cbf165507ce28ff2a07
+                this.lblLogin
                         .Text =
                     A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(605);
         }
         private void cb3c14b1a819eb1404bc4c40357a099dd( object sender, EventArgs e)
         {
-            if (this.cdeb7d94c095b12adb677a3b8c441bb75.Checked)
-                this.ca3d0393c6c7fa6638fe2696fcaf19de5.Enabled = true;
+            if (this.chkLocalizedFolders.Checked)
+                this.cboLanguage.Enabled = true;
             else
-                this.ca3d0393c6c7fa6638fe2696fcaf19de5.Enabled = false;
+                this.cboLanguage.Enabled = false;
         }
         private void ccdc462912cdd315c72011166aec8cce7( object sender, EventArgs e)
         {
-            this.cf5d110804705c8717926374d77d8f402 =
-                this.ca3d0393c6c7fa6638fe2696fcaf19de5.SelectedIndex;
+            this.languageIndex =
+                this.cboLanguage.SelectedIndex;
         }
 
         private void ca8b3fcd91f347a9a4379c2e9193a9324(object sender, EventArgs e)
         {
-            this.c10df4340e77868828f9982aaf12e3752
+            this.lblSourceFolder
                 .Enabled = false;
-            this.c0a1d2fd4bb270974d7a15d9526a03fe2
+            this.lblSourceFolderHint
                 .Enabled = false;
             this.Main_txt_SourceFolder.Text = this
-                .cd5df8e5f6ca6a36ee39c9a561707340f.Text;
-            this.c4c905590ff0f22f3d7378d91b50bf82e = false;
-            this.strSourceDirectory = this.cd5df8e5f6ca6a36ee39c9a561707340f
+                .txtDefaultStorePath.Text;
+            this.skipOtherStores = false;
+            this.strSourceDirectory = this.txtDefaultStorePath
                 .Text;
         }
 
         private void ccf4aa122c6d33fa0f8170c0df5416e66(object sender, EventArgs e)
         {
-            this.c10df4340e77868828f9982aaf12e3752.Enabled = true;
-            this.c0a1d2fd4bb270974d7a15d9526a03fe2.Enabled = true;
+            this.lblSourceFolder.Enabled = true;
+            this.lblSourceFolderHint.Enabled = true;
             this.Main_txt_SourceFolder.Text =
                 string.Empty;
             this.strSourceDirectory =
@@ -581,12 +581,12 @@ namespace WLMMigrator
             if (this.CURRENT_IMPORT_TYPE == 0)
             {
                 string timeStamp;
-                if (true == this.c866fb2a7a4439a9656f69fc6754a3fa3
+                if (true == this.chkOutputWithoutExtension
                         .Checked)
                 {
                     this.TxtFinalPath
                         .Text = string.Empty;
-                    this.c038665390eccd5fdbbf163885d3c16f2
+                    this.BrowseFolderDialog
                         .SelectedPath = string.Empty;
                     timeStamp =
                         DateTime.Now.ToString(
@@ -662,7 +662,7 @@ namespace WLMMigrator
                     .Visible = true;
                 this.txt_FromuserID
                     .Visible = true;
-                this.ca6d90893fa674af72dd869df36ae1fce
+                this.chk_OutputName
                     .Visible = true;
                 this.text_FromFirstName
                     .Visible = true;
@@ -676,11 +676,11 @@ namespace WLMMigrator
                     .Visible = true;
                 this.txt_ToEmail
                     .Visible = true;
-                this.ccb3eb3d9225693db519844fc363b9093
+                this.lblSenderFields
                     .Visible = true;
-                this.c3ace20bcf20e46198f6fce0343b2d822
+                this.lblRecipientFields
                     .Visible = true;
-                this.ca395d03dc06f7ce8e8546aeab7402bae
+                this.txt_OutputName
                     .Visible = true;
             }
             else
@@ -697,7 +697,7 @@ namespace WLMMigrator
                     .Visible = false;
                 this.txt_FromuserID
                     .Visible = false;
-                this.ca6d90893fa674af72dd869df36ae1fce
+                this.chk_OutputName
                     .Visible = false;
                 this.text_FromFirstName
                     .Visible = false;
@@ -711,24 +711,24 @@ namespace WLMMigrator
                     .Visible = false;
                 this.txt_ToEmail
                     .Visible = false;
-                this.ccb3eb3d9225693db519844fc363b9093
+                this.lblSenderFields
                     .Visible = false;
-                this.c3ace20bcf20e46198f6fce0343b2d822
+                this.lblRecipientFields
                     .Visible = false;
-                this.ca395d03dc06f7ce8e8546aeab7402bae
+                this.txt_OutputName
                     .Visible = false;
             }
         }
 
         private void c32114409aaef792e8328eb905392ee4c(object sender, EventArgs e)
         {
-            this.c15945101b7e1e4f718ca7c770b087168 =
-                this.c9d97d0ada1e391a830d93859ecbefe67.SelectedIndex;
-            if (0 == this.c15945101b7e1e4f718ca7c770b087168)
-                this.c866fb2a7a4439a9656f69fc6754a3fa3
+            this.namingConventionIndex =
+                this.cboNamingConvention.SelectedIndex;
+            if (0 == this.namingConventionIndex)
+                this.chkOutputWithoutExtension
                         .Visible = true;
             else
-                this.c866fb2a7a4439a9656f69fc6754a3fa3
+                this.chkOutputWithoutExtension
                         .Visible = false;
         }
 
@@ -760,7 +760,7 @@ namespace WLMMigrator
         {
             int index =
                 this.OutlookStore_TreeView
-                    .Nodes.Add(this.c4b6cb865f00b863108758e37e8461f61);
+                    .Nodes.Add(this.storeRootNode);
             this.OutlookStore_TreeView.Nodes[0]
                 .Expand();
             this.OutlookStore_TreeView.Nodes[0]

@@ -6,7 +6,7 @@ namespace WLMMigrator
     {
         private void GetServerSettings(ref string outputFolder, ref string inputFolder, ref string smtpHost, ref string smtpPort, ref string smtpUser, ref string senderAddress, ref string smtpPassword)
         {
-            switch (this.cf5d110804705c8717926374d77d8f402)
+            switch (this.languageIndex)
             {
                 case 0:
                     outputFolder = StringResources.Decode(25557);

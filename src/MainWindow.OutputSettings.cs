@@ -15,10 +15,10 @@ namespace WLMMigrator
             string targetPath;
             if (this.CURRENT_IMPORT_TYPE != 0 && this.CURRENT_IMPORT_TYPE != 23)
             {
-                if (this.c038665390eccd5fdbbf163885d3c16f2.ShowDialog() != DialogResult.OK)
+                if (this.BrowseFolderDialog.ShowDialog() != DialogResult.OK)
                     return;
                 timeStamp = DateTime.Now.ToString("_hh-mm-ss_dd-MM-yyyy");
-                targetPath = this.c038665390eccd5fdbbf163885d3c16f2.SelectedPath + "\\" + this.StorName + "_" + timeStamp;
+                targetPath = this.BrowseFolderDialog.SelectedPath + "\\" + this.StorName + "_" + timeStamp;
                 if (this.CURRENT_IMPORT_TYPE == 26 || this.CURRENT_IMPORT_TYPE == 27)
                 {
                     this.strOutputFolderPath = targetPath;
@@ -70,21 +70,21 @@ namespace WLMMigrator
                 this.StorName = "Migration";
                 if (this.chk_ApplyAttributeMapping.Checked)
                 {
-                    if (this.ca6d90893fa674af72dd869df36ae1fce.Checked)
+                    if (this.chk_OutputName.Checked)
                     {
-                        if (this.ca395d03dc06f7ce8e8546aeab7402bae.Text.Length > 0)
-                            this.StorName = this.ca395d03dc06f7ce8e8546aeab7402bae.Text;
+                        if (this.txt_OutputName.Text.Length > 0)
+                            this.StorName = this.txt_OutputName.Text;
                     }
                 }
-                this.c9d97d0ada1e391a830d93859ecbefe67.SelectedIndex = 0;
-                this.ca3d0393c6c7fa6638fe2696fcaf19de5.SelectedIndex = 0;
-                this.c15945101b7e1e4f718ca7c770b087168 = 0;
-                this.c532b048dba7182c120aa8e7a59dcfa7b.SelectedIndex = 0;
+                this.cboNamingConvention.SelectedIndex = 0;
+                this.cboLanguage.SelectedIndex = 0;
+                this.namingConventionIndex = 0;
+                this.cboProfile.SelectedIndex = 0;
                 this.combodestination.SelectedIndex = 0;
                 this.CURRENT_IMPORT_TYPE = 0;
-                this.c532b048dba7182c120aa8e7a59dcfa7b.Enabled = false;
-                this.c532b048dba7182c120aa8e7a59dcfa7b.Visible = false;
-                this.c7d111c2827716ce8e5d885458b47c1a6.Visible = false;
+                this.cboProfile.Enabled = false;
+                this.cboProfile.Visible = false;
+                this.lblProfile.Visible = false;
                 this.TxtFinalPath.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                 this.BrowseDestinationDialog.InitialDirectory = this.TxtFinalPath.Text;
                 this.CURRENT_EXPORT_TYPE = "true";
@@ -227,7 +227,7 @@ namespace WLMMigrator
                 minute = mailMessage.Date.Minute.ToString("00");
                 second = mailMessage.Date.Second.ToString("00");
             }
-            if (this.c15945101b7e1e4f718ca7c770b087168 == 0)
+            if (this.namingConventionIndex == 0)
             {
                 string baseName = string.Empty;
                 int slashIndex = sourcePath.LastIndexOf('\\');
@@ -240,27 +240,27 @@ namespace WLMMigrator
                 }
                 fileName = baseName;
             }
-            else if (this.c15945101b7e1e4f718ca7c770b087168 == 1)
+            else if (this.namingConventionIndex == 1)
                 fileName = subject + "_" + day + "-" + month + "-" + year;
-            else if (this.c15945101b7e1e4f718ca7c770b087168 == 2)
+            else if (this.namingConventionIndex == 2)
                 fileName = sender + "_" + subject + "_" + year + "-" + month + "-" + day;
-            else if (this.c15945101b7e1e4f718ca7c770b087168 == 3)
+            else if (this.namingConventionIndex == 3)
                 fileName = sender + "_" + subject + "_" + day + "-" + month + "-" + year;
-            else if (this.c15945101b7e1e4f718ca7c770b087168 == 4)
+            else if (this.namingConventionIndex == 4)
                 fileName = day + "-" + month + "-" + year + "_" + sender + "_" + subject;
-            else if (this.c15945101b7e1e4f718ca7c770b087168 == 5)
+            else if (this.namingConventionIndex == 5)
                 fileName = year + "-" + month + "-" + day + " " + hour + "_" + minute + "_" + second + "_" + sender + "_" + subject;
-            else if (this.c15945101b7e1e4f718ca7c770b087168 == 6)
+            else if (this.namingConventionIndex == 6)
                 fileName = year + "-" + month + "-" + day + "-" + hour + minute;
-            else if (this.c15945101b7e1e4f718ca7c770b087168 == 7)
+            else if (this.namingConventionIndex == 7)
                 fileName = sender + "_" + year + "-" + month + "-" + day + "-" + hour + minute;
-            else if (this.c15945101b7e1e4f718ca7c770b087168 == 8)
+            else if (this.namingConventionIndex == 8)
                 fileName = month + "-" + day + "-" + year + "_" + subject + "_" + sender;
-            else if (this.c15945101b7e1e4f718ca7c770b087168 == 9)
+            else if (this.namingConventionIndex == 9)
                 fileName = year + "-" + month + "-" + day + "_" + sender + "_" + subject;
-            else if (this.c15945101b7e1e4f718ca7c770b087168 == 10)
+            else if (this.namingConventionIndex == 10)
                 fileName = recipient + "_" + subject + "_" + day + "-" + month + "-" + year;
-            else if (this.c15945101b7e1e4f718ca7c770b087168 == 11)
+            else if (this.namingConventionIndex == 11)
                 fileName = index.ToString();
             return fileName;
         }

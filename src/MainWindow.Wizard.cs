@@ -34,9 +34,9 @@ namespace WLMMigrator
             src_IMAP_IP_Address = server[0];
             src_IMAP_IP_Port = server.Length > 1 ? int.Parse(server[1]) : 143;
             src_IMAP_IP_Ssl = src_IMAP_IP_Port == 993 ? 1 : 0;
-            src_IMAP_IP_Username = c8d405ab338bf5b961073fbba37f4c8b8.Text;
-            src_IMAP_IP_Password = ca3858e11950f318bd855f312c5ed1881.Text;
-            c7e33c49e87e54d2a38597a8c9ac9ef0c = Txt_ExchangeServerurl.Text;
+            src_IMAP_IP_Username = txtUserName.Text;
+            src_IMAP_IP_Password = txtPassword.Text;
+            exchangeServerUrl = Txt_ExchangeServerurl.Text;
             if (CURRENT_IMPORT_TYPE == 16)
                 GotoConversion();
             else

@@ -26,8 +26,8 @@ namespace WLMMigrator.Tests
             return Run(store, 16, wizard =>
             {
                 wizard.Get<TextBox>("Txt_ExchangeServerurl").Text = url;
-                wizard.Get<TextBox>("c8d405ab338bf5b961073fbba37f4c8b8").Text = "owner@example.com";
-                wizard.Get<CheckBox>("c4e100b3ffe4fec15bd7d40d8b3d2fc02").Checked = mapping;
+                wizard.Get<TextBox>("txtUserName").Text = "owner@example.com";
+                wizard.Get<CheckBox>("chkMapWellKnownFolders").Checked = mapping;
             }, folders);
         }
 

@@ -12,8 +12,8 @@ namespace WLMMigrator.Tests
             return ExchangeTests.Run(Store.Make(), 15, wizard =>
             {
                 wizard.Get<ComboBox>("cbo_Exchange").Text = "127.0.0.1:993";
-                wizard.Get<TextBox>("c8d405ab338bf5b961073fbba37f4c8b8").Text = "migrator";
-                wizard.Get<TextBox>("ca3858e11950f318bd855f312c5ed1881").Text = "migrator";
+                wizard.Get<TextBox>("txtUserName").Text = "migrator";
+                wizard.Get<TextBox>("txtPassword").Text = "migrator";
                 wizard.Get<CheckBox>("chkSrcIMAP").Checked = chilkat;
             }, "Account1\\Inbox");
         }
