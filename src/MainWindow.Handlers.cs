@@ -10,7 +10,7 @@ namespace WLMMigrator
 {
     public partial class MainWindow : Form
     {
-        private void c18de7f4eef9d40ef2192108ddd240190(
+        private void ScanStoreFolders(
             string strRootDirectory,
             TreeNode parentTreeNode)
         {
@@ -236,7 +236,7 @@ namespace WLMMigrator
                                                 A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957);
                                         }
 
-                                        c18de7f4eef9d40ef2192108ddd240190(strDir, childTreeNode);
+                                        ScanStoreFolders(strDir, childTreeNode);
                                     }
                                 }
                             }
@@ -269,7 +269,7 @@ namespace WLMMigrator
             }
         }
 
-        private void c2a073c3a94ed9a9b53b928b7ca19d977()
+        private void FolderTreeLoaded()
         {
             try
             {
@@ -280,7 +280,7 @@ namespace WLMMigrator
                         this.moreStoresToLoad)
                     {
                         this.currentStoreIndex--;
-                        this.c3a8df6c9f09770d826425264967a911d(
+                        this.LoadStore(
                             this.currentStoreIndex);
                     }
                     else
@@ -350,7 +350,7 @@ namespace WLMMigrator
                         =
                         new MethodInvoker(
                             this
-                                .c2a073c3a94ed9a9b53b928b7ca19d977);
+                                .FolderTreeLoaded);
                     this.Invoke(
                         invoker);
                 }
@@ -360,7 +360,7 @@ namespace WLMMigrator
             }
         }
 
-        private void c1ee5d46cd97cd7804e36098b74b77327(object sender,
+        private void outlook_Worker_DoWork(object sender,
             DoWorkEventArgs e)
         {
             try
@@ -373,7 +373,7 @@ namespace WLMMigrator
             }
         }
 
-        private void c908273289d326322cecbbf0548c93d79(object sender,
+        private void gridFolderMapping_CellClick(object sender,
             DataGridViewCellEventArgs e)
         {
             if (e.RowIndex >= 0 &&
@@ -385,7 +385,7 @@ namespace WLMMigrator
             }
         }
 
-        private void cfaf7ee8b87e7003222cb90a15e9438dc(object sender, EventArgs e)
+        private void btnStartMapping_Click(object sender, EventArgs e)
         {
             bool allInvalid = true;
             this.mappedFolderPaths.Clear();
@@ -455,17 +455,17 @@ namespace WLMMigrator
                 this.tabControl1.SelectedIndex = 0;
                 if (31 == this.CURRENT_IMPORT_TYPE)
                 {
-                    this.c6dcd64e8a2a0ce7fdb9b3aef73bb6790();
+                    this.StartGroupWiseMigration();
                 }
                 else if (32 == this.CURRENT_IMPORT_TYPE ||
                          33 == this.CURRENT_IMPORT_TYPE)
                 {
-                    this.cdeb23a0ef809210096cc9d0ab0a5a2ec();
+                    this.StartDirectoryMigration();
                 }
             }
         }
 
-        private void c136de0746130ea1138a53940d8fbea1b(object sender, EventArgs e)
+        private void tpgLogin_Enter(object sender, EventArgs e)
         {
             this.tabControl1.SelectedIndex = 0;
             this.ca81fe68e6f8f535c7efa63fdc8e62274.Visible = false;
@@ -504,7 +504,7 @@ namespace WLMMigrator
                 A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
         }
 
-        private void c253158ebf5d65816378d0dab0afdab65(object sender, EventArgs e)
+        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
         {
             string selectedTabText =
                 this.tabControl1.SelectedTab.Text
@@ -529,7 +529,7 @@ namespace WLMMigrator
             }
         }
 
-        private void cbc6897195fedfe6984abfcc00c512c57(object sender, EventArgs e)
+        private void chkAdministrator_CheckedChanged(object sender, EventArgs e)
         {
             if (true == this.chkAdministrator.Checked)
                 this.lblLogin
@@ -540,20 +540,20 @@ namespace WLMMigrator
                         .Text =
                     A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(605);
         }
-        private void cb3c14b1a819eb1404bc4c40357a099dd( object sender, EventArgs e)
+        private void chkLocalizedFolders_CheckedChanged( object sender, EventArgs e)
         {
             if (this.chkLocalizedFolders.Checked)
                 this.cboLanguage.Enabled = true;
             else
                 this.cboLanguage.Enabled = false;
         }
-        private void ccdc462912cdd315c72011166aec8cce7( object sender, EventArgs e)
+        private void cboLanguage_SelectedIndexChanged( object sender, EventArgs e)
         {
             this.languageIndex =
                 this.cboLanguage.SelectedIndex;
         }
 
-        private void ca8b3fcd91f347a9a4379c2e9193a9324(object sender, EventArgs e)
+        private void rdoDefaultStore_Click(object sender, EventArgs e)
         {
             this.lblSourceFolder
                 .Enabled = false;
@@ -566,7 +566,7 @@ namespace WLMMigrator
                 .Text;
         }
 
-        private void ccf4aa122c6d33fa0f8170c0df5416e66(object sender, EventArgs e)
+        private void rdoOtherStore_Click(object sender, EventArgs e)
         {
             this.lblSourceFolder.Enabled = true;
             this.lblSourceFolderHint.Enabled = true;
@@ -576,7 +576,7 @@ namespace WLMMigrator
                 string.Empty;
         }
 
-        private void c6759f89f1ac7be799e2707721186ad1c(object sender, EventArgs e)
+        private void chkOutputWithoutExtension_CheckedChanged(object sender, EventArgs e)
         {
             if (this.CURRENT_IMPORT_TYPE == 0)
             {
@@ -646,7 +646,7 @@ namespace WLMMigrator
             }
         }
 
-        private void c199830930092272b3df4509b5e8d43ab(object sender, EventArgs e)
+        private void chk_ApplyAttributeMapping_CheckedChanged(object sender, EventArgs e)
         {
             if (this.chk_ApplyAttributeMapping.Checked)
             {
@@ -720,7 +720,7 @@ namespace WLMMigrator
             }
         }
 
-        private void c32114409aaef792e8328eb905392ee4c(object sender, EventArgs e)
+        private void cboNamingConvention_SelectedIndexChanged(object sender, EventArgs e)
         {
             this.namingConventionIndex =
                 this.cboNamingConvention.SelectedIndex;
@@ -732,7 +732,7 @@ namespace WLMMigrator
                         .Visible = false;
         }
 
-        private void cff3bace7a3a5e6ed96a824e55f624d15(object sender, EventArgs e)
+        private void btnHelp_Click(object sender, EventArgs e)
         {
             if (this.CURRENT_IMPORT_TYPE == 16)
             {
@@ -756,7 +756,7 @@ namespace WLMMigrator
             }
         }
 
-        private void cd688ef78a3057bf01f345418e0c531eb()
+        private void AddStoreRootNode()
         {
             int index =
                 this.OutlookStore_TreeView

@@ -65,14 +65,14 @@ namespace WLMMigrator
         }
 
         // Starts the migration of type 31 the way Next_Click starts the server types.
-        private void c6dcd64e8a2a0ce7fdb9b3aef73bb6790()
+        private void StartGroupWiseMigration()
         {
             btn_Next.Text = Strings.Messages(960);
             worker_access.RunWorkerAsync();
         }
 
         // Starts the migration of types 32 and 33 the way Next_Click starts the server types.
-        private void cdeb23a0ef809210096cc9d0ab0a5a2ec()
+        private void StartDirectoryMigration()
         {
             btn_Next.Text = Strings.Messages(960);
             worker_access.RunWorkerAsync();

@@ -16,26 +16,26 @@ namespace WLMMigrator
                 folderLoadProgressBar.Visible = true;
             }));
             currentStoreIndex = strSourceDirectory.Split(';').Length - 1;
-            c3a8df6c9f09770d826425264967a911d(currentStoreIndex);
+            LoadStore(currentStoreIndex);
         }
 
         // Adds the root node of one store and the folders below it; more stores are ';'-separated.
-        private void c3a8df6c9f09770d826425264967a911d(int storeIndex)
+        private void LoadStore(int storeIndex)
         {
             string strStoreFolder = strSourceDirectory.Split(';')[storeIndex];
             moreStoresToLoad = storeIndex > 0;
             storeRootNode = new TreeNode(strStoreFolder, 0, 0);
             try
             {
-                Invoke(new MethodInvoker(cd688ef78a3057bf01f345418e0c531eb));
+                Invoke(new MethodInvoker(AddStoreRootNode));
             }
             catch
             {
                 // a store with no folders yet has no first child to expand
             }
-            c18de7f4eef9d40ef2192108ddd240190(strStoreFolder, storeRootNode);
+            ScanStoreFolders(strStoreFolder, storeRootNode);
             LoadFolderTree(strStoreFolder, storeRootNode).Wait();
-            c2a073c3a94ed9a9b53b928b7ca19d977();
+            FolderTreeLoaded();
         }
     }
 }
