@@ -9,7 +9,7 @@ namespace WLMMigrator
 {
 	public partial class MainWindow : System.Windows.Forms.Form
 	{
-		private void MergeOlookRTFBody(MapiMessage oMessageSource, string strUniqueFileName, string strTargetFolder)
+		private void SaveAttachments(MapiMessage oMessageSource, string strUniqueFileName, string strTargetFolder)
 		{
 			try
 			{
@@ -292,7 +292,7 @@ namespace WLMMigrator
 				bCheckSecurityToken = false;
 		}
 
-		public void Add1(TreeNode treeNodes, string strSource, int iImage, int yImage)
+		public void AddTreeNode(TreeNode treeNodes, string strSource, int iImage, int yImage)
 		{
             lblInfo.Text = strSource + mlb.cConstProcessingWait;
 

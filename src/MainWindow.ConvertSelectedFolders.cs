@@ -10,11 +10,11 @@ namespace WLMMigrator
 {
 	public partial class MainWindow : System.Windows.Forms.Form
 	{
-        public async void btn_next_Click(object sender, EventArgs e)
+        public async void ConvertSelectedFolders(object sender, EventArgs e)
         {
             int TotalLength = strSourceDirectory.Length;
             string localMboxPath = String.Empty;
-            int skippedFolders = 0;
+            int folderCounter = 0;
             string strText = String.Empty;
 
             try
@@ -29,10 +29,10 @@ namespace WLMMigrator
                         {
                             if (gblSourceDirectory.Length == 0)
                             {
-                                int ind_GuidInPath = srcMboxFiles[iDirCount].ToString().IndexOf("\\", 3);
-                                if (ind_GuidInPath != -1)
+                                int slashPos = srcMboxFiles[iDirCount].ToString().IndexOf("\\", 3);
+                                if (slashPos != -1)
                                 {
-                                    string strRootPath = srcMboxFiles[iDirCount].ToString().Substring(0, ind_GuidInPath);
+                                    string strRootPath = srcMboxFiles[iDirCount].ToString().Substring(0, slashPos);
                                     strSourceDirectory = strRootPath;
                                     TotalLength = strSourceDirectory.Length;
                                     strRootPath = null;
@@ -51,19 +51,19 @@ namespace WLMMigrator
                         {
                             strLocalMboxFolderPath = srcMboxFiles[iDirCount].ToString().Substring(ind + 1);
                             currentFolderDisplay = srcMboxFiles[iDirCount].ToString().Substring(0, ind);
-                            string strSNew = currentFolderDisplay;
-                            if (strSNew.Length > 40)
+                            string shortPath = currentFolderDisplay;
+                            if (shortPath.Length > 40)
                             {
-                                strSNew = strSNew.Remove(0, strSNew.Length - 40);
-                                strSNew = "..." + strSNew;
+                                shortPath = shortPath.Remove(0, shortPath.Length - 40);
+                                shortPath = "..." + shortPath;
                             }
-                            currentFolderDisplay = strSNew;
+                            currentFolderDisplay = shortPath;
 
                             ind = strLocalMboxFolderPath.ToString().LastIndexOf('.');
                             if (ind != -1)
                                 strLocalMboxFolderPath = strLocalMboxFolderPath.ToString().Substring(0, ind);
 
-                            strSNew = null;
+                            shortPath = null;
                         }
 
                         string strdestPath = String.Empty;
@@ -127,25 +127,25 @@ namespace WLMMigrator
                         }
 
                         strText = String.Empty;
-                        int l_iDirList = srcMboxFiles[iDirCount].ToString().LastIndexOf('\\');
-                        if (l_iDirList != -1)
+                        int lastSlash = srcMboxFiles[iDirCount].ToString().LastIndexOf('\\');
+                        if (lastSlash != -1)
                         {
-                            strText = srcMboxFiles[iDirCount].ToString().Substring(0, l_iDirList);
+                            strText = srcMboxFiles[iDirCount].ToString().Substring(0, lastSlash);
                             if (strText == localMboxPath || localMboxPath.Length == 0)
                             {
-                                skippedFolders = skippedFolders + 1;
+                                folderCounter = folderCounter + 1;
                             }
                             else
-                                skippedFolders = 1;
+                                folderCounter = 1;
 
                             localMboxPath = strText;
                         }
                         else
-                            skippedFolders = iDirCount;
+                            folderCounter = iDirCount;
 
                         //read folder structure and convert and migrate 
                         int ret;
-                        ret = await ReadFolderStructure(skippedFolders, 19, null, strdestPath, srcFoldersList[iDirCount].ToString(), "", null, null, null, null, srcMboxFiles[iDirCount].ToString());
+                        ret = await ReadFolderStructure(folderCounter, 19, null, strdestPath, srcFoldersList[iDirCount].ToString(), "", null, null, null, null, srcMboxFiles[iDirCount].ToString());
 
                         strLocalMboxFolderPath = null;
                         strdestPath = null;

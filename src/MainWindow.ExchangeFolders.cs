@@ -70,88 +70,88 @@ namespace WLMMigrator
 
                 try
                 {
-                    string text = folderPath;
+                    string relativePath = folderPath;
                     if (this.chkMapWellKnownFolders.Checked)
                     {
                         if (rootPrefix.Length > 0)
                         {
-                            text = text.Replace(rootPrefix + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), "");
-                            folderPath = text;
+                            relativePath = relativePath.Replace(rootPrefix + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), "");
+                            folderPath = relativePath;
                     }
-                        string text2 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26557);
-                        string text3 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22582);
-                        string text4 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26584);
-                        string text5 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26597);
-                        string text6 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26610);
-                        string text7 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26631);
-                        string text8 = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4089);
+                        string deletedItemsName = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26557);
+                        string inboxName = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22582);
+                        string outboxName = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26584);
+                        string draftsName = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26597);
+                        string sentItemsName = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26610);
+                        string calendarName = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26631);
+                        string contactsName = A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4089);
                         if (this.chkLocalizedFolders.Checked)
                         {
-                            this.GetServerSettings(ref text2, ref text3, ref text4, ref text5, ref text6, ref text7, ref text8);
+                            this.GetLocalizedFolderNames(ref deletedItemsName, ref inboxName, ref outboxName, ref draftsName, ref sentItemsName, ref calendarName, ref contactsName);
                     }
                         try
                         {
-                            string l = folderPath;
-                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26687)))
+                            string path = folderPath;
+                            if (path.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26687)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.mailboxInfo.NotesUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26659)))
+                            if (path.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26659)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.mailboxInfo.TasksUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22582)))
+                            if (path.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(22582)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.mailboxInfo.InboxUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26557)))
+                            if (path.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26557)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.mailboxInfo.DeletedItemsUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26597)))
+                            if (path.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26597)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.mailboxInfo.DraftsUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26610)) || l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26698)))
+                            if (path.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26610)) || path.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26698)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.mailboxInfo.SentItemsUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26584)))
+                            if (path.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26584)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.mailboxInfo.OutboxUri);
                                 return;
                             }
-                            if (l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29640)))
+                            if (path.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29640)))
                             {
                                 folderInfo = Client.GetFolderInfo(this.mailboxInfo.JournalUri);
                                 return;
                             }
-                            if ((l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26631)) && !l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29655))) | isCalendar)
+                            if ((path.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(26631)) && !path.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29655))) | isCalendar)
                             {
                                 folderInfo = Client.GetFolderInfo(this.mailboxInfo.CalendarUri);
                                 return;
                             }
-                            if ((l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4089)) && !l.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29674))) | isContacts)
+                            if ((path.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(4089)) && !path.ToLower().EndsWith(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29674))) | isContacts)
                             {
                                 folderInfo = Client.GetFolderInfo(this.mailboxInfo.ContactsUri);
                                 return;
                             }
-                            if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29693), StringComparison.OrdinalIgnoreCase) != -1)
+                            if (path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29693), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29706), StringComparison.OrdinalIgnoreCase);
-                                if (num != -1)
+                                int pos = path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29706), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num, 6);
+                                    path = path.Remove(pos, 6);
                                 }
 
-                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29706), "");
-                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                                path = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29706), "");
+                                string full = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(mailboxInfo.NotesUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -160,16 +160,16 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29719), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29719), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num2 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29732), StringComparison.OrdinalIgnoreCase);
-                                if (num2 != -1)
+                                int pos = path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29732), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num2, 6);
+                                    path = path.Remove(pos, 6);
                                 }
 
-                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29732), "");
-                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                                path = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29732), "");
+                                string full = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                Client.FolderExists(mailboxInfo.TasksUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -178,22 +178,22 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29745), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text3 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29745), StringComparison.OrdinalIgnoreCase) != -1 || path.IndexOf(inboxName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num3 = l.IndexOf(text3 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
-                                if (num3 != -1)
+                                int pos = path.IndexOf(inboxName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num3, text3.Length + 1);
+                                    path = path.Remove(pos, inboxName.Length + 1);
                                 }
 
-                                num3 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29745), StringComparison.OrdinalIgnoreCase);
-                                if (num3 != -1)
+                                pos = path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29745), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num3, 6);
+                                    path = path.Remove(pos, 6);
                                 }
 
-                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29758), "");
-                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                                path = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29758), "");
+                                string full = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(mailboxInfo.InboxUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -202,22 +202,22 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29771), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text2 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29771), StringComparison.OrdinalIgnoreCase) != -1 || path.IndexOf(deletedItemsName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num4 = l.IndexOf(text2 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
-                                if (num4 != -1)
+                                int pos = path.IndexOf(deletedItemsName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num4, text2.Length + 1);
+                                    path = path.Remove(pos, deletedItemsName.Length + 1);
                                 }
 
-                                num4 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29771), StringComparison.OrdinalIgnoreCase);
-                                if (num4 != -1)
+                                pos = path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29771), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num4, 14);
+                                    path = path.Remove(pos, 14);
                                 }
 
-                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29800), "");
-                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                                path = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29800), "");
+                                string full = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(mailboxInfo.DeletedItemsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -226,22 +226,22 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29829), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text5 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29829), StringComparison.OrdinalIgnoreCase) != -1 || path.IndexOf(draftsName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num5 = l.IndexOf(text5 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
-                                if (num5 != -1)
+                                int pos = path.IndexOf(draftsName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num5, text5.Length + 1);
+                                    path = path.Remove(pos, draftsName.Length + 1);
                                 }
 
-                                num5 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29829), StringComparison.OrdinalIgnoreCase);
-                                if (num5 != -1)
+                                pos = path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29829), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num5, 7);
+                                    path = path.Remove(pos, 7);
                                 }
 
-                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29844), "");
-                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                                path = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29844), "");
+                                string full = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(mailboxInfo.DraftsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -250,28 +250,28 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29859), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29882), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text6 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29859), StringComparison.OrdinalIgnoreCase) != -1 || path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29882), StringComparison.OrdinalIgnoreCase) != -1 || path.IndexOf(sentItemsName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num6 = l.IndexOf(text6 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
-                                if (num6 != -1)
+                                int pos = path.IndexOf(sentItemsName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num6, text6.Length + 1);
+                                    path = path.Remove(pos, sentItemsName.Length + 1);
                                 }
 
-                                num6 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29859), StringComparison.OrdinalIgnoreCase);
-                                if (num6 != -1)
+                                pos = path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29859), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num6, 11);
+                                    path = path.Remove(pos, 11);
                                 }
 
-                                num6 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29882), StringComparison.OrdinalIgnoreCase);
-                                if (num6 != -1)
+                                pos = path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29882), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num6, 5);
+                                    path = path.Remove(pos, 5);
                                 }
 
-                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29893), "");
-                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                                path = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29893), "");
+                                string full = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(mailboxInfo.SentItemsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -280,16 +280,16 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29916), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29916), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num7 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29916), StringComparison.OrdinalIgnoreCase);
-                                if (num7 != -1)
+                                int pos = path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29916), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num7, 7);
+                                    path = path.Remove(pos, 7);
                                 }
 
-                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29931), "");
-                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                                path = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29931), "");
+                                string full = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(mailboxInfo.OutboxUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -298,16 +298,16 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29946), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29946), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num8 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29946), StringComparison.OrdinalIgnoreCase);
-                                if (num8 != -1)
+                                int pos = path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29946), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num8, 8);
+                                    path = path.Remove(pos, 8);
                                 }
 
-                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29963), "");
-                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                                path = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29963), "");
+                                string full = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(mailboxInfo.JournalUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -316,16 +316,16 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29980), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29980), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num9 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29980), StringComparison.OrdinalIgnoreCase);
-                                if (num9 != -1)
+                                int pos = path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(29980), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num9, 12);
+                                    path = path.Remove(pos, 12);
                                 }
 
-                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30005), "");
-                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                                path = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30005), "");
+                                string full = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(mailboxInfo.JunkeMailsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -334,22 +334,22 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30028), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text7 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30028), StringComparison.OrdinalIgnoreCase) != -1 || path.IndexOf(calendarName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num10 = l.IndexOf(text7 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
-                                if (num10 != -1)
+                                int pos = path.IndexOf(calendarName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num10, text7.Length + 1);
+                                    path = path.Remove(pos, calendarName.Length + 1);
                                 }
 
-                                num10 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30028), StringComparison.OrdinalIgnoreCase);
-                                if (num10 != -1)
+                                pos = path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30028), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num10, 9);
+                                    path = path.Remove(pos, 9);
                                 }
 
-                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30047), "");
-                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                                path = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30047), "");
+                                string full = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(mailboxInfo.CalendarUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -360,22 +360,22 @@ namespace WLMMigrator
 
                                 return;
                             }
-                            else if (l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30066), StringComparison.OrdinalIgnoreCase) != -1 || l.IndexOf(text8 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
+                            else if (path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30066), StringComparison.OrdinalIgnoreCase) != -1 || path.IndexOf(contactsName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase) != -1)
                             {
-                                int num11 = l.IndexOf(text8 + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
-                                if (num11 != -1)
+                                int pos = path.IndexOf(contactsName + A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num11, text8.Length + 1);
+                                    path = path.Remove(pos, contactsName.Length + 1);
                                 }
 
-                                num11 = l.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30066), StringComparison.OrdinalIgnoreCase);
-                                if (num11 != -1)
+                                pos = path.IndexOf(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30066), StringComparison.OrdinalIgnoreCase);
+                                if (pos != -1)
                                 {
-                                    l = l.Remove(num11, 9);
+                                    path = path.Remove(pos, 9);
                                 }
 
-                                l = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30085), "");
-                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                                path = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(30085), "");
+                                string full = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(mailboxInfo.ContactsUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {
@@ -388,7 +388,7 @@ namespace WLMMigrator
                             }
                             else
                             {
-                                string full = l.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
+                                string full = path.Replace(A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(957), A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(19854));
                                 Client.FolderExists(mailboxInfo.RootUri, full, out folderInfo);
                                 if (folderInfo == null)
                                 {

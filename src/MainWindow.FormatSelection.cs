@@ -6,7 +6,7 @@ namespace WLMMigrator
 {
     public partial class MainWindow : System.Windows.Forms.Form
     {
-        private void cmdSelDestination_Click(System.Object sender, System.EventArgs e)
+        private void combodestination_SelectedIndexChanged(System.Object sender, System.EventArgs e)
         {
             string nowTime;
             string migratedStorName;

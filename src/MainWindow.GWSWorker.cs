@@ -18,7 +18,7 @@ namespace WLMMigrator
 			String		strMessage;
 			Int32		iMboxIndex;
 			Int32		iDirectorySeparator;
-			String		strSeparator;
+			String		strFileName;
 			String		strMboxFolder;
 			String		strMboxFullRelativeFolder;
 			String		strTargetFolder;
@@ -59,12 +59,12 @@ namespace WLMMigrator
 						}
 						catch {}
 
-						strSeparator = String.Empty;
+						strFileName = String.Empty;
 
 						iDirectorySeparator = this.srcMboxFiles[iMboxIndex].ToString().LastIndexOf('\\');
 						if (iDirectorySeparator != -1)
 						{
-							strSeparator = this.srcMboxFiles[iMboxIndex].ToString().Substring(iDirectorySeparator + 1);
+							strFileName = this.srcMboxFiles[iMboxIndex].ToString().Substring(iDirectorySeparator + 1);
 							this.currentFolderDisplay = this.srcMboxFiles[iMboxIndex].ToString().Substring(0, iDirectorySeparator);
 							strMboxFolder = this.currentFolderDisplay;
 
@@ -76,9 +76,9 @@ namespace WLMMigrator
 
 							this.currentFolderDisplay = strMboxFolder;
 
-							iDirectorySeparator = strSeparator.ToString().LastIndexOf('.');
+							iDirectorySeparator = strFileName.ToString().LastIndexOf('.');
 							if (iDirectorySeparator != -1)
-								strSeparator = strSeparator.ToString().Substring(0, iDirectorySeparator);
+								strFileName = strFileName.ToString().Substring(0, iDirectorySeparator);
 
 							strMboxFolder = null;
 						}
@@ -160,7 +160,7 @@ namespace WLMMigrator
 
 						Task<int> dowork = ReadFolderStructure(iFolderNumber, 6, null, strTargetFolder, srcFoldersList[iMboxIndex].ToString(), "", null, null, null, null, srcMboxFiles[iMboxIndex].ToString());
 						Int32 @do = await dowork;
-						strSeparator = null;
+						strFileName = null;
 						strTargetFolder = null;
 						strDirectoryName = null;
 						strCurrentFolder = null;

@@ -44,38 +44,38 @@ namespace WLMMigrator
                         catch
                         {
                         }
-                        string text = string.Empty;
-                        int num = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
-                        if (num != -1)
+                        string fileName = string.Empty;
+                        int pos = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (pos != -1)
                         {
-                            text = this.srcMboxFiles[i].ToString().Substring(num + 1);
-                            this.currentFolderDisplay = this.srcMboxFiles[i].ToString().Substring(0, num);
-                            string text2 = this.currentFolderDisplay;
-                            if(text2.Length > 40)
+                            fileName = this.srcMboxFiles[i].ToString().Substring(pos + 1);
+                            this.currentFolderDisplay = this.srcMboxFiles[i].ToString().Substring(0, pos);
+                            string shortPath = this.currentFolderDisplay;
+                            if(shortPath.Length > 40)
                             {
-                                text2 = text2.Remove(0, text2.Length - 40);
-                                text2 = StringResources.Get(4082) + text2;
+                                shortPath = shortPath.Remove(0, shortPath.Length - 40);
+                                shortPath = StringResources.Get(4082) + shortPath;
                             }
-                            this.currentFolderDisplay = text2;
-                            num = text.ToString().LastIndexOf('.');
-                            if (num != -1)
+                            this.currentFolderDisplay = shortPath;
+                            pos = fileName.ToString().LastIndexOf('.');
+                            if (pos != -1)
                             {
-                                text = text.ToString().Substring(0, num);
+                                fileName = fileName.ToString().Substring(0, pos);
                             }
                         }
-                        string text3 = string.Empty;
-                        string text4 = string.Empty;
-                        num = this.strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (num != -1)
+                        string targetFolder = string.Empty;
+                        string sourceFolderName = string.Empty;
+                        pos = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (pos != -1)
                         {
-                            text4 = this.strSourceDirectory.ToString().Substring(num + 1);
-                            text3 = text4;
+                            sourceFolderName = this.strSourceDirectory.ToString().Substring(pos + 1);
+                            targetFolder = sourceFolderName;
                             try
                             {
-                                text3 = this.TxtFinalPath.Text + StringResources.Get(54167) + text3;
-                                if (!Directory.Exists(text3))
+                                targetFolder = this.TxtFinalPath.Text + StringResources.Get(54167) + targetFolder;
+                                if (!Directory.Exists(targetFolder))
                                 {
-                                    DirectoryInfo directoryInfo = Directory.CreateDirectory(text3);
+                                    DirectoryInfo directoryInfo = Directory.CreateDirectory(targetFolder);
                                 }
                             }
                             catch
@@ -84,7 +84,7 @@ namespace WLMMigrator
                         }
                         else
                         {
-                            text3 = this.TxtFinalPath.Text;
+                            targetFolder = this.TxtFinalPath.Text;
                         }
                         if (sourceDirLength == 3)
                         {
@@ -92,26 +92,26 @@ namespace WLMMigrator
                         }
                         if (sourceDirLength + 1 < this.srcMboxFiles[i].ToString().Length)
                         {
-                            string text5 = this.srcMboxFiles[i].ToString().Substring(sourceDirLength + 1);
-                            num = this.strSourceDirectory.ToString().LastIndexOf('\\');
-                            if (num != -1)
+                            string relativePath = this.srcMboxFiles[i].ToString().Substring(sourceDirLength + 1);
+                            pos = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                            if (pos != -1)
                             {
-                                while (num != -1)
+                                while (pos != -1)
                                 {
-                                    num = text5.IndexOf('\\');
-                                    if (num != -1)
+                                    pos = relativePath.IndexOf('\\');
+                                    if (pos != -1)
                                     {
-                                        string text6 = text5.Substring(0, num);
-                                        if (!Directory.Exists(text3 + StringResources.Get(957) + text6))
+                                        string subFolder = relativePath.Substring(0, pos);
+                                        if (!Directory.Exists(targetFolder + StringResources.Get(957) + subFolder))
                                         {
-                                            text3 = text3 + StringResources.Get(957) + text6;
-                                            DirectoryInfo directoryInfo = Directory.CreateDirectory(text3);
+                                            targetFolder = targetFolder + StringResources.Get(957) + subFolder;
+                                            DirectoryInfo directoryInfo = Directory.CreateDirectory(targetFolder);
                                         }
                                         else
                                         {
-                                            text3 = text3 + StringResources.Get(957) + text6;
+                                            targetFolder = targetFolder + StringResources.Get(957) + subFolder;
                                         }
-                                        text5 = text5.Remove(0, num + 1);
+                                        relativePath = relativePath.Remove(0, pos + 1);
                                     }
                                     else
                                     {
@@ -120,27 +120,26 @@ namespace WLMMigrator
                                 }
                             }
                         }
-                        string text7 = string.Empty;
+                        string currentFolder = string.Empty;
                         int folderEnd = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
                         if (folderEnd != -1)
                         {
-                            text7 = this.srcMboxFiles[i].ToString().Substring(0, folderEnd);
-                            if (text7 == lastFolder || lastFolder.Length == 0)
+                            currentFolder = this.srcMboxFiles[i].ToString().Substring(0, folderEnd);
+                            if (currentFolder == lastFolder || lastFolder.Length == 0)
                             {
-                                int num2 = fileCounter;
-                                fileCounter = num2 + 1;
+                                fileCounter++;
                             }
                             else
                             {
                                 fileCounter = 1;
                             }
-                            lastFolder = text7;
+                            lastFolder = currentFolder;
                         }
                         else
                         {
                             fileCounter = i;
                         }
-                        int num3 = await this.ReadFolderStructure(fileCounter, 13, null, text3, this.srcFoldersList[i].ToString(), "", null, null, null, null, this.srcMboxFiles[i].ToString());
+                        await this.ReadFolderStructure(fileCounter, 13, null, targetFolder, this.srcFoldersList[i].ToString(), "", null, null, null, null, this.srcMboxFiles[i].ToString());
                     }
                     catch (Exception ex)
                     {
@@ -159,15 +158,15 @@ namespace WLMMigrator
                         timeStamp,
                         StringResources.Get(54281)
                     });
-                    string text8 = this.TxtFinalPath.Text.ToString() + StringResources.Get(957) + filename;
-                    this.GenerateReport(this.TxtFinalPath.Text.ToString(), text8);
+                    string reportFile = this.TxtFinalPath.Text.ToString() + StringResources.Get(957) + filename;
+                    this.GenerateReport(this.TxtFinalPath.Text.ToString(), reportFile);
                 }
                 catch { }
                 try
                 {
-                    string text9 = this.TxtFinalPath.Text.ToString() + StringResources.Get(957) + StringResources.Get(54290);
+                    string tempFolder = this.TxtFinalPath.Text.ToString() + StringResources.Get(957) + StringResources.Get(54290);
                     this.ReleaseTempFiles(-2);
-                    Directory.Delete(text9, true);
+                    Directory.Delete(tempFolder, true);
                 }catch { }
                 string message;
                 if (this.migrationCancel)
@@ -186,8 +185,8 @@ namespace WLMMigrator
                 });
                 try
                 {
-                    string text10 = StringResources.Get(39507) + this.TxtFinalPath.Text.Trim();
-                    this.WriteMigrationLogFile_Entry(text10);
+                    string logLine = StringResources.Get(39507) + this.TxtFinalPath.Text.Trim();
+                    this.WriteMigrationLogFile_Entry(logLine);
                     if (this.migrationCancel)
                     {
                         this.WriteMigrationLogFile_Entry(StringResources.Get(39546));

@@ -208,7 +208,7 @@ namespace WLMMigrator
                                             {
                                                 this.OutlookStore_TreeView
                                                     .Invoke(
-                                                        new Add(this.Add1),
+                                                        new Add(this.AddTreeNode),
                                                         new object[]
                                                         {
                                                             parentTreeNode,
@@ -220,7 +220,7 @@ namespace WLMMigrator
                                             {
                                                 this.OutlookStore_TreeView
                                                     .Invoke(
-                                                        new Add(this.Add1),
+                                                        new Add(this.AddTreeNode),
                                                         new object[]
                                                         {
                                                             parentTreeNode,
@@ -650,21 +650,21 @@ namespace WLMMigrator
         {
             if (this.chk_ApplyAttributeMapping.Checked)
             {
-                this.text_CustomerName
+                this.chk_CustomerName
                     .Visible = true;
                 this.txt_CustomerName
                     .Visible = true;
-                this.text_FromEmail
+                this.chk_FromEmail
                     .Visible = true;
                 this.txt_FromEmail
                     .Visible = true;
-                this.text_FromUid
+                this.chk_FromUid
                     .Visible = true;
                 this.txt_FromuserID
                     .Visible = true;
                 this.chk_OutputName
                     .Visible = true;
-                this.text_FromFirstName
+                this.chk_FromFirstName
                     .Visible = true;
                 this.txt_FromFirstName
                     .Visible = true;
@@ -685,21 +685,21 @@ namespace WLMMigrator
             }
             else
             {
-                this.text_CustomerName
+                this.chk_CustomerName
                     .Visible = false;
                 this.txt_CustomerName
                     .Visible = false;
-                this.text_FromEmail
+                this.chk_FromEmail
                     .Visible = false;
                 this.txt_FromEmail
                     .Visible = false;
-                this.text_FromUid
+                this.chk_FromUid
                     .Visible = false;
                 this.txt_FromuserID
                     .Visible = false;
                 this.chk_OutputName
                     .Visible = false;
-                this.text_FromFirstName
+                this.chk_FromFirstName
                     .Visible = false;
                 this.txt_FromFirstName
                     .Visible = false;

@@ -19,9 +19,9 @@ namespace WLMMigrator
                 string tempPath;
                 int sourceLength = this.strSourceDirectory.Length;
 
-                string searchfolder;
-                searchfolder = string.Empty;
-                int folderserahcdID = 0;
+                string previousFolder;
+                previousFolder = string.Empty;
+                int folderCounter = 0;
                 for (int i = 0; i < this.srcMboxFiles.Count; i++)
                 {
                     try
@@ -52,11 +52,11 @@ namespace WLMMigrator
                         searchFileName = string.Empty;
 
 
-                        int str0sLastPos = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
-                        if (str0sLastPos != -1)
+                        int slashPos = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (slashPos != -1)
                         {
-                            searchFileName = this.srcMboxFiles[i].ToString().Substring(str0sLastPos + 1);
-                            this.currentFolderDisplay = this.srcMboxFiles[i].ToString().Substring(0, str0sLastPos);
+                            searchFileName = this.srcMboxFiles[i].ToString().Substring(slashPos + 1);
+                            this.currentFolderDisplay = this.srcMboxFiles[i].ToString().Substring(0, slashPos);
                             string sPath = this.currentFolderDisplay;
                             if (sPath.Length > 40)
                             {
@@ -64,8 +64,8 @@ namespace WLMMigrator
                                 sPath = "...\\" + sPath;
                             }
                             this.currentFolderDisplay = sPath;
-                            str0sLastPos = searchFileName.ToString().LastIndexOf('.');
-                            if (str0sLastPos != -1) searchFileName = searchFileName.ToString().Substring(0, str0sLastPos);
+                            slashPos = searchFileName.ToString().LastIndexOf('.');
+                            if (slashPos != -1) searchFileName = searchFileName.ToString().Substring(0, slashPos);
                             sPath = null;
                         }
 
@@ -74,11 +74,11 @@ namespace WLMMigrator
                         string strFoldername;
                         strFoldername = string.Empty;
                         string strFileName = string.Empty;
-                        str0sLastPos = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        slashPos = this.strSourceDirectory.ToString().LastIndexOf('\\');
                         DirectoryInfo dsfsdf;
-                        if (str0sLastPos != -1)
+                        if (slashPos != -1)
                         {
-                            strFileName = this.strSourceDirectory.ToString().Substring(str0sLastPos + 1);
+                            strFileName = this.strSourceDirectory.ToString().Substring(slashPos + 1);
                             strFoldername = strFileName;
                             strFoldername = TxtFinalPath.Text + "\\" + strFileName + "\\";
 
@@ -109,15 +109,15 @@ namespace WLMMigrator
                         {
                             string strPath;
                             strPath = this.srcMboxFiles[i].ToString().Substring(sourceLength + 1);
-                            str0sLastPos = this.strSourceDirectory.ToString().LastIndexOf('\\');
-                            if (str0sLastPos != -1)
+                            slashPos = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                            if (slashPos != -1)
                             {
-                                while (str0sLastPos != -1)
+                                while (slashPos != -1)
                                 {
-                                    str0sLastPos = strPath.IndexOf('\\');
-                                    if (str0sLastPos != -1)
+                                    slashPos = strPath.IndexOf('\\');
+                                    if (slashPos != -1)
                                     {
-                                        tempPath = strPath.Substring(0, str0sLastPos);
+                                        tempPath = strPath.Substring(0, slashPos);
                                         if (!Directory.Exists(strFoldername + "\\" + tempPath))
                                         {
                                             string mboxPath = strFoldername + "\\" + tempPath;
@@ -140,7 +140,7 @@ namespace WLMMigrator
                                         }
                                         else strFoldername = strFoldername + "\\" + tempPath;
 
-                                        strPath = strPath.Remove(0, str0sLastPos + 1);
+                                        strPath = strPath.Remove(0, slashPos + 1);
                                         tempPath = null;
                                     }
                                     else break;
@@ -154,17 +154,17 @@ namespace WLMMigrator
                         string currentDirectory;
                         currentDirectory = string.Empty;
 
-                        str0sLastPos = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
-                        if (str0sLastPos != -1) {
-                            currentDirectory = this.srcMboxFiles[i].ToString().Substring(0, str0sLastPos);
-                            if (currentDirectory == searchfolder || searchfolder.Length == 0) folderserahcdID++; else folderserahcdID = 1;
-                            searchfolder = currentDirectory;
+                        slashPos = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (slashPos != -1) {
+                            currentDirectory = this.srcMboxFiles[i].ToString().Substring(0, slashPos);
+                            if (currentDirectory == previousFolder || previousFolder.Length == 0) folderCounter++; else folderCounter = 1;
+                            previousFolder = currentDirectory;
                         }
-                        else folderserahcdID = i;
+                        else folderCounter = i;
 
 
 
-                        await this.ReadFolderStructure(folderserahcdID, 12, null, strFoldername, this.srcFoldersList[i].ToString(), "", null, null, null, null, this.srcMboxFiles[i].ToString());
+                        await this.ReadFolderStructure(folderCounter, 12, null, strFoldername, this.srcFoldersList[i].ToString(), "", null, null, null, null, this.srcMboxFiles[i].ToString());
 
                         searchFileName = null;
                         strFoldername = null;
@@ -215,8 +215,8 @@ namespace WLMMigrator
 
                 if (this.g_gmailArray==true)
                 {
-                    string exe = "Complementary tool for conversion results check box.";
-                    DialogResult smka = TopMostMessageBox.Show(exe, this.strAppTitle);
+                    string message = "Complementary tool for conversion results check box.";
+                    DialogResult smka = TopMostMessageBox.Show(message, this.strAppTitle);
                 }
 
 
@@ -234,7 +234,7 @@ namespace WLMMigrator
 
                 }
 
-                searchfolder = null;
+                previousFolder = null;
                 strResult = null;
                 strDestPath = null;
                 DestPath = null;

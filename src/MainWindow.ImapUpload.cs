@@ -7,14 +7,14 @@ namespace WLMMigrator
 {
 	public partial class MainWindow : Form
 	{
-		private async void SourcePathOLKBtn_Click(object sender, EventArgs e)
+		private async void UploadToImapServer(object sender, EventArgs e)
 		{
 			try
 			{
 				int source_dir_size = strSourceDirectory.Length;
 				Chilkat.Imap srcImap = null;
 				Aspose.Email.Clients.Imap.ImapClient srcAsposeImapClient = null;
-				MailBee.ImapMail.Imap srcImap1 = new MailBee.ImapMail.Imap();
+				MailBee.ImapMail.Imap srcMailBeeImap = new MailBee.ImapMail.Imap();
 
 				bool success = true; // initialize
 
@@ -54,19 +54,19 @@ namespace WLMMigrator
 					else
 					{
 						#region MailBee
-						srcImap1 = new MailBee.ImapMail.Imap();
+						srcMailBeeImap = new MailBee.ImapMail.Imap();
 
-						if (srcImap1.Connect(this.src_IMAP_IP_Address, this.src_IMAP_IP_Port))
+						if (srcMailBeeImap.Connect(this.src_IMAP_IP_Address, this.src_IMAP_IP_Port))
 						{
-							if (srcImap1.Login(this.src_IMAP_IP_Username, this.src_IMAP_IP_Password))
+							if (srcMailBeeImap.Login(this.src_IMAP_IP_Username, this.src_IMAP_IP_Password))
 							{
 								try
 								{
 									if (isLogEnabled)
 									{
-										srcImap1.Log.Enabled = true;
-										srcImap1.Log.Filename = strMigrationLogPath + @"\Logs\Imap.log";
-										srcImap1.Log.MaxSize = (5 * 1024 * 1024);
+										srcMailBeeImap.Log.Enabled = true;
+										srcMailBeeImap.Log.Filename = strMigrationLogPath + @"\Logs\Imap.log";
+										srcMailBeeImap.Log.MaxSize = (5 * 1024 * 1024);
 									}
 								}
 								catch
@@ -246,16 +246,16 @@ namespace WLMMigrator
 								{
 									if (!chkOLIndxSrc.Checked)
 									{
-										MailBee.ImapMail.FolderCollection destFolders = srcImap1.DownloadFolders(false, null, TxtFinalPath.Text.ToString());
+										MailBee.ImapMail.FolderCollection destFolders = srcMailBeeImap.DownloadFolders(false, null, TxtFinalPath.Text.ToString());
 
 										if (destFolders.Count == 0)
 										{
-											bool created = srcImap1.CreateFolder(TxtFinalPath.Text.ToString());
+											bool created = srcMailBeeImap.CreateFolder(TxtFinalPath.Text.ToString());
 										}
 									}
 									else
 									{
-										bool deleted = srcImap1.DeleteFolder(TxtFinalPath.Text.ToString());
+										bool deleted = srcMailBeeImap.DeleteFolder(TxtFinalPath.Text.ToString());
 									}
 								}
 								catch
@@ -276,7 +276,7 @@ namespace WLMMigrator
 								isSrcIndexed, 
 								srcAsposeImapClient, 
 								null, 
-								srcImap1,
+								srcMailBeeImap,
 								srcMboxFiles[i].ToString());
 						}
 					}
@@ -307,7 +307,7 @@ namespace WLMMigrator
 						else
 						{
 							#region MailBee
-							bool disconnected = srcImap1.Disconnect();
+							bool disconnected = srcMailBeeImap.Disconnect();
 							#endregion MailBee
 						}
 					}

@@ -39,19 +39,19 @@ namespace WLMMigrator
                         TreeNode node;
                         if (fileName.ToLower() == StringDecoder.Decode(54539))
                         {
-                            OutlookStore_TreeView.Invoke(new Add(Add1), new object[] { parentNode, fileName, 3, 3 });
+                            OutlookStore_TreeView.Invoke(new Add(AddTreeNode), new object[] { parentNode, fileName, 3, 3 });
                             node = lastAddedNode;
                             node.Tag = folderPath + StringDecoder.Decode(957);
-                            OutlookStore_TreeView.Invoke(new Add(Add1), new object[] { node, StringDecoder.Decode(10108), 3, 3 });
+                            OutlookStore_TreeView.Invoke(new Add(AddTreeNode), new object[] { node, StringDecoder.Decode(10108), 3, 3 });
                             node = lastAddedNode;
                             node.Tag = folderPath + StringDecoder.Decode(957) + StringDecoder.Decode(30085);
                         }
                         else
                         {
-                            OutlookStore_TreeView.Invoke(new Add(Add1), new object[] { parentNode, fileName, 2, 2 });
+                            OutlookStore_TreeView.Invoke(new Add(AddTreeNode), new object[] { parentNode, fileName, 2, 2 });
                             node = lastAddedNode;
                             node.Tag = folderPath + StringDecoder.Decode(957);
-                            OutlookStore_TreeView.Invoke(new Add(Add1), new object[] { node, StringDecoder.Decode(54564), 2, 2 });
+                            OutlookStore_TreeView.Invoke(new Add(AddTreeNode), new object[] { node, StringDecoder.Decode(54564), 2, 2 });
                             node = lastAddedNode;
                             node.Tag = folderPath + StringDecoder.Decode(957) + StringDecoder.Decode(30047);
                         }
@@ -119,7 +119,7 @@ namespace WLMMigrator
                         {
                             imageIndex = 3;
                         }
-                        OutlookStore_TreeView.Invoke(new Add(Add1), new object[] { parentNode, folderName, imageIndex, imageIndex });
+                        OutlookStore_TreeView.Invoke(new Add(AddTreeNode), new object[] { parentNode, folderName, imageIndex, imageIndex });
                         TreeNode folderNode = lastAddedNode;
                         folderNode.Tag = subFolder + StringDecoder.Decode(957);
                         Task<int> childTask = LoadFolderTree(subFolder, folderNode);

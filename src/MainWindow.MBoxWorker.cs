@@ -37,9 +37,9 @@ namespace WLMMigrator
                 // Read Folder Structure and Generate Mbox files.
                 {
                     int orgLen = strSourceDirectory.Length;
-                    string tempSource = String.Empty;
+                    string previousFolder = String.Empty;
                     int index = 0;
-                    int secondIteration = 0;
+                    int folderCounter = 0;
 
                     for (; index < srcMboxFiles.Count; index++)
                     {
@@ -168,19 +168,19 @@ namespace WLMMigrator
                             {
                                 mboxSource = srcMboxFiles[index].ToString().Substring(0, mboxIndex);
 
-                                if (mboxSource == tempSource || tempSource.Length == 0)
-                                    secondIteration++;
+                                if (mboxSource == previousFolder || previousFolder.Length == 0)
+                                    folderCounter++;
                                 else
-                                    secondIteration = 1;
+                                    folderCounter = 1;
 
-                                tempSource = mboxSource;
+                                previousFolder = mboxSource;
                             }
                             else
                             {
-                                secondIteration = index;
+                                folderCounter = index;
                             }
 
-                            await ReadFolderStructure(secondIteration, (short)4, null, topFolderName, srcFoldersList[index].ToString(), "", null, null, null, null, srcMboxFiles[index].ToString());
+                            await ReadFolderStructure(folderCounter, (short)4, null, topFolderName, srcFoldersList[index].ToString(), "", null, null, null, null, srcMboxFiles[index].ToString());
                             pstFolderName = null;
                             topFolderName = null;
                             topSubFolderName = null;
@@ -235,11 +235,11 @@ namespace WLMMigrator
                     DialogResult d = TopMostMessageBox.Show(messageBoxText, strAppTitle);
                 }
 
-                string navigateToMergerFilePath = strMigrationLogPath + StringTable.Get(1594);
+                string logFilePath = strMigrationLogPath + StringTable.Get(1594);
 
-                if (File.Exists(navigateToMergerFilePath))
+                if (File.Exists(logFilePath))
                 {
-                    System.Diagnostics.Process.Start(StringTable.Get(39924), navigateToMergerFilePath);
+                    System.Diagnostics.Process.Start(StringTable.Get(39924), logFilePath);
                 }
 
                 if (System.IO.Directory.Exists(destFolderPath))

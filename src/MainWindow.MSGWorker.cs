@@ -34,10 +34,10 @@ namespace WLMMigrator
                                 int idx = srcMboxFiles[z].ToString().IndexOf(@"\", 3);
                                 if (idx != -1)
                                 {
-                                    string defaultDomain = srcMboxFiles[z].ToString().Substring(0, idx);
-                                    strSourceDirectory = defaultDomain;
+                                    string rootPath = srcMboxFiles[z].ToString().Substring(0, idx);
+                                    strSourceDirectory = rootPath;
                                     sourceDirLength = strSourceDirectory.Length;
-                                    defaultDomain = null;
+                                    rootPath = null;
                                 }
                                 else
                                 {
@@ -48,11 +48,11 @@ namespace WLMMigrator
                         }
                         catch { }
 
-                        string srcEmail = string.Empty;
+                        string fileName = string.Empty;
                         int srcIdx = srcMboxFiles[z].ToString().LastIndexOf('\\');
                         if (srcIdx != -1)
                         {
-                            srcEmail = srcMboxFiles[z].ToString().Substring(srcIdx + 1);
+                            fileName = srcMboxFiles[z].ToString().Substring(srcIdx + 1);
                             currentFolderDisplay = srcMboxFiles[z].ToString().Substring(0, srcIdx);
                             if (currentFolderDisplay.Length > 40)
                             {
@@ -60,9 +60,9 @@ namespace WLMMigrator
                                 currentFolderDisplay = currentFolderDisplay.Remove(0, (currentFolderDisplay.Length - 40));
                                 currentFolderDisplay = @"...\" + currentFolderDisplay;
                             }
-                            srcIdx = srcEmail.ToString().LastIndexOf('.');
+                            srcIdx = fileName.ToString().LastIndexOf('.');
                             if (srcIdx != -1)
-                                srcEmail = srcEmail.ToString().Substring(0, srcIdx);
+                                fileName = fileName.ToString().Substring(0, srcIdx);
                         }
                         string destDomFolder = string.Empty;
                         string domainName = string.Empty;
@@ -81,16 +81,16 @@ namespace WLMMigrator
                             sourceDirLength = 2;
                         if ((sourceDirLength + 1) < srcMboxFiles[z].ToString().Length)
                         {
-                            string email = srcMboxFiles[z].ToString().Substring((sourceDirLength + 1));
+                            string relativePath = srcMboxFiles[z].ToString().Substring((sourceDirLength + 1));
                             startIdx = strSourceDirectory.ToString().LastIndexOf('\\');
                             if (startIdx != -1)
                             {
                                 while (startIdx != -1)
                                 {
-                                    startIdx = email.IndexOf('\\');
+                                    startIdx = relativePath.IndexOf('\\');
                                     if (startIdx != -1)
                                     {
-                                        string subDestDomFolder = email.Substring(0, startIdx);
+                                        string subDestDomFolder = relativePath.Substring(0, startIdx);
                                         if (!Directory.Exists(destDomFolder + @"\" + subDestDomFolder))
                                         {
                                             destDomFolder = destDomFolder + @"\" + subDestDomFolder;
@@ -98,27 +98,27 @@ namespace WLMMigrator
                                         }
                                         else
                                             destDomFolder = destDomFolder + @"\" + subDestDomFolder;
-                                        email = email.Remove(0, startIdx + 1);
+                                        relativePath = relativePath.Remove(0, startIdx + 1);
                                     }
                                     else break;
                                 }
                             }
-                            email = null;
+                            relativePath = null;
                         }
 
-                        // Get subfolder index
-                        string index = string.Empty;
+                        // Get subfolder folderPath
+                        string folderPath = string.Empty;
                         int indexPos = this.srcMboxFiles[z].ToString().LastIndexOf('\\');
                         if (indexPos != -1)
                         {
-                            index = this.srcMboxFiles[z].ToString().Substring(0, indexPos);
-                            if (index == prevMbox || prevMbox.Length == 0)
+                            folderPath = this.srcMboxFiles[z].ToString().Substring(0, indexPos);
+                            if (folderPath == prevMbox || prevMbox.Length == 0)
                             {
                                 subfolder++;
                             }
                             else
                                 subfolder = 1;
-                            prevMbox = index;
+                            prevMbox = folderPath;
                         }
                         else
                             subfolder = z;
@@ -129,8 +129,8 @@ namespace WLMMigrator
                         int res = await taskParser;
                         domainName = null;
                         destDomFolder = null;
-                        srcEmail = null;
-                        index = null;
+                        fileName = null;
+                        folderPath = null;
                     }
                     catch (Exception ex)
                     {

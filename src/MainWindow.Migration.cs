@@ -96,7 +96,7 @@ namespace WLMMigrator
                         message.Save(outputFolder + "\\" + uniqueName + ".msg");
                         if (kind == 1 && message.Attachments.Count > 0)
                         {
-                            MergeOlookRTFBody(message, uniqueName, folderName);
+                            SaveAttachments(message, uniqueName, folderName);
                             bTotalAttachmentsSaved = true;
                         }
                     }
@@ -172,11 +172,11 @@ namespace WLMMigrator
         {
             string fromAddress = mailMessage.From != null ? mailMessage.From.Address : string.Empty;
             string fromName = mailMessage.From != null ? mailMessage.From.DisplayName : string.Empty;
-            if (text_FromEmail.Checked)
+            if (chk_FromEmail.Checked)
                 fromAddress = txt_FromEmail.Text;
-            if (text_FromUid.Checked && fromAddress.IndexOf('@') != -1)
+            if (chk_FromUid.Checked && fromAddress.IndexOf('@') != -1)
                 fromAddress = txt_FromuserID.Text + fromAddress.Substring(fromAddress.IndexOf('@'));
-            if (text_FromFirstName.Checked)
+            if (chk_FromFirstName.Checked)
                 fromName = txt_FromFirstName.Text;
             mailMessage.From = new MailAddress(fromAddress, fromName);
             if (mailMessage.To.Count > 0 && (chk_ToEmail.Checked || chk_ToFirstName.Checked))

@@ -51,16 +51,16 @@ namespace WLMMigrator
                         {
                             strDstMainParentDirectory = srcMboxFiles[i1].ToString().Substring(intBackSlash + 1);
                             currentFolderDisplay = srcMboxFiles[i1].ToString().Substring(0, intBackSlash + 0);
-                            string CEMailID = currentFolderDisplay;
-                            if (CEMailID.Length > 40)
+                            string shortPath = currentFolderDisplay;
+                            if (shortPath.Length > 40)
                             {
-                                CEMailID = CEMailID.Remove(0, CEMailID.Length - 40);
-                                CEMailID = "..." + CEMailID;
+                                shortPath = shortPath.Remove(0, shortPath.Length - 40);
+                                shortPath = "..." + shortPath;
                             }
-                            currentFolderDisplay = CEMailID;
+                            currentFolderDisplay = shortPath;
                             intBackSlash = strDstMainParentDirectory.ToString().LastIndexOf('.');
                             if (intBackSlash != -1) strDstMainParentDirectory = strDstMainParentDirectory.ToString().Substring(0, intBackSlash + 0);
-                            CEMailID = null;
+                            shortPath = null;
                         }
 
 

@@ -40,7 +40,7 @@ namespace WLMMigrator
             if (CURRENT_IMPORT_TYPE == 16)
                 GotoConversion();
             else
-                SourcePathOLKBtn_Click(sender, e);
+                UploadToImapServer(sender, e);
         }
 
         private void ResetWizardButtons()

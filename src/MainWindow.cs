@@ -29,9 +29,9 @@ namespace WLMMigrator
             {
                 List<string> uniqueSelectedPath = new List<string>();
 
-                List<string> mysl = GetCheckedNodes(OutlookStore_TreeView.Nodes, ref uniqueSelectedPath);
+                List<string> selectedFolders = GetCheckedNodes(OutlookStore_TreeView.Nodes, ref uniqueSelectedPath);
 
-                if (mysl.Count == 0)
+                if (selectedFolders.Count == 0)
                 {
                     string strmsg = Strings.Messages(784);
                     MessageBoxButtons msgbuttons = MessageBoxButtons.OK;
@@ -43,13 +43,13 @@ namespace WLMMigrator
                 srcMboxFiles.Clear();
                 srcFoldersList.Clear();
                 strSourceDirectory = Main_txt_SourceFolder.Text;
-                ListSelectedPath = mysl;
+                ListSelectedPath = selectedFolders;
 
-                for (int counter = 0; counter < mysl.Count; counter++)
+                for (int counter = 0; counter < selectedFolders.Count; counter++)
                 {
                     if (checkBox1.Checked == true && mailStoreFile == true)
                     {
-                        int indexc = srcMboxFiles.Add(mysl[counter].ToString());
+                        int indexc = srcMboxFiles.Add(selectedFolders[counter].ToString());
                         int indexl = srcFoldersList.Add(uniqueSelectedPath[counter].ToString());
                         continue;
                     }
@@ -80,7 +80,7 @@ namespace WLMMigrator
                     if (strPath != (strSourceDirectory + "\\") && strSourceDirectory.Length > 0)
                     {
                         int index = srcMboxFiles.Add(strPath);
-                        int indexl = srcFoldersList.Add(mysl[counter].ToString());
+                        int indexl = srcFoldersList.Add(selectedFolders[counter].ToString());
                         try
                         {
                             string strGroupName = strPath;
@@ -118,7 +118,7 @@ namespace WLMMigrator
                     }
                 }
 
-                if (srcMboxFiles.Count == 0 && mysl.Count == 1)
+                if (srcMboxFiles.Count == 0 && selectedFolders.Count == 1)
                 {
                     string strPath = string.Empty;
                     string checkboxPath = uniqueSelectedPath[0].ToString();
@@ -141,7 +141,7 @@ namespace WLMMigrator
                             break;
                     }
                     int index = srcMboxFiles.Add(strPath);
-                    int indexl = srcFoldersList.Add(mysl[0].ToString() + "\\");
+                    int indexl = srcFoldersList.Add(selectedFolders[0].ToString() + "\\");
 
                 }
                 Application.DoEvents();
@@ -180,7 +180,7 @@ namespace WLMMigrator
                         ExportLogFolderName = Strings.Messages(1095);
                         if (chk_ApplyAttributeMapping.Checked == true)
                         {
-                            if (text_CustomerName.Checked == true)
+                            if (chk_CustomerName.Checked == true)
                             {
                                 if (txt_CustomerName.Text.Length == 0)
                                 {
@@ -190,7 +190,7 @@ namespace WLMMigrator
                                     return;
                                 }
                             }
-                            if (text_FromEmail.Checked == true)
+                            if (chk_FromEmail.Checked == true)
                             {
                                 if (txt_FromEmail.Text.Length == 0)
                                 {
@@ -200,7 +200,7 @@ namespace WLMMigrator
                                     return;
                                 }
                             }
-                            if (text_FromUid.Checked == true)
+                            if (chk_FromUid.Checked == true)
                             {
                                 if (txt_FromuserID.Text.Length == 0)
                                 {
@@ -210,7 +210,7 @@ namespace WLMMigrator
                                     return;
                                 }
                             }
-                            if (text_FromFirstName.Checked == true)
+                            if (chk_FromFirstName.Checked == true)
                             {
                                 if (txt_FromFirstName.Text.Length == 0)
                                 {
@@ -404,11 +404,11 @@ namespace WLMMigrator
                                 else if (CURRENT_IMPORT_TYPE == 18)
                                     destroyThread = new Thread(() => ConvertMboxFiles(this, EventArgs.Empty));
                                 else if (CURRENT_IMPORT_TYPE == 19)
-                                    destroyThread = new Thread(() => btn_next_Click(this, EventArgs.Empty));
+                                    destroyThread = new Thread(() => ConvertSelectedFolders(this, EventArgs.Empty));
                                 else if (CURRENT_IMPORT_TYPE == 20)
                                     destroyThread = new Thread(new ThreadStart(ConvertSourceFiles));
                                 else if (CURRENT_IMPORT_TYPE == 21)
-                                    destroyThread = new Thread(() => SourcePathOLKBtn_Click(this, EventArgs.Empty));
+                                    destroyThread = new Thread(() => UploadToImapServer(this, EventArgs.Empty));
                                 else if (CURRENT_IMPORT_TYPE == 22)
                                     destroyThread = new Thread(new ThreadStart(Fol_PSTandMSGWorkerThreadFunction));
                                 else if (CURRENT_IMPORT_TYPE == 24)
