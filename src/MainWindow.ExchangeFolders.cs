@@ -19,7 +19,7 @@ namespace WLMMigrator
             {
                 try
                 {
-                    ((IDisposable)this.Client).Dispose();
+                    this.Client.Dispose();
                 }
                 catch
                 {

@@ -180,7 +180,7 @@ namespace WLMMigrator
                                 folderCounter = index;
                             }
 
-                            await ReadFolderStructure(folderCounter, (short)4, null, topFolderName, srcFoldersList[index].ToString(), "", null, null, null, null, srcMboxFiles[index].ToString());
+                            await ReadFolderStructure(folderCounter, 4, null, topFolderName, srcFoldersList[index].ToString(), "", null, null, null, null, srcMboxFiles[index].ToString());
                             pstFolderName = null;
                             topFolderName = null;
                             topSubFolderName = null;

@@ -124,7 +124,7 @@ namespace WLMMigrator
                             subfolder = z;
 
                         // Start parsing
-                        Task<int> taskParser = ReadFolderStructure(subfolder, (byte)8, null, destDomFolder, this.srcFoldersList[z].ToString(), string.Empty, null, null,
+                        Task<int> taskParser = ReadFolderStructure(subfolder, 8, null, destDomFolder, this.srcFoldersList[z].ToString(), string.Empty, null, null,
                                     null, null, this.srcMboxFiles[z].ToString());
                         int res = await taskParser;
                         domainName = null;

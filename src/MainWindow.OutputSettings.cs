@@ -169,9 +169,9 @@ namespace WLMMigrator
             }
             try
             {
-                if (((object)mailMessage.From).ToString().Length > 0)
+                if (mailMessage.From.ToString().Length > 0)
                 {
-                    sender = ((object)mailMessage.From).ToString();
+                    sender = mailMessage.From.ToString();
                     sender = sender.Replace(':', '_');
                     sender = sender.Replace('*', '_');
                     sender = sender.Replace('?', '_');
@@ -190,9 +190,9 @@ namespace WLMMigrator
             }
             try
             {
-                recipient = ((System.Collections.ObjectModel.Collection<Aspose.Email.MailAddress>)mailMessage.To)[0].Address;
+                recipient = mailMessage.To[0].Address;
                 if (recipient.Length == 0)
-                    recipient = ((System.Collections.ObjectModel.Collection<Aspose.Email.MailAddress>)mailMessage.To)[0].DisplayName;
+                    recipient = mailMessage.To[0].DisplayName;
                 recipient = recipient.Trim();
                 recipient = recipient.Replace(':', '_');
                 recipient = recipient.Replace('*', '_');

@@ -28,10 +28,10 @@ namespace WLMMigrator
                         {
                             if (gblSourceDirectory.Length == 0)
                             {
-                                intBackSlash = srcMboxFiles[i1].ToString().IndexOf(@"\", 0x3);
+                                intBackSlash = srcMboxFiles[i1].ToString().IndexOf(@"\", 3);
                                 if (intBackSlash != -1)
                                 {
-                                    string strBeforeMail = srcMboxFiles[i1].ToString().Substring(0, intBackSlash + 0);
+                                    string strBeforeMail = srcMboxFiles[i1].ToString().Substring(0, intBackSlash);
                                     strSourceDirectory = strBeforeMail;
                                     intCurrentSrcDirectoryLen = strSourceDirectory.Length;
                                     strBeforeMail = null;
@@ -50,7 +50,7 @@ namespace WLMMigrator
                         if (intBackSlash != -1)
                         {
                             strDstMainParentDirectory = srcMboxFiles[i1].ToString().Substring(intBackSlash + 1);
-                            currentFolderDisplay = srcMboxFiles[i1].ToString().Substring(0, intBackSlash + 0);
+                            currentFolderDisplay = srcMboxFiles[i1].ToString().Substring(0, intBackSlash);
                             string shortPath = currentFolderDisplay;
                             if (shortPath.Length > 40)
                             {
@@ -59,7 +59,7 @@ namespace WLMMigrator
                             }
                             currentFolderDisplay = shortPath;
                             intBackSlash = strDstMainParentDirectory.ToString().LastIndexOf('.');
-                            if (intBackSlash != -1) strDstMainParentDirectory = strDstMainParentDirectory.ToString().Substring(0, intBackSlash + 0);
+                            if (intBackSlash != -1) strDstMainParentDirectory = strDstMainParentDirectory.ToString().Substring(0, intBackSlash);
                             shortPath = null;
                         }
 
@@ -93,9 +93,9 @@ namespace WLMMigrator
 
 
                         if (intCurrentSrcDirectoryLen == 3) intCurrentSrcDirectoryLen = 2;
-                        if (intCurrentSrcDirectoryLen + 1 < (srcMboxFiles[i1].ToString()).Length)
+                        if (intCurrentSrcDirectoryLen + 1 < srcMboxFiles[i1].ToString().Length)
                         {
-                            string strFolderPath = (srcMboxFiles[i1].ToString()).Substring(intCurrentSrcDirectoryLen + 1);
+                            string strFolderPath = srcMboxFiles[i1].ToString().Substring(intCurrentSrcDirectoryLen + 1);
 
                             intBackSlash = strSourceDirectory.ToString().LastIndexOf('\\');
                             if (intBackSlash != -1)
@@ -105,7 +105,7 @@ namespace WLMMigrator
                                     intBackSlash = strFolderPath.IndexOf('\\');
                                     if (intBackSlash != -1)
                                     {
-                                        string strDstMainDest = strFolderPath.Substring(0, intBackSlash + 0);
+                                        string strDstMainDest = strFolderPath.Substring(0, intBackSlash);
                                         if (Directory.Exists(strDstDirectory + @"\" + strDstMainDest) == false)
                                         {
                                             strDstDirectory = strDstDirectory + @"\" + strDstMainDest;
@@ -133,7 +133,7 @@ namespace WLMMigrator
 
                         if (intBackSlash != -1)
                         {
-                            strFileName = srcMboxFiles[i1].ToString().Substring(0, intBackSlash + 0);
+                            strFileName = srcMboxFiles[i1].ToString().Substring(0, intBackSlash);
                             if (strFileName == strLastSrcDirectory || strLastSrcDirectory.Length == 0)
                             {
                                 intDirectoryCount++;
