@@ -54,7 +54,7 @@ namespace WLMMigrator
 						{
 							if(!Directory.Exists(strTempFolderNameAtt))
 							{
-								DirectoryInfo tinfo = Directory.CreateDirectory(strTempFolderNameAtt);
+								Directory.CreateDirectory(strTempFolderNameAtt);
 							}
 						}
 						catch
@@ -63,7 +63,7 @@ namespace WLMMigrator
 
 							if(!Directory.Exists(strTempFolderNameAtt))
 							{
-								DirectoryInfo tinfo = Directory.CreateDirectory(strTempFolderNameAtt);
+								Directory.CreateDirectory(strTempFolderNameAtt);
 							}
 						}
 
@@ -104,7 +104,7 @@ namespace WLMMigrator
 
 				if(!Directory.Exists(strDestFolderName))
 				{
-					DirectoryInfo tinfo = Directory.CreateDirectory(strDestFolderName);
+					Directory.CreateDirectory(strDestFolderName);
 				}
 
 				if(Directory.Exists(strDestFolderName))
@@ -231,7 +231,7 @@ namespace WLMMigrator
                     proc.WaitForExit();
                     proc.Dispose();
 
-                    bool bCheckID2 = CheckAndDownloadProgram();
+                    CheckAndDownloadProgram();
                     DownloadMigrationLog();
                 }
             }
@@ -302,7 +302,7 @@ namespace WLMMigrator
 
 				OutlookStore_TreeView.SelectedNode = OutlookStore_TreeView.Nodes[0];
 
-				bool bSetFocus = OutlookStore_TreeView.Focus();
+				OutlookStore_TreeView.Focus();
 			}
 			else
 			{

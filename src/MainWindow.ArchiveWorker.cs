@@ -72,7 +72,7 @@ namespace WLMMigrator
                 strDestDirectory = strDestDirectory + "\\Mail";
                 if (!System.IO.Directory.Exists(strDestDirectory))
                 {
-                    DirectoryInfo di = System.IO.Directory.CreateDirectory(strDestDirectory);
+                    System.IO.Directory.CreateDirectory(strDestDirectory);
                     CalvaRaOPIM_WLMMigrator.RGE.WriteOPIM(strDestDirectory, OPIMType.Directory);
                 }
 
@@ -155,7 +155,7 @@ namespace WLMMigrator
                                         if (!System.IO.Directory.Exists(strDestFolder + "\\" + strTemp))
                                         {
                                             strDestFolder = strDestFolder + "\\" + strTemp;
-                                            DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestFolder);
+                                            System.IO.Directory.CreateDirectory(strDestFolder);
                                             CalvaRaOPIM_WLMMigrator.RGE.WriteOPIM(strDestFolder, OPIMType.Directory);
                                         }
                                         else
@@ -237,7 +237,7 @@ namespace WLMMigrator
                 }
                 catch
                 {
-                    DialogResult diaRes = System.Windows.Forms.MessageBox.Show("Zip file not created. Discontinue Migration.");
+                    System.Windows.Forms.MessageBox.Show("Zip file not created. Discontinue Migration.");
                 }
 
                 if (migrationCancel)
@@ -273,7 +273,7 @@ namespace WLMMigrator
                 }
                 catch { }
                 ResetWizardButtons();
-                DialogResult res = TopMostMessageBox.Show(strTemp, strAppTitle);
+                TopMostMessageBox.Show(strTemp, strAppTitle);
 
                 if (bErrorsFound == true)
                 {
@@ -290,7 +290,7 @@ namespace WLMMigrator
             }
             catch (Exception eerr)
             {
-                System.Windows.Forms.DialogResult d1 = System.Windows.Forms.MessageBox.Show(eerr.Message);
+                System.Windows.Forms.MessageBox.Show(eerr.Message);
             }
         }
    

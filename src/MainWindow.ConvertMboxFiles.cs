@@ -1,29 +1,32 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+
 namespace WLMMigrator
 {
 	
 	public partial class MainWindow : System.Windows.Forms.Form
 	{
-		private async void ConvertMboxFiles(object sender, global::System.EventArgs e)
+		private async void ConvertMboxFiles(object sender, EventArgs e)
 		{
-			int sourceDirLength = default(int);
-			string previousFolder = default(string);
-			int folderIndex = default(int);
-			string fileName = default(string);
-			string targetFolder = default(string);
-			string sourceFolderName = default(string);
-			int fileIndex = default(int);
-			string relativePath = default(string);
-			string currentFolder = default(string);
-			string message = default(string);
-			string destinationPath = default(string);
-			int pos = default(int);
-			string sourceRoot = default(string);
-			System.IO.DirectoryInfo createdDir = default(System.IO.DirectoryInfo);
-			string shortPath = default(string);
-			string subFolder = default(string);
-			System.IO.DirectoryInfo createdSubDir = default(System.IO.DirectoryInfo);
-			string logLine = default(string);
-			string logFilePath = default(string);
+			int sourceDirLength;
+			string previousFolder;
+			int folderIndex;
+			string fileName;
+			string targetFolder;
+			string sourceFolderName;
+			int fileIndex;
+			string relativePath;
+			string currentFolder;
+			string message;
+			string destinationPath;
+			int pos;
+			string sourceRoot;
+			string shortPath;
+			string subFolder;
+			string logLine;
+			string logFilePath;
 			try
 			{
 				sourceDirLength = this.strSourceDirectory.Length;
@@ -90,10 +93,9 @@ namespace WLMMigrator
 							try
 							{
 								targetFolder = this.TxtFinalPath.Text + StringTable.Get(957) + targetFolder;
-								if (!global::System.IO.Directory.Exists(targetFolder))
+								if (!Directory.Exists(targetFolder))
 								{
-									createdDir = global::System.IO.Directory.CreateDirectory(targetFolder);
-									createdDir = null;
+									Directory.CreateDirectory(targetFolder);
 								}
 							}
 							catch
@@ -122,11 +124,10 @@ namespace WLMMigrator
 										break;
 									}
 									subFolder = relativePath.Substring(0, pos);
-									if (!global::System.IO.Directory.Exists(targetFolder + StringTable.Get(957) + subFolder))
+									if (!Directory.Exists(targetFolder + StringTable.Get(957) + subFolder))
 									{
 										targetFolder = targetFolder + StringTable.Get(957) + subFolder;
-										createdSubDir = global::System.IO.Directory.CreateDirectory(targetFolder);
-										createdSubDir = null;
+										Directory.CreateDirectory(targetFolder);
 									}
 									else
 									{
@@ -163,7 +164,7 @@ namespace WLMMigrator
 						sourceFolderName = null;
 						currentFolder = null;
 					}
-					catch (global::System.Exception ex)
+					catch (Exception ex)
 					{
 						this.bErrorsFound = true;
 						this.WriteMigrationLogFile_Entry("Folder not migrated: " + this.srcFoldersList[fileIndex] + " : " + ex.Message);
@@ -198,29 +199,29 @@ namespace WLMMigrator
 				}
 				destinationPath = this.TxtFinalPath.Text;
 				this.ResetWizardButtons();
-				global::System.Windows.Forms.DialogResult dialogResult = MainWindow.TopMostMessageBox.Show(message, this.strAppTitle);
+				MainWindow.TopMostMessageBox.Show(message, this.strAppTitle);
 				if (this.bErrorsFound)
 				{
 					message = StringTable.Get(39686);
-					dialogResult = MainWindow.TopMostMessageBox.Show(message, this.strAppTitle);
+					MainWindow.TopMostMessageBox.Show(message, this.strAppTitle);
 				}
 				logFilePath = this.strMigrationLogPath + StringTable.Get(1594);
-				if (global::System.IO.File.Exists(logFilePath))
+				if (File.Exists(logFilePath))
 				{
-					global::System.Diagnostics.Process.Start(StringTable.Get(39924), logFilePath);
+					Process.Start(StringTable.Get(39924), logFilePath);
 				}
-				if (global::System.IO.Directory.Exists(destinationPath))
+				if (Directory.Exists(destinationPath))
 				{
-					global::System.Diagnostics.Process.Start(StringTable.Get(39924), destinationPath);
+					Process.Start(StringTable.Get(39924), destinationPath);
 				}
 				previousFolder = null;
 				message = null;
 				destinationPath = null;
 				logFilePath = null;
 			}
-			catch (global::System.Exception ex)
+			catch (Exception ex)
 			{
-				global::System.Windows.Forms.DialogResult errorResult = global::System.Windows.Forms.MessageBox.Show(ex.Message);
+				MessageBox.Show(ex.Message);
 			}
 		}
 	}

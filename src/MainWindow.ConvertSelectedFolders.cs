@@ -78,8 +78,7 @@ namespace WLMMigrator
                                 strdestPath = TxtFinalPath.Text + "\\" + strdestPath;
                                 if (Directory.Exists(strdestPath) == false)
                                 {
-                                    System.IO.DirectoryInfo fInfo = Directory.CreateDirectory(strdestPath);
-                                    fInfo = null;
+                                    Directory.CreateDirectory(strdestPath);
                                 }
                             }
                             catch { }
@@ -108,8 +107,7 @@ namespace WLMMigrator
                                         if (Directory.Exists(strdestPath + "\\" + strTempData) == false)
                                         {
                                             strdestPath = strdestPath + "\\" + strTempData;
-                                            System.IO.DirectoryInfo fInfo = Directory.CreateDirectory(strdestPath);
-                                            fInfo = null;
+                                            Directory.CreateDirectory(strdestPath);
                                         }
                                         else
                                             strdestPath = strdestPath + "\\" + strTempData;
@@ -144,8 +142,7 @@ namespace WLMMigrator
                             folderCounter = iDirCount;
 
                         //read folder structure and convert and migrate 
-                        int ret;
-                        ret = await ReadFolderStructure(folderCounter, 19, null, strdestPath, srcFoldersList[iDirCount].ToString(), "", null, null, null, null, srcMboxFiles[iDirCount].ToString());
+                        await ReadFolderStructure(folderCounter, 19, null, strdestPath, srcFoldersList[iDirCount].ToString(), "", null, null, null, null, srcMboxFiles[iDirCount].ToString());
 
                         strLocalMboxFolderPath = null;
                         strdestPath = null;

@@ -76,8 +76,7 @@ namespace WLMMigrator
                                 strRoot = TxtFinalPath.Text + @"\" + strRoot;
                                 if (!Directory.Exists(strRoot))
                                 {
-                                    var r = Directory.CreateDirectory(strRoot);
-                                    r = null;
+                                    Directory.CreateDirectory(strRoot);
                                 }
                             }
                             catch { }
@@ -104,8 +103,7 @@ namespace WLMMigrator
                                         if (!Directory.Exists(strRoot + @"\" + strFolder))
                                         {
                                             strRoot = strRoot + @"\" + strFolder;
-                                            var r = Directory.CreateDirectory(strRoot);
-                                            r = null;
+                                            Directory.CreateDirectory(strRoot);
                                         }
                                         else
                                             strRoot = strRoot + @"\" + strFolder;

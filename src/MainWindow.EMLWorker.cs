@@ -75,8 +75,7 @@ namespace WLMMigrator
                             destDirPath = TxtFinalPath.Text + @"\" + destDirPath;
                             if (!Directory.Exists(destDirPath))
                             {
-                                DirectoryInfo dirInfo = Directory.CreateDirectory(destDirPath);
-                                dirInfo = null;
+                                Directory.CreateDirectory(destDirPath);
                             }
                         }//end if (index != -1)
                         else
@@ -102,8 +101,7 @@ namespace WLMMigrator
                                         if (!Directory.Exists(destDirPath + @"\" + curFolderName))
                                         {
                                             destDirPath = destDirPath + @"\" + curFolderName;
-                                            DirectoryInfo subDirInfo = Directory.CreateDirectory(destDirPath);
-                                            subDirInfo = null;
+                                            Directory.CreateDirectory(destDirPath);
                                         }//end if (!Directory.Exists(destDirPath + @"\" + curFolderName))
                                         else
                                             destDirPath = destDirPath + @"\" + curFolderName;
@@ -167,11 +165,11 @@ namespace WLMMigrator
                 }
                 string folderName = TxtFinalPath.Text;
                 ResetWizardButtons();
-                var result = TopMostMessageBox.Show(message, strAppTitle);
+                TopMostMessageBox.Show(message, strAppTitle);
                 if (bErrorsFound)
                 {
                     message = @"WARNING: You must restart the WLM Migrator, Using the Exact Same Settings, To Process Any IDs That Failed Above.";
-                    var warningResult = TopMostMessageBox.Show(message, strAppTitle);
+                    TopMostMessageBox.Show(message, strAppTitle);
                 }//end if (bErrorsFound)
                 string logFile = strMigrationLogPath + @"\Convertor_Status\Failed_Id_List.txt";
                 if (File.Exists(logFile))
@@ -189,8 +187,7 @@ namespace WLMMigrator
             }//end try
             catch (Exception ex)
             {
-                var exc = ex;
-                var errorResult = MessageBox.Show(exc.Message);
+                MessageBox.Show(ex.Message);
             }//end catch (Exception ex)
         }//end private async void ConvertMails()
     }//end public partial class MainWindow : System.Windows.Forms.Form

@@ -78,7 +78,7 @@ namespace WLMMigrator
                                 strRootDropDirName = TxtFinalPath.Text + @"\" + strRootDropDirName;
                                 if (!System.IO.Directory.Exists(strRootDropDirName))
                                 {
-                                    var di = System.IO.Directory.CreateDirectory(strRootDropDirName);
+                                    System.IO.Directory.CreateDirectory(strRootDropDirName);
                                 }
                             }
                             catch { }
@@ -106,7 +106,7 @@ namespace WLMMigrator
                                         if (!System.IO.Directory.Exists(strRootDropDirName + @"\" + strTemp))
                                         {
                                             strRootDropDirName = strRootDropDirName + @"\" + strTemp;
-                                            var di = System.IO.Directory.CreateDirectory(strRootDropDirName);
+                                            System.IO.Directory.CreateDirectory(strRootDropDirName);
                                         }
                                         else
                                             strRootDropDirName = strRootDropDirName + @"\" + strTemp;
@@ -177,7 +177,7 @@ namespace WLMMigrator
 
                 ResetWizardButtons();
 
-                DialogResult result = TopMostMessageBox.Show(strCompleteMessage, strAppTitle);
+                TopMostMessageBox.Show(strCompleteMessage, strAppTitle);
                 if (bErrorsFound)
                     TopMostMessageBox.Show("Some folders or messages were not migrated. See the migration log.", strAppTitle);
 
@@ -185,7 +185,7 @@ namespace WLMMigrator
                 if (blnNoItemsMigrated)
                 {
                     strCompleteMessage = EseView.Language.GetString(MyIds.String_1665);
-                    DialogResult result1 = TopMostMessageBox.Show(strCompleteMessage, strAppTitle);
+                    TopMostMessageBox.Show(strCompleteMessage, strAppTitle);
                 }
 
                 string strLogMsg = strMigrationLogPath + EseView.Language.GetString(MyIds.String_1594);
@@ -203,7 +203,7 @@ namespace WLMMigrator
             }
             catch (Exception ex)
             {
-                DialogResult resultError = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
             }
         }
         #endregion

@@ -97,8 +97,7 @@ namespace WLMMigrator
 
 								if (!Directory.Exists(strTargetFolder))
 								{
-									DirectoryInfo dreatedirectory = Directory.CreateDirectory(strTargetFolder);
-									dreatedirectory = null;
+									Directory.CreateDirectory(strTargetFolder);
 								}
 							}
 							catch {}
@@ -124,8 +123,7 @@ namespace WLMMigrator
 										if (!Directory.Exists(strTargetFolder + "\\" + strMboxSubDirectory))
 										{
 											strTargetFolder = strTargetFolder + "\\" + strMboxSubDirectory;
-											DirectoryInfo di = Directory.CreateDirectory(strTargetFolder);
-											di = null;
+											Directory.CreateDirectory(strTargetFolder);
 										}
 										else
 											strTargetFolder = strTargetFolder + "\\" + strMboxSubDirectory;
@@ -158,8 +156,7 @@ namespace WLMMigrator
 						else
 							iFolderNumber = iMboxIndex;
 
-						Task<int> dowork = ReadFolderStructure(iFolderNumber, 6, null, strTargetFolder, srcFoldersList[iMboxIndex].ToString(), "", null, null, null, null, srcMboxFiles[iMboxIndex].ToString());
-						Int32 @do = await dowork;
+						await ReadFolderStructure(iFolderNumber, 6, null, strTargetFolder, srcFoldersList[iMboxIndex].ToString(), "", null, null, null, null, srcMboxFiles[iMboxIndex].ToString());
 						strFileName = null;
 						strTargetFolder = null;
 						strDirectoryName = null;
@@ -211,12 +208,12 @@ namespace WLMMigrator
 
 				if (File.Exists(strCommandsFile))
 				{
-					Process startInfo = Process.Start("notepad.EXE", strCommandsFile);
+					Process.Start("notepad.EXE", strCommandsFile);
 				}
 
 				if (Directory.Exists(strTargetFolderWithFiles))
 				{
-					Process startInfo = Process.Start("explorer", strTargetFolderWithFiles);
+					Process.Start("explorer", strTargetFolderWithFiles);
 				}
 
 				strCurrentPrefix = null;

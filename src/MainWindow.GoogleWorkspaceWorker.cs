@@ -75,7 +75,7 @@ namespace WLMMigrator
                                 targetFolder = this.TxtFinalPath.Text + StringResources.Get(54167) + targetFolder;
                                 if (!Directory.Exists(targetFolder))
                                 {
-                                    DirectoryInfo directoryInfo = Directory.CreateDirectory(targetFolder);
+                                    Directory.CreateDirectory(targetFolder);
                                 }
                             }
                             catch
@@ -105,7 +105,7 @@ namespace WLMMigrator
                                         if (!Directory.Exists(targetFolder + StringResources.Get(957) + subFolder))
                                         {
                                             targetFolder = targetFolder + StringResources.Get(957) + subFolder;
-                                            DirectoryInfo directoryInfo = Directory.CreateDirectory(targetFolder);
+                                            Directory.CreateDirectory(targetFolder);
                                         }
                                         else
                                         {

@@ -84,7 +84,7 @@ namespace WLMMigrator
                                 strTargetProfilePath = TxtFinalPath.Text + @"\" + strTargetProfilePath;
                                 if (!System.IO.Directory.Exists(strTargetProfilePath))
                                 {
-                                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(strTargetProfilePath);
+                                    System.IO.Directory.CreateDirectory(strTargetProfilePath);
                                 }
                             }
                             catch { }
@@ -117,7 +117,7 @@ namespace WLMMigrator
                                                 if (!System.IO.Directory.Exists(strTargetProfilePath + @"\" + strDirName))
                                                 {
                                                     strTargetProfilePath = strTargetProfilePath + @"\" + strDirName;
-                                                    System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(strTargetProfilePath);
+                                                    System.IO.Directory.CreateDirectory(strTargetProfilePath);
                                                 }
                                                 else
                                                     strTargetProfilePath = strTargetProfilePath + @"\" + strDirName;
@@ -198,11 +198,11 @@ namespace WLMMigrator
 
 			if(File.Exists(strLogPath))
 			{
-				Process pfLog = Process.Start("explorer.exe", "\"" + strLogPath + "\"");
+				Process.Start("explorer.exe", "\"" + strLogPath + "\"");
 			}
 			if(Directory.Exists(strTrackedPath))
 			{
-				Process pf =  Process.Start("explorer.exe", "\"" + strTrackedPath + "\"");
+				Process.Start("explorer.exe", "\"" + strTrackedPath + "\"");
 			}
 
 			strPrevProfile = null;

@@ -303,9 +303,7 @@ namespace WLMMigrator
                                 =
                                 this.OutlookStore_TreeView
                                     .Nodes[0];
-                            bool focused
-                                =
-                                this.OutlookStore_TreeView
+                            this.OutlookStore_TreeView
                                     .Focus();
                             if (this.chkMultipleStores
                                     .Checked)
@@ -758,8 +756,7 @@ namespace WLMMigrator
 
         private void AddStoreRootNode()
         {
-            int index =
-                this.OutlookStore_TreeView
+            this.OutlookStore_TreeView
                     .Nodes.Add(this.storeRootNode);
             this.OutlookStore_TreeView.Nodes[0]
                 .Expand();

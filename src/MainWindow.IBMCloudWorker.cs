@@ -75,7 +75,6 @@ namespace WLMMigrator
                         strFoldername = string.Empty;
                         string strFileName = string.Empty;
                         slashPos = this.strSourceDirectory.ToString().LastIndexOf('\\');
-                        DirectoryInfo dsfsdf;
                         if (slashPos != -1)
                         {
                             strFileName = this.strSourceDirectory.ToString().Substring(slashPos + 1);
@@ -84,7 +83,7 @@ namespace WLMMigrator
 
                             if (!Directory.Exists(strFoldername))
                             {
-                                dsfsdf = Directory.CreateDirectory(strFoldername);
+                                Directory.CreateDirectory(strFoldername);
                                 this.mboxOutputFileName = TxtFinalPath.Text + "\\" + strFileName + ".mbox"; 
                                 if (!File.Exists(this.mboxOutputFileName))
                                 {
@@ -95,8 +94,6 @@ namespace WLMMigrator
                                     }
                                     mboxWriter = new MboxrdStorageWriter(this.mboxOutputFileName, false);
                                 }
-
-                                dsfsdf = null;
                             }
                         }
                         else
@@ -122,7 +119,7 @@ namespace WLMMigrator
                                         {
                                             string mboxPath = strFoldername + "\\" + tempPath;
                                             strFoldername = strFoldername + "\\" + tempPath + "\\";
-                                            dsfsdf = Directory.CreateDirectory(strFoldername);
+                                            Directory.CreateDirectory(strFoldername);
                                             this.mboxOutputFileName = mboxPath + ".mbox";
 
                                             if (!File.Exists(this.mboxOutputFileName))
@@ -136,7 +133,6 @@ namespace WLMMigrator
                                             }
 
                                             mboxPath = null;
-                                            dsfsdf = null;
                                         }
                                         else strFoldername = strFoldername + "\\" + tempPath;
 
@@ -209,14 +205,14 @@ namespace WLMMigrator
 
                 this.ResetWizardButtons();
 
-                DialogResult dr = TopMostMessageBox.Show(strResult, this.strAppTitle);
+                TopMostMessageBox.Show(strResult, this.strAppTitle);
                 if (this.bErrorsFound)
                     TopMostMessageBox.Show("Some folders or messages were not migrated. See the migration log.", this.strAppTitle);
 
                 if (this.g_gmailArray==true)
                 {
                     string message = "Complementary tool for conversion results check box.";
-                    DialogResult smka = TopMostMessageBox.Show(message, this.strAppTitle);
+                    TopMostMessageBox.Show(message, this.strAppTitle);
                 }
 
 
@@ -225,12 +221,12 @@ namespace WLMMigrator
 
                 if (File.Exists(logFile))
                 {
-                    Process prr = Process.Start("explorer.exe", logFile);
+                    Process.Start("explorer.exe", logFile);
                 }
 
                 if (Directory.Exists(DestPath))
                 {
-                    Process pr = Process.Start("explorer.exe", DestPath);
+                    Process.Start("explorer.exe", DestPath);
 
                 }
 

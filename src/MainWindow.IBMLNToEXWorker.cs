@@ -84,7 +84,7 @@ namespace WLMMigrator
 
                             if (!Directory.Exists(strDestDir))
                             {
-                                DirectoryInfo di = Directory.CreateDirectory(strDestDir);
+                                Directory.CreateDirectory(strDestDir);
                             }
                         }
                         else
@@ -110,7 +110,7 @@ namespace WLMMigrator
                                         if (!Directory.Exists(strDestDir + @"\" + strSub))
                                         {
                                             strDestDir = strDestDir + @"\" + strSub;
-                                            DirectoryInfo di = Directory.CreateDirectory(strDestDir);
+                                            Directory.CreateDirectory(strDestDir);
                                         }
                                         else
                                             strDestDir = strDestDir + @"\" + strSub;
@@ -142,7 +142,7 @@ namespace WLMMigrator
                         else
                             fileCounter = i;
 
-                        int retVal = await ReadFolderStructure(fileCounter, 17, null, strDestDir, srcFoldersList[i].ToString(), "", null, null, null, null, srcMboxFiles[i].ToString());
+                        await ReadFolderStructure(fileCounter, 17, null, strDestDir, srcFoldersList[i].ToString(), "", null, null, null, null, srcMboxFiles[i].ToString());
                     }
                     catch (Exception ex)
                     {
@@ -197,7 +197,7 @@ namespace WLMMigrator
             }
             catch (Exception ab)
             {
-                DialogResult dlg = MessageBox.Show(ab.Message);
+                MessageBox.Show(ab.Message);
             }
         }
     }

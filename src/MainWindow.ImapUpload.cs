@@ -250,12 +250,12 @@ namespace WLMMigrator
 
 										if (destFolders.Count == 0)
 										{
-											bool created = srcMailBeeImap.CreateFolder(TxtFinalPath.Text.ToString());
+											srcMailBeeImap.CreateFolder(TxtFinalPath.Text.ToString());
 										}
 									}
 									else
 									{
-										bool deleted = srcMailBeeImap.DeleteFolder(TxtFinalPath.Text.ToString());
+										srcMailBeeImap.DeleteFolder(TxtFinalPath.Text.ToString());
 									}
 								}
 								catch
@@ -282,7 +282,7 @@ namespace WLMMigrator
 					}
 					catch (Exception ex)
 					{
-						DialogResult rs = MessageBox.Show(ex.Message);
+						MessageBox.Show(ex.Message);
 						ResetWizardButtons();
 						return;
 					}
@@ -292,7 +292,7 @@ namespace WLMMigrator
 				{
 					try
 					{
-						bool disconneced = srcImap.Disconnect();
+						srcImap.Disconnect();
 					}
 					catch
 					{
@@ -307,7 +307,7 @@ namespace WLMMigrator
 						else
 						{
 							#region MailBee
-							bool disconnected = srcMailBeeImap.Disconnect();
+							srcMailBeeImap.Disconnect();
 							#endregion MailBee
 						}
 					}
@@ -393,7 +393,7 @@ namespace WLMMigrator
 				if (isAutoImportService)
 				{
 					completionMsg = "Please restart your Windows-based computer to start the creation of Outlook profiles by AM's Auto Import Service.";
-					DialogResult rs_1 = TopMostMessageBox.Show(completionMsg, this.strAppTitle);
+					TopMostMessageBox.Show(completionMsg, this.strAppTitle);
 				}
 
 				string reportPath = strMigrationLogPath + @"\MigrationReport.txt";
@@ -406,7 +406,7 @@ namespace WLMMigrator
 			}
 			catch (Exception ex)
 			{
-				DialogResult rs = MessageBox.Show(ex.Message);
+				MessageBox.Show(ex.Message);
 				ResetWizardButtons();
 			}
 		}

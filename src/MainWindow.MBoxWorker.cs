@@ -143,7 +143,7 @@ namespace WLMMigrator
                                             if (!System.IO.Directory.Exists(topFolderName + StringTable.Get(957) + tempFolder))
                                             {
                                                 topFolderName = topFolderName + StringTable.Get(957) + tempFolder;
-                                                DirectoryInfo di1 = System.IO.Directory.CreateDirectory(topFolderName);
+                                                System.IO.Directory.CreateDirectory(topFolderName);
                                             }
                                             else
                                                 topFolderName = topFolderName + StringTable.Get(957) + tempFolder;
@@ -227,12 +227,12 @@ namespace WLMMigrator
 
 				string destFolderPath = TxtFinalPath.Text;
                	ResetWizardButtons();
-                DialogResult dr = TopMostMessageBox.Show(messageBoxText, strAppTitle);
+                TopMostMessageBox.Show(messageBoxText, strAppTitle);
 
                 if (bErrorsFound)
                 {
                     messageBoxText = StringTable.Get(39686);
-                    DialogResult d = TopMostMessageBox.Show(messageBoxText, strAppTitle);
+                    TopMostMessageBox.Show(messageBoxText, strAppTitle);
                 }
 
                 string logFilePath = strMigrationLogPath + StringTable.Get(1594);

@@ -94,7 +94,7 @@ namespace WLMMigrator
                                         if (!Directory.Exists(destDomFolder + @"\" + subDestDomFolder))
                                         {
                                             destDomFolder = destDomFolder + @"\" + subDestDomFolder;
-                                            DirectoryInfo Dir = Directory.CreateDirectory(destDomFolder);
+                                            Directory.CreateDirectory(destDomFolder);
                                         }
                                         else
                                             destDomFolder = destDomFolder + @"\" + subDestDomFolder;
@@ -124,9 +124,8 @@ namespace WLMMigrator
                             subfolder = z;
 
                         // Start parsing
-                        Task<int> taskParser = ReadFolderStructure(subfolder, 8, null, destDomFolder, this.srcFoldersList[z].ToString(), string.Empty, null, null,
+                        await ReadFolderStructure(subfolder, 8, null, destDomFolder, this.srcFoldersList[z].ToString(), string.Empty, null, null,
                                     null, null, this.srcMboxFiles[z].ToString());
-                        int res = await taskParser;
                         domainName = null;
                         destDomFolder = null;
                         fileName = null;
@@ -157,22 +156,22 @@ namespace WLMMigrator
                 catch { }
                 string destArchive = this.TxtFinalPath.Text;
                 this.ResetWizardButtons();
-                DialogResult resDone = TopMostMessageBox.Show(msg, this.strAppTitle);
+                TopMostMessageBox.Show(msg, this.strAppTitle);
                 if (this.bErrorsFound)
                     TopMostMessageBox.Show("Some folders or messages were not migrated. See the migration log.", this.strAppTitle);
                 if (this.isEmailArchive)
                 {
                     msg = Utility.Decrypt("tJ4eq81jRjYecp7C6+tBANlhE80G8Vmh23Ei6uFLyV55I2GqALjTsg==");
-                    DialogResult dr = TopMostMessageBox.Show(msg, this.strAppTitle);
+                    TopMostMessageBox.Show(msg, this.strAppTitle);
                 }
                 string finalPST = this.strMigrationLogPath + Utility.Decrypt("huzP6NWMDRVnFMGp8O1AdA==");
                 if (File.Exists(finalPST))
                 {
-                    Process pst = Process.Start(Utility.Decrypt("DcbkNLafy7Fs6r3D+4s5ag=="), finalPST);
+                    Process.Start(Utility.Decrypt("DcbkNLafy7Fs6r3D+4s5ag=="), finalPST);
                 }
                 if (Directory.Exists(destArchive))
                 {
-                    Process lm = Process.Start(Utility.Decrypt("DcbkNLafy7Fs6r3D+4s5ag=="), destArchive);
+                    Process.Start(Utility.Decrypt("DcbkNLafy7Fs6r3D+4s5ag=="), destArchive);
                 }
             }
             catch (Exception ex)

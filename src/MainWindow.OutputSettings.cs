@@ -30,7 +30,7 @@ namespace WLMMigrator
                 }
                 else
                 {
-                    DirectoryInfo directoryInfo = Directory.CreateDirectory(targetPath);
+                    Directory.CreateDirectory(targetPath);
                     this.TxtFinalPath.Text = targetPath;
                     this.CURRENT_EXPORT_TYPE = "false";
                 }

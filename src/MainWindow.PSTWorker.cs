@@ -81,8 +81,7 @@ namespace WLMMigrator
 
                             if (!Directory.Exists(strDstDirectory))
                             {
-                                DirectoryInfo dstDirectory = Directory.CreateDirectory(strDstDirectory);
-                                dstDirectory = null;
+                                Directory.CreateDirectory(strDstDirectory);
                             }
 
                         }
@@ -109,8 +108,7 @@ namespace WLMMigrator
                                         if (Directory.Exists(strDstDirectory + @"\" + strDstMainDest) == false)
                                         {
                                             strDstDirectory = strDstDirectory + @"\" + strDstMainDest;
-                                            DirectoryInfo dstDirectory = Directory.CreateDirectory(strDstDirectory);
-                                            dstDirectory = null;
+                                            Directory.CreateDirectory(strDstDirectory);
                                         }
                                         else strDstDirectory = strDstDirectory + @"\" + strDstMainDest;
                                         strFolderPath = strFolderPath.Remove(0, intBackSlash + 1);
@@ -188,7 +186,7 @@ namespace WLMMigrator
                 if (bTotalAttachmentsSaved)
                 {
                     strMailCount = "Note : \n\n- All the attachments are saved to a particular folder.\nSource Folder Location : ";
-                    DialogResult strResult4 = TopMostMessageBox.Show(strMailCount, strAppTitle);
+                    TopMostMessageBox.Show(strMailCount, strAppTitle);
 
                 }
 

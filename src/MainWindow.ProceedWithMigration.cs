@@ -86,8 +86,7 @@ namespace WLMMigrator
 								sAccountName = this.TxtFinalPath.Text + @"\" + sAccountName;
 								if (!Directory.Exists(sAccountName))
 								{
-									DirectoryInfo accountDir = Directory.CreateDirectory(sAccountName);
-									accountDir = null;
+									Directory.CreateDirectory(sAccountName);
 								}
 							}
 							catch
@@ -114,8 +113,7 @@ namespace WLMMigrator
 										if (!Directory.Exists(sAccountName + @"\" + newExtraDir))
 										{
 											sAccountName = sAccountName + @"\" + newExtraDir;
-											DirectoryInfo dirinfo = Directory.CreateDirectory(sAccountName);
-											dirinfo = null;
+											Directory.CreateDirectory(sAccountName);
 										}
 										else
 											sAccountName = sAccountName + @"\" + newExtraDir;
@@ -194,7 +192,7 @@ namespace WLMMigrator
 				if (this.bOutlookProfilePrompt)
 				{
 					msg = "Do you want to be in a switch On state for Outlook profile window appearance (last critical step)?\n\nClick 'Yes' to switch On Outlook profile window always else not.";
-					DialogResult res1=  TopMostMessageBox.Show(msg, this.strAppTitle);
+					TopMostMessageBox.Show(msg, this.strAppTitle);
 				}
 
 				// open the log file and the output directory
@@ -204,8 +202,7 @@ namespace WLMMigrator
 
 				if (Directory.Exists(spstloc))
 				{
-					Process foldr = Process.Start("explorer" , spstloc);
-					foldr = null;
+					Process.Start("explorer" , spstloc);
 				}
 
 				sPrevFile = null;
@@ -216,7 +213,7 @@ namespace WLMMigrator
 			}
 			catch(Exception err)
 			{
-				DialogResult res2 = MessageBox.Show(err.Message);
+				MessageBox.Show(err.Message);
 			}
 		}
 	}

@@ -21,7 +21,7 @@ namespace WLMMigrator
                     Main_tabControl.SelectedTab.Text = Strings.Messages(547);
                     string message = Strings.Messages(683);
                     MessageBoxButtons buttons = MessageBoxButtons.OK;
-                    DialogResult result = MessageBox.Show(message, strAppTitle, buttons, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(message, strAppTitle, buttons, MessageBoxIcon.Exclamation);
                     return;
                 }
             }
@@ -35,7 +35,7 @@ namespace WLMMigrator
                 {
                     string strmsg = Strings.Messages(784);
                     MessageBoxButtons msgbuttons = MessageBoxButtons.OK;
-                    DialogResult msgres = MessageBox.Show(strmsg, strAppTitle, msgbuttons, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(strmsg, strAppTitle, msgbuttons, MessageBoxIcon.Exclamation);
                     return;
                 }
                 this.btn_Next.Enabled = false;
@@ -49,8 +49,8 @@ namespace WLMMigrator
                 {
                     if (checkBox1.Checked == true && mailStoreFile == true)
                     {
-                        int indexc = srcMboxFiles.Add(selectedFolders[counter].ToString());
-                        int indexl = srcFoldersList.Add(uniqueSelectedPath[counter].ToString());
+                        srcMboxFiles.Add(selectedFolders[counter].ToString());
+                        srcFoldersList.Add(uniqueSelectedPath[counter].ToString());
                         continue;
                     }
 
@@ -79,8 +79,8 @@ namespace WLMMigrator
 
                     if (strPath != (strSourceDirectory + "\\") && strSourceDirectory.Length > 0)
                     {
-                        int index = srcMboxFiles.Add(strPath);
-                        int indexl = srcFoldersList.Add(selectedFolders[counter].ToString());
+                        srcMboxFiles.Add(strPath);
+                        srcFoldersList.Add(selectedFolders[counter].ToString());
                         try
                         {
                             string strGroupName = strPath;
@@ -140,8 +140,8 @@ namespace WLMMigrator
                         else
                             break;
                     }
-                    int index = srcMboxFiles.Add(strPath);
-                    int indexl = srcFoldersList.Add(selectedFolders[0].ToString() + "\\");
+                    srcMboxFiles.Add(strPath);
+                    srcFoldersList.Add(selectedFolders[0].ToString() + "\\");
 
                 }
                 Application.DoEvents();
@@ -174,7 +174,7 @@ namespace WLMMigrator
                         {
                             string datacaption = Strings.Messages(1032);
                             MessageBoxButtons datamsgbuttons = MessageBoxButtons.OK;
-                            DialogResult datamsgres = MessageBox.Show(datacaption, strAppTitle, datamsgbuttons, MessageBoxIcon.Exclamation);
+                            MessageBox.Show(datacaption, strAppTitle, datamsgbuttons, MessageBoxIcon.Exclamation);
                             return;
                         }
                         ExportLogFolderName = Strings.Messages(1095);
@@ -186,7 +186,7 @@ namespace WLMMigrator
                                 {
                                     string msgCN = Strings.Messages(1112);
                                     MessageBoxButtons btnCN = MessageBoxButtons.OK;
-                                    DialogResult msgresCN = MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
+                                    MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
                                     return;
                                 }
                             }
@@ -196,7 +196,7 @@ namespace WLMMigrator
                                 {
                                     string msgCN = Strings.Messages(1187);
                                     MessageBoxButtons btnCN = MessageBoxButtons.OK;
-                                    DialogResult msgresCN = MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
+                                    MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
                                     return;
                                 }
                             }
@@ -206,7 +206,7 @@ namespace WLMMigrator
                                 {
                                     string msgCN = Strings.Messages(1256);
                                     MessageBoxButtons btnCN = MessageBoxButtons.OK;
-                                    DialogResult msgresCN = MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
+                                    MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
                                     return;
                                 }
                             }
@@ -216,7 +216,7 @@ namespace WLMMigrator
                                 {
                                     string msgCN = Strings.Messages(1321);
                                     MessageBoxButtons btnCN = MessageBoxButtons.OK;
-                                    DialogResult msgresCN = MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
+                                    MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
                                     return;
                                 }
                             }
@@ -226,7 +226,7 @@ namespace WLMMigrator
                                 {
                                     string msgCN = Strings.Messages(1412);
                                     MessageBoxButtons btnCN = MessageBoxButtons.OK;
-                                    DialogResult msgresCN = MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
+                                    MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
                                     return;
                                 }
                             }
@@ -236,7 +236,7 @@ namespace WLMMigrator
                                 {
                                     string msgCN = Strings.Messages(1501);
                                     MessageBoxButtons btnCN = MessageBoxButtons.OK;
-                                    DialogResult msgresCN = MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
+                                    MessageBox.Show(msgCN, strAppTitle, btnCN, MessageBoxIcon.Exclamation);
                                     return;
                                 }
                                 ExportLogFolderName = txt_ToEmail.Text;
@@ -418,7 +418,7 @@ namespace WLMMigrator
                                     GmailUnTrackedMsgListPath = TxtFinalPath.Text;
                                     GmailUnTrackedMsgListPath = GmailUnTrackedMsgListPath + "\\" + CurrentDateString1Gmail + Strings.Messages(3572);
                                     TxtFinalPath.Text = TxtFinalPath.Text + Strings.Messages(3581);
-                                    DirectoryInfo dir = Directory.CreateDirectory(TxtFinalPath.Text);
+                                    Directory.CreateDirectory(TxtFinalPath.Text);
                                     destroyThread = new Thread(new ThreadStart(MBoxWorkerThreadFunction));
                                 }
                                 else if (CURRENT_IMPORT_TYPE == 25)
@@ -441,7 +441,7 @@ namespace WLMMigrator
                                     strOutputFolderPath = strOutputBaseFolder + "\\" + Strings.Messages(3596) + CurrentDateString1Output;
                                     File.Create(strOutputFolderPath).Close();
                                     strOutputFolderPath = strOutputBaseFolder + "\\" + Strings.Messages(3596) + CurrentDateString1Output + Strings.Messages(3615);
-                                    DirectoryInfo outputDir = Directory.CreateDirectory(strOutputFolderPath);
+                                    Directory.CreateDirectory(strOutputFolderPath);
                                     TxtFinalPath.Text = strOutputFolderPath;
                                     destroyThread = new Thread(new ThreadStart(EMLWorkerThreadFunction));
                                 }
@@ -478,14 +478,14 @@ namespace WLMMigrator
                             ResetWizardButtons();
                             string strmsg = Strings.Messages(3637);
                             MessageBoxButtons msgbuttons = MessageBoxButtons.OK;
-                            DialogResult msgres = MessageBox.Show(strmsg, strAppTitle, msgbuttons, MessageBoxIcon.Exclamation);
+                            MessageBox.Show(strmsg, strAppTitle, msgbuttons, MessageBoxIcon.Exclamation);
                             return;
                         }
                     }
                 }
                 catch (Exception ex)
                 {
-                    DialogResult dogResult = MessageBox.Show(ex.ToString());
+                    MessageBox.Show(ex.ToString());
                 }
                 return;
             }
