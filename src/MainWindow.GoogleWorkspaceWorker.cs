@@ -152,12 +152,7 @@ namespace WLMMigrator
                 {
                     DateTime now = DateTime.Now;
                     string timeStamp = now.ToString(StringResources.Get(1623));
-                    string filename = string.Concat(new string[]
-                    {
-                        StringResources.Get(54232),
-                        timeStamp,
-                        StringResources.Get(54281)
-                    });
+                    string filename = StringResources.Get(54232) + timeStamp + StringResources.Get(54281);
                     string reportFile = this.TxtFinalPath.Text.ToString() + StringResources.Get(957) + filename;
                     this.GenerateReport(this.TxtFinalPath.Text.ToString(), reportFile);
                 }
@@ -177,12 +172,7 @@ namespace WLMMigrator
                 {
                     message = StringResources.Get(39371);
                 }
-                message = string.Concat(new string[]
-                {
-                    message,
-                    StringResources.Get(39440),
-                    this.TxtFinalPath.Text.Trim()
-                });
+                message = message + StringResources.Get(39440) + this.TxtFinalPath.Text.Trim();
                 try
                 {
                     string logLine = StringResources.Get(39507) + this.TxtFinalPath.Text.Trim();
