@@ -189,6 +189,6 @@ namespace WLMMigrator
             {
                 MessageBox.Show(ex.Message);
             }//end catch (Exception ex)
-        }//end private async void ConvertMails()
-    }//end public partial class MainWindow : System.Windows.Forms.Form
+        }//end private async void EMLWorkerThreadFunction()
+    }//end public partial class MainWindow : Form
 }//end namespace WLMMigrator
