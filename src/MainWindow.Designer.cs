@@ -34,7 +34,7 @@ namespace WLMMigrator
             this.Show_Folders = new System.Windows.Forms.TreeView();
             this.m_AttrlistView = new System.Windows.Forms.ListView();
             this.btn_AddAttribute = new System.Windows.Forms.Button();
-            this.checkBox1 = new System.Windows.Forms.CheckBox();
+            this.chkMailStoreFile = new System.Windows.Forms.CheckBox();
             this.lblInfo = new System.Windows.Forms.Label();
             this.lblLoadingFolders = new System.Windows.Forms.Label();
             this.folderLoadProgressBar = new System.Windows.Forms.ProgressBar();
@@ -62,7 +62,7 @@ namespace WLMMigrator
             this.dttmBefore = new System.Windows.Forms.DateTimePicker();
             this.chkOLIndxSrc = new System.Windows.Forms.CheckBox();
             this.chkSrcIMAP = new System.Windows.Forms.CheckBox();
-            this.tabControl1 = new System.Windows.Forms.TabControl();
+            this.tabLoginAndExport = new System.Windows.Forms.TabControl();
             this.tpgLogin = new System.Windows.Forms.TabPage();
             this.tpgSelectExport = new System.Windows.Forms.TabPage();
             this.lblserverloc = new System.Windows.Forms.Label();
@@ -176,10 +176,10 @@ namespace WLMMigrator
             this.btn_AddAttribute.Size = new System.Drawing.Size(120, 26);
             this.btn_AddAttribute.Text = "Add attribute";
             this.btn_AddAttribute.Name = "btn_AddAttribute";
-            this.checkBox1.Location = new System.Drawing.Point(520, 362);
-            this.checkBox1.Size = new System.Drawing.Size(240, 24);
-            this.checkBox1.Text = "Keep the store file structure";
-            this.checkBox1.Name = "checkBox1";
+            this.chkMailStoreFile.Location = new System.Drawing.Point(520, 362);
+            this.chkMailStoreFile.Size = new System.Drawing.Size(240, 24);
+            this.chkMailStoreFile.Text = "Keep the store file structure";
+            this.chkMailStoreFile.Name = "chkMailStoreFile";
             this.lblInfo.Location = new System.Drawing.Point(10, 395);
             this.lblInfo.Size = new System.Drawing.Size(500, 20);
             this.lblInfo.Name = "lblInfo";
@@ -278,9 +278,9 @@ namespace WLMMigrator
             this.chkSrcIMAP.Size = new System.Drawing.Size(190, 24);
             this.chkSrcIMAP.Text = "Use the MailBee client";
             this.chkSrcIMAP.Name = "chkSrcIMAP";
-            this.tabControl1.Location = new System.Drawing.Point(10, 205);
-            this.tabControl1.Size = new System.Drawing.Size(460, 200);
-            this.tabControl1.Name = "tabControl1";
+            this.tabLoginAndExport.Location = new System.Drawing.Point(10, 205);
+            this.tabLoginAndExport.Size = new System.Drawing.Size(460, 200);
+            this.tabLoginAndExport.Name = "tabLoginAndExport";
             this.tpgLogin.Text = "Login";
             this.tpgLogin.Name = "tpgLogin";
             this.tpgSelectExport.Text = "Select export";
@@ -513,7 +513,7 @@ namespace WLMMigrator
             this.tabFolders.Controls.Add(this.Show_Folders);
             this.tabFolders.Controls.Add(this.m_AttrlistView);
             this.tabFolders.Controls.Add(this.btn_AddAttribute);
-            this.tabFolders.Controls.Add(this.checkBox1);
+            this.tabFolders.Controls.Add(this.chkMailStoreFile);
             this.tabFolders.Controls.Add(this.lblInfo);
             this.tabFolders.Controls.Add(this.lblLoadingFolders);
             this.tabFolders.Controls.Add(this.folderLoadProgressBar);
@@ -541,7 +541,7 @@ namespace WLMMigrator
             this.tabOutput.Controls.Add(this.dttmBefore);
             this.tabOutput.Controls.Add(this.chkOLIndxSrc);
             this.tabOutput.Controls.Add(this.chkSrcIMAP);
-            this.tabOutput.Controls.Add(this.tabControl1);
+            this.tabOutput.Controls.Add(this.tabLoginAndExport);
             this.tabOutput.Controls.Add(this.chk_ApplyAttributeMapping);
             this.tabOutput.Controls.Add(this.chk_CustomerName);
             this.tabOutput.Controls.Add(this.txt_CustomerName);
@@ -562,8 +562,8 @@ namespace WLMMigrator
             this.tabOutput.Controls.Add(this.gbInfo);
             this.tabOutput.Controls.Add(this.txtAccountPath);
             this.tabOutput.Controls.Add(this.mboxProgressBar);
-            this.tabControl1.Controls.Add(this.tpgLogin);
-            this.tabControl1.Controls.Add(this.tpgSelectExport);
+            this.tabLoginAndExport.Controls.Add(this.tpgLogin);
+            this.tabLoginAndExport.Controls.Add(this.tpgSelectExport);
             this.tpgLogin.Controls.Add(this.lblserverloc);
             this.tpgLogin.Controls.Add(this.txtservername);
             this.tpgLogin.Controls.Add(this.lblurl);
@@ -635,7 +635,7 @@ namespace WLMMigrator
             this.cboNamingConvention.SelectedIndexChanged += new System.EventHandler(this.cboNamingConvention_SelectedIndexChanged);
             this.chkOutputWithoutExtension.CheckedChanged += new System.EventHandler(this.chkOutputWithoutExtension_CheckedChanged);
             this.chk_ApplyAttributeMapping.CheckedChanged += new System.EventHandler(this.chk_ApplyAttributeMapping_CheckedChanged);
-            this.tabControl1.SelectedIndexChanged += new System.EventHandler(this.tabControl1_SelectedIndexChanged);
+            this.tabLoginAndExport.SelectedIndexChanged += new System.EventHandler(this.tabLoginAndExport_SelectedIndexChanged);
             this.chkAdministrator.CheckedChanged += new System.EventHandler(this.chkAdministrator_CheckedChanged);
             this.chkLocalizedFolders.CheckedChanged += new System.EventHandler(this.chkLocalizedFolders_CheckedChanged);
             this.cboLanguage.SelectedIndexChanged += new System.EventHandler(this.cboLanguage_SelectedIndexChanged);
@@ -673,7 +673,7 @@ namespace WLMMigrator
         private System.Windows.Forms.TreeView Show_Folders;
         private System.Windows.Forms.ListView m_AttrlistView;
         private System.Windows.Forms.Button btn_AddAttribute;
-        private System.Windows.Forms.CheckBox checkBox1;
+        private System.Windows.Forms.CheckBox chkMailStoreFile;
         private System.Windows.Forms.Label lblInfo;
         private System.Windows.Forms.Label lblLoadingFolders;
         private System.Windows.Forms.ProgressBar folderLoadProgressBar;
@@ -701,7 +701,7 @@ namespace WLMMigrator
         private System.Windows.Forms.DateTimePicker dttmBefore;
         private System.Windows.Forms.CheckBox chkOLIndxSrc;
         private System.Windows.Forms.CheckBox chkSrcIMAP;
-        private System.Windows.Forms.TabControl tabControl1;
+        private System.Windows.Forms.TabControl tabLoginAndExport;
         private System.Windows.Forms.TabPage tpgLogin;
         private System.Windows.Forms.TabPage tpgSelectExport;
         private System.Windows.Forms.Label lblserverloc;

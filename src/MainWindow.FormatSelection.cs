@@ -33,7 +33,7 @@ namespace WLMMigrator
             lblMailChainName.Visible = false;
             lblMailChainName.Text = "Mailchain name";
             lblStorName.Text = "Stor name";
-            tabControl1.TabPages.Remove(tpgSelectExport);
+            tabLoginAndExport.TabPages.Remove(tpgSelectExport);
             CURRENT_IMPORT_TYPE = combodestination.SelectedIndex;
             if (CURRENT_IMPORT_TYPE == 0) {
                 lblDestination.Visible = true;

@@ -450,7 +450,7 @@ namespace WLMMigrator
             else
             {
                 this.btnStartMapping.Enabled = false;
-                this.tabControl1.SelectedIndex = 0;
+                this.tabLoginAndExport.SelectedIndex = 0;
                 if (31 == this.CURRENT_IMPORT_TYPE)
                 {
                     this.StartGroupWiseMigration();
@@ -465,7 +465,7 @@ namespace WLMMigrator
 
         private void tpgLogin_Enter(object sender, EventArgs e)
         {
-            this.tabControl1.SelectedIndex = 0;
+            this.tabLoginAndExport.SelectedIndex = 0;
             this.ca81fe68e6f8f535c7efa63fdc8e62274.Visible = false;
             this.c53795f66712f8fcfa2fe626918eb5380.Visible = false;
             this.c53795f66712f8fcfa2fe626918eb5380.Text = string.Empty;
@@ -502,10 +502,10 @@ namespace WLMMigrator
                 A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(666);
         }
 
-        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
+        private void tabLoginAndExport_SelectedIndexChanged(object sender, EventArgs e)
         {
             string selectedTabText =
-                this.tabControl1.SelectedTab.Text
+                this.tabLoginAndExport.SelectedTab.Text
                     .Trim();
             if (selectedTabText ==
                 A.c72e33f29b313bf290983e2d258c50625.ccf2641c502f34485cd0ddacc48b890f0(620))

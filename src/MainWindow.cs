@@ -47,7 +47,7 @@ namespace WLMMigrator
 
                 for (int counter = 0; counter < selectedFolders.Count; counter++)
                 {
-                    if (checkBox1.Checked == true && mailStoreFile == true)
+                    if (chkMailStoreFile.Checked == true && mailStoreFile == true)
                     {
                         srcMboxFiles.Add(selectedFolders[counter].ToString());
                         srcFoldersList.Add(uniqueSelectedPath[counter].ToString());
