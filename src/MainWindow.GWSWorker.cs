@@ -3,7 +3,6 @@ using System.Net.Security;
 using System.IO;
 using System.Diagnostics;
 using System.Collections.Generic;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace WLMMigrator

@@ -17,7 +17,6 @@ namespace WLMMigrator
             try
             {
                 string strDir = string.Empty;
-                strDir = string.Empty;
                 string[] arrSubDirs =
                     Directory.GetDirectories(
                         strRootDirectory,
