@@ -30,7 +30,7 @@ namespace WLMMigrator
             try
             {
                 nCount = strSourceDirectory.Length;
-                string strPrevEmail = String.Empty;
+                string strPrevFolder = String.Empty;
                 int nCurrFolCount = 0; // Current Folder count used to add to Destination folder, "If right click folder" functionality
                 strDestDirectory = TxtFinalPath.Text;
                 if (!File.Exists(strDestDirectory + "\\archive.cfg"))
@@ -178,13 +178,13 @@ namespace WLMMigrator
                         if (nFileNamebase != -1)
                         {
                             strFolder = srcMboxFiles[i].ToString().Substring(0, nFileNamebase);
-                            if (strFolder == strPrevEmail || strPrevEmail.Length == 0)
+                            if (strFolder == strPrevFolder || strPrevFolder.Length == 0)
                             {
                                 nCurrFolCount++;
                             }
                             else
                                 nCurrFolCount = 1;
-                            strPrevEmail = strFolder;
+                            strPrevFolder = strFolder;
                         }
                         else
                             nCurrFolCount = i;

@@ -17,8 +17,8 @@ namespace WLMMigrator
             try
             {
                 int intSourceDirLength = strSourceDirectory.Length;
-                string strExchangeRootFolderPath = string.Empty;
-                int intExchangeRootFolderCounter = 0;
+                string strPreviousFolder = string.Empty;
+                int intFolderCounter = 0;
                 for (int index = 0; index < srcMboxFiles.Count; index += 1)
                 {
                     try
@@ -93,16 +93,16 @@ namespace WLMMigrator
 
                         if (intSourceDirLength + 1 < srcMboxFiles[index].ToString().Length)
                         {
-                            string strProfileDir = srcMboxFiles[index].ToString().Substring(intSourceDirLength + 1);
+                            string strRelativePath = srcMboxFiles[index].ToString().Substring(intSourceDirLength + 1);
                             indexSourceFilePath = strSourceDirectory.ToString().LastIndexOf('\\');
                             if (indexSourceFilePath != -1)
                             {
                                 while (indexSourceFilePath != -1)
                                 {
-                                    indexSourceFilePath = strProfileDir.IndexOf('\\');
+                                    indexSourceFilePath = strRelativePath.IndexOf('\\');
                                     if (indexSourceFilePath != -1)
                                     {
-                                        String strTemp = strProfileDir.Substring(0, indexSourceFilePath);
+                                        String strTemp = strRelativePath.Substring(0, indexSourceFilePath);
                                         if (!System.IO.Directory.Exists(strRootDropDirName + @"\" + strTemp))
                                         {
                                             strRootDropDirName = strRootDropDirName + @"\" + strTemp;
@@ -110,42 +110,42 @@ namespace WLMMigrator
                                         }
                                         else
                                             strRootDropDirName = strRootDropDirName + @"\" + strTemp;
-                                        strProfileDir = strProfileDir.Remove(0, indexSourceFilePath + 1);
+                                        strRelativePath = strRelativePath.Remove(0, indexSourceFilePath + 1);
                                         strTemp = null;
                                     }
                                     else
                                         break;
                                 }
                             }
-                            strProfileDir = null;
+                            strRelativePath = null;
                         }
 
-                        string strExchangeRootFolder = string.Empty;
-                        int indexExchangeRootFolder = srcMboxFiles[index].ToString().LastIndexOf('\\');
-                        if (indexExchangeRootFolder != -1)
+                        string strCurrentFolder = string.Empty;
+                        int indexCurrentFolder = srcMboxFiles[index].ToString().LastIndexOf('\\');
+                        if (indexCurrentFolder != -1)
                         {
-                            strExchangeRootFolder = srcMboxFiles[index].ToString().Substring(0, indexExchangeRootFolder);
-                            if (strExchangeRootFolder == strExchangeRootFolderPath || strExchangeRootFolderPath.Length == 0)
+                            strCurrentFolder = srcMboxFiles[index].ToString().Substring(0, indexCurrentFolder);
+                            if (strCurrentFolder == strPreviousFolder || strPreviousFolder.Length == 0)
                             {
-                                intExchangeRootFolderCounter++;
+                                intFolderCounter++;
                             }
                             else
                             {
-                                intExchangeRootFolderCounter = 1;
+                                intFolderCounter = 1;
                             }
-                            strExchangeRootFolderPath = strExchangeRootFolder;
+                            strPreviousFolder = strCurrentFolder;
                         }
                         else
                         {
-                            intExchangeRootFolderCounter = index;
+                            intFolderCounter = index;
                         }
 
-                        await ReadFolderStructure(intExchangeRootFolderCounter, 16, null, strRootDropDirName, srcFoldersList[index].ToString(), "", null, null, null, null, srcMboxFiles[index].ToString());
+                        await ReadFolderStructure(intFolderCounter, 16, null, strRootDropDirName, srcFoldersList[index].ToString(), "", null, null, null, null, srcMboxFiles[index].ToString());
 
                         strFileName = null;
                         strRootDropDirName = null;
                         strDropDirName = null;
-                        strExchangeRootFolder = null;
+                        strCurrentFolder = null;
                     }
                     catch (Exception ex)
                     {

@@ -12,9 +12,9 @@ namespace WLMMigrator
         {
             try
             {
-                int intOutLookPos = strSourceDirectory.Length;
-                string strPrevProfile = string.Empty;
-                int intProfileCounter = 0; //used to add extra identifier in case if we have 2 seprate profiles with same name
+                int intSourceDirLength = strSourceDirectory.Length;
+                string strPrevFolder = string.Empty;
+                int intFolderCounter = 0; //used to add extra identifier in case if we have 2 seprate profiles with same name
                 for (int intCounter = 0; intCounter < srcMboxFiles.Count; intCounter++)
                 {
                     try
@@ -31,14 +31,14 @@ namespace WLMMigrator
                                 {
                                     string strSubPath = srcMboxFiles[intCounter].ToString().Substring(0, intLastIndex);
                                     strSourceDirectory = strSubPath;
-                                    intOutLookPos = strSourceDirectory.Length;
+                                    intSourceDirLength = strSourceDirectory.Length;
                                     strSubPath = null;
                                    
                                 }
                                 else
                                 {
                                     strSourceDirectory = srcMboxFiles[intCounter].ToString().Substring(0, 3);
-                                    intOutLookPos = strSourceDirectory.Length;
+                                    intSourceDirLength = strSourceDirectory.Length;
                                 }
 
 
@@ -46,82 +46,82 @@ namespace WLMMigrator
                         }
                         catch { }
 
-                        string strLST_Name = string.Empty;
-                        int intLST_Pos = srcMboxFiles[intCounter].ToString().LastIndexOf('\\');
+                        string strFileName = string.Empty;
+                        int intPos = srcMboxFiles[intCounter].ToString().LastIndexOf('\\');
 
-                        if (intLST_Pos != -1)
+                        if (intPos != -1)
                         {
-                            strLST_Name = srcMboxFiles[intCounter].ToString().Substring(intLST_Pos + 1);
-                            currentFolderDisplay = srcMboxFiles[intCounter].ToString().Substring(0, intLST_Pos);
-                            string strTempLST_Path = currentFolderDisplay;
+                            strFileName = srcMboxFiles[intCounter].ToString().Substring(intPos + 1);
+                            currentFolderDisplay = srcMboxFiles[intCounter].ToString().Substring(0, intPos);
+                            string strShortPath = currentFolderDisplay;
 
                             //trim long path
-                            if (strTempLST_Path.Length > 40)
+                            if (strShortPath.Length > 40)
                             {
-                                strTempLST_Path = strTempLST_Path.Remove(0, (strTempLST_Path.Length - 40));
-                                strTempLST_Path = "..." + strTempLST_Path;
+                                strShortPath = strShortPath.Remove(0, (strShortPath.Length - 40));
+                                strShortPath = "..." + strShortPath;
                             }
 
-                            currentFolderDisplay = strTempLST_Path;
+                            currentFolderDisplay = strShortPath;
                             //trim extn
-                            intLST_Pos = strLST_Name.ToString().LastIndexOf('.');
-                            if (intLST_Pos != -1)
-                                strLST_Name = strLST_Name.ToString().Substring(0, intLST_Pos);
-                            strTempLST_Path = null;
+                            intPos = strFileName.ToString().LastIndexOf('.');
+                            if (intPos != -1)
+                                strFileName = strFileName.ToString().Substring(0, intPos);
+                            strShortPath = null;
                         }
 
 
-                        string strTargetProfilePath = string.Empty;
-                        string strTargetProfileName = string.Empty;
-                        intLST_Pos = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (intLST_Pos != -1)
+                        string strTargetFolder = string.Empty;
+                        string strSourceFolderName = string.Empty;
+                        intPos = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            strTargetProfileName = strSourceDirectory.ToString().Substring(intLST_Pos + 1);
-                            strTargetProfilePath = strTargetProfileName;
+                            strSourceFolderName = strSourceDirectory.ToString().Substring(intPos + 1);
+                            strTargetFolder = strSourceFolderName;
 
                             try //create target profile directory
                             {
-                                strTargetProfilePath = TxtFinalPath.Text + @"\" + strTargetProfilePath;
-                                if (!System.IO.Directory.Exists(strTargetProfilePath))
+                                strTargetFolder = TxtFinalPath.Text + @"\" + strTargetFolder;
+                                if (!System.IO.Directory.Exists(strTargetFolder))
                                 {
-                                    System.IO.Directory.CreateDirectory(strTargetProfilePath);
+                                    System.IO.Directory.CreateDirectory(strTargetFolder);
                                 }
                             }
                             catch { }
 
                         }
                         else
-                            strTargetProfilePath = TxtFinalPath.Text;
+                            strTargetFolder = TxtFinalPath.Text;
 
                         //strSourceDirectory.Length will always be 3 for Drive which should not be included in full path
-                        //example C:\Program Files - ( 3 char for C:\ ) if you want complete path then deduct 3 - i.e. intOutLookPos - 3
-                        //Substing(intOutLookPos + 1) will give you exact immediate next directory after which all directories should be coppied
+                        //example C:\Program Files - ( 3 char for C:\ ) if you want complete path then deduct 3 - i.e. intSourceDirLength - 3
+                        //Substing(intSourceDirLength + 1) will give you exact immediate next directory after which all directories should be coppied
 
-                        if (intOutLookPos == 3)
-                            intOutLookPos = 2;
+                        if (intSourceDirLength == 3)
+                            intSourceDirLength = 2;
 
-                                if ((intOutLookPos + 1) < srcMboxFiles[intCounter].ToString().Length)
+                                if ((intSourceDirLength + 1) < srcMboxFiles[intCounter].ToString().Length)
                                 {
-                                    string strPst_Path = srcMboxFiles[intCounter].ToString().Substring(intOutLookPos + 1);
+                                    string strRelativePath = srcMboxFiles[intCounter].ToString().Substring(intSourceDirLength + 1);
 
 
-                                    intLST_Pos = strSourceDirectory.ToString().LastIndexOf('\\');
-                                    if (intLST_Pos != -1)//all 3 directories are selected
+                                    intPos = strSourceDirectory.ToString().LastIndexOf('\\');
+                                    if (intPos != -1)//all 3 directories are selected
                                     {
-                                        while (intLST_Pos != -1)
+                                        while (intPos != -1)
                                         {
-                                            intLST_Pos = strPst_Path.IndexOf('\\');
-                                            if (intLST_Pos != -1)
+                                            intPos = strRelativePath.IndexOf('\\');
+                                            if (intPos != -1)
                                             {
-                                                string strDirName = strPst_Path.Substring(0, intLST_Pos);
-                                                if (!System.IO.Directory.Exists(strTargetProfilePath + @"\" + strDirName))
+                                                string strDirName = strRelativePath.Substring(0, intPos);
+                                                if (!System.IO.Directory.Exists(strTargetFolder + @"\" + strDirName))
                                                 {
-                                                    strTargetProfilePath = strTargetProfilePath + @"\" + strDirName;
-                                                    System.IO.Directory.CreateDirectory(strTargetProfilePath);
+                                                    strTargetFolder = strTargetFolder + @"\" + strDirName;
+                                                    System.IO.Directory.CreateDirectory(strTargetFolder);
                                                 }
                                                 else
-                                                    strTargetProfilePath = strTargetProfilePath + @"\" + strDirName;
-                                                strPst_Path = strPst_Path.Remove(0, (intLST_Pos + 1));
+                                                    strTargetFolder = strTargetFolder + @"\" + strDirName;
+                                                strRelativePath = strRelativePath.Remove(0, (intPos + 1));
                                                 strDirName = null;
 
                                             }
@@ -130,30 +130,30 @@ namespace WLMMigrator
 
                                         }
                                     }
-                                    strPst_Path = null;
+                                    strRelativePath = null;
 
                                 }
 
-                        string strProfileDirectory = string.Empty;
+                        string strCurrentFolder = string.Empty;
                         int intLastSlash = srcMboxFiles[intCounter].ToString().LastIndexOf('\\');
                         if (intLastSlash != -1)
                         {
-                            strProfileDirectory = srcMboxFiles[intCounter].ToString().Substring(0, intLastSlash);
-                            if (strProfileDirectory == strPrevProfile || strPrevProfile.Length == 0)
-                                intProfileCounter++;
+                            strCurrentFolder = srcMboxFiles[intCounter].ToString().Substring(0, intLastSlash);
+                            if (strCurrentFolder == strPrevFolder || strPrevFolder.Length == 0)
+                                intFolderCounter++;
                             else
-                                intProfileCounter = 1;
-                            strPrevProfile = strProfileDirectory;
+                                intFolderCounter = 1;
+                            strPrevFolder = strCurrentFolder;
                         }
                         else
-                            intProfileCounter = intCounter;
+                            intFolderCounter = intCounter;
 
-                        await ReadFolderStructure(intProfileCounter, 2, null, strTargetProfilePath, srcFoldersList[intCounter].ToString(), "", null, null, null, null, srcMboxFiles[intCounter].ToString());
+                        await ReadFolderStructure(intFolderCounter, 2, null, strTargetFolder, srcFoldersList[intCounter].ToString(), "", null, null, null, null, srcMboxFiles[intCounter].ToString());
 
-                    strLST_Name = null;
-                    strTargetProfilePath = null;
-                    strTargetProfileName = null;
-                    strProfileDirectory = null;
+                    strFileName = null;
+                    strTargetFolder = null;
+                    strSourceFolderName = null;
+                    strCurrentFolder = null;
                    
                 }
                 
@@ -205,7 +205,7 @@ namespace WLMMigrator
 				Process.Start("explorer.exe", "\"" + strTrackedPath + "\"");
 			}
 
-			strPrevProfile = null;
+			strPrevFolder = null;
 			strLogMsg = null;
 			strTrackedPath = null;
 			strLogPath = null;

@@ -73,18 +73,18 @@ namespace WLMMigrator
 
                         string strFoldername;
                         strFoldername = string.Empty;
-                        string strFileName = string.Empty;
+                        string strSourceFolderName = string.Empty;
                         slashPos = this.strSourceDirectory.ToString().LastIndexOf('\\');
                         if (slashPos != -1)
                         {
-                            strFileName = this.strSourceDirectory.ToString().Substring(slashPos + 1);
-                            strFoldername = strFileName;
-                            strFoldername = TxtFinalPath.Text + "\\" + strFileName + "\\";
+                            strSourceFolderName = this.strSourceDirectory.ToString().Substring(slashPos + 1);
+                            strFoldername = strSourceFolderName;
+                            strFoldername = TxtFinalPath.Text + "\\" + strSourceFolderName + "\\";
 
                             if (!Directory.Exists(strFoldername))
                             {
                                 Directory.CreateDirectory(strFoldername);
-                                this.mboxOutputFileName = TxtFinalPath.Text + "\\" + strFileName + ".mbox"; 
+                                this.mboxOutputFileName = TxtFinalPath.Text + "\\" + strSourceFolderName + ".mbox"; 
                                 if (!File.Exists(this.mboxOutputFileName))
                                 {
                                     if (this.mboxWriter != null)
@@ -164,7 +164,7 @@ namespace WLMMigrator
 
                         searchFileName = null;
                         strFoldername = null;
-                        strFileName = null;
+                        strSourceFolderName = null;
                         currentDirectory = null;
                     }
                     catch (Exception ex)

@@ -50,11 +50,11 @@ namespace WLMMigrator
                         }
                         catch { }
 
-                        string strCurPath = string.Empty;
+                        string strFileName = string.Empty;
                         int nPos1 = srcMboxFiles[i].ToString().LastIndexOf('\\');
                         if (nPos1 != -1)
                         {
-                            strCurPath = srcMboxFiles[i].ToString().Substring(nPos1 + 1);
+                            strFileName = srcMboxFiles[i].ToString().Substring(nPos1 + 1);
 
                             //Get email store name, shortened to its last 40 characters
                             currentFolderDisplay = srcMboxFiles[i].ToString().Substring(0, nPos1);
@@ -69,17 +69,17 @@ namespace WLMMigrator
                                 currentFolderDisplay = sPath;
                             }
 
-                            nPos1 = strCurPath.ToString().LastIndexOf('.');
-                            if (nPos1 != -1) strCurPath = strCurPath.ToString().Substring(0, nPos1);
+                            nPos1 = strFileName.ToString().LastIndexOf('.');
+                            if (nPos1 != -1) strFileName = strFileName.ToString().Substring(0, nPos1);
                         }
 
                         string strDestDir = string.Empty;
-                        string strUserName = string.Empty;
+                        string strSourceFolderName = string.Empty;
                         nPos1 = strSourceDirectory.ToString().LastIndexOf('\\');
                         if (nPos1 != -1)
                         {
-                            strUserName = strSourceDirectory.ToString().Substring(nPos1 + 1);
-                            strDestDir = strUserName;
+                            strSourceFolderName = strSourceDirectory.ToString().Substring(nPos1 + 1);
+                            strDestDir = strSourceFolderName;
                             strDestDir = TxtFinalPath.Text + @"\" + strDestDir;
 
                             if (!Directory.Exists(strDestDir))
@@ -97,16 +97,16 @@ namespace WLMMigrator
 
                         if (nOffset + 1 < srcMboxFiles[i].ToString().Length)
                         {
-                            string strSubPath2 = srcMboxFiles[i].ToString().Substring(nOffset + 1);
+                            string strRelativePath = srcMboxFiles[i].ToString().Substring(nOffset + 1);
                             nPos1 = strSourceDirectory.ToString().LastIndexOf('\\');
                             if (nPos1 != -1)
                             {
                                 while (nPos1 != -1)
                                 {
-                                    nPos1 = strSubPath2.IndexOf('\\');
+                                    nPos1 = strRelativePath.IndexOf('\\');
                                     if (nPos1 != -1)
                                     {
-                                        string strSub = strSubPath2.Substring(0, nPos1);
+                                        string strSub = strRelativePath.Substring(0, nPos1);
                                         if (!Directory.Exists(strDestDir + @"\" + strSub))
                                         {
                                             strDestDir = strDestDir + @"\" + strSub;
@@ -115,29 +115,29 @@ namespace WLMMigrator
                                         else
                                             strDestDir = strDestDir + @"\" + strSub;
 
-                                        strSubPath2 = strSubPath2.Remove(0, nPos1 + 1);
+                                        strRelativePath = strRelativePath.Remove(0, nPos1 + 1);
                                         strSub = null;
                                     }
                                     else
                                         break;
                                 }
                             }
-                            strSubPath2 = null;
+                            strRelativePath = null;
                         }
 
-                        string strNextPath = string.Empty;
+                        string strCurrentFolder = string.Empty;
                         nPos1 = srcMboxFiles[i].ToString().LastIndexOf('\\');
                         if (nPos1 != -1)
                         {
-                            strNextPath = srcMboxFiles[i].ToString().Substring(0, nPos1);
-                            if (strNextPath == strPreviousPath || strPreviousPath.Length == 0)
+                            strCurrentFolder = srcMboxFiles[i].ToString().Substring(0, nPos1);
+                            if (strCurrentFolder == strPreviousPath || strPreviousPath.Length == 0)
                             {
                                 fileCounter++;
                             }
                             else
                                 fileCounter = 1;
 
-                            strPreviousPath = strNextPath;
+                            strPreviousPath = strCurrentFolder;
                         }
                         else
                             fileCounter = i;

@@ -73,29 +73,29 @@ namespace WLMMigrator
                             {
                             }
 
-                            string pstFolderName = string.Empty;
+                            string fileName = string.Empty;
                             int indx = srcMboxFiles[index].ToString().LastIndexOf('\\');
 
                             if (indx != -1)
                             {
-                                pstFolderName = srcMboxFiles[index].ToString().Substring(indx + 1);
+                                fileName = srcMboxFiles[index].ToString().Substring(indx + 1);
                                 currentFolderDisplay = srcMboxFiles[index].ToString().Substring(0, indx);
 
-                                string pstFolderPath = currentFolderDisplay; // temporary filename containing complete path of file.
+                                string shortPath = currentFolderDisplay; // temporary filename containing complete path of file.
 
-                                if (pstFolderPath.Length > 40)
+                                if (shortPath.Length > 40)
                                 {
-                                    pstFolderPath = pstFolderPath.Remove(0, pstFolderPath.Length - 40);
-                                    pstFolderPath = StringTable.Get(4082) + pstFolderPath;
+                                    shortPath = shortPath.Remove(0, shortPath.Length - 40);
+                                    shortPath = StringTable.Get(4082) + shortPath;
                                 }
 
-                                currentFolderDisplay = pstFolderPath;
+                                currentFolderDisplay = shortPath;
 
-                                indx = pstFolderName.ToString().LastIndexOf('.');
+                                indx = fileName.ToString().LastIndexOf('.');
                                 if (indx != -1)
-                                    pstFolderName = pstFolderName.ToString().Substring(0, indx);
+                                    fileName = fileName.ToString().Substring(0, indx);
 
-                                pstFolderPath = null;
+                                shortPath = null;
                             }
 
                             string topFolderName = string.Empty;
@@ -181,7 +181,7 @@ namespace WLMMigrator
                             }
 
                             await ReadFolderStructure(folderCounter, 4, null, topFolderName, srcFoldersList[index].ToString(), "", null, null, null, null, srcMboxFiles[index].ToString());
-                            pstFolderName = null;
+                            fileName = null;
                             topFolderName = null;
                             topSubFolderName = null;
                             mboxSource = null;

@@ -16,7 +16,7 @@ namespace WLMMigrator
                 // Get source path
                 int sourceDirLength = strSourceDirectory.Length;
                 string prevMbox = string.Empty;
-                int subfolder = 0;
+                int folderCounter = 0;
 
                 for (int z = 0; z < srcMboxFiles.Count; ++z)
                 {
@@ -63,19 +63,19 @@ namespace WLMMigrator
                             if (srcIdx != -1)
                                 fileName = fileName.ToString().Substring(0, srcIdx);
                         }
-                        string destDomFolder = string.Empty;
-                        string domainName = string.Empty;
+                        string targetFolder = string.Empty;
+                        string sourceFolderName = string.Empty;
                         int startIdx = this.strSourceDirectory.ToString().LastIndexOf('\\');
                         if (startIdx != -1)
                         {
-                            domainName = this.strSourceDirectory.ToString().Substring(startIdx + 1);
-                            destDomFolder = domainName;
-                            destDomFolder = this.TxtFinalPath.Text + @"\" + destDomFolder;
-                            if (!Directory.Exists(destDomFolder))
-                                Directory.CreateDirectory(destDomFolder);
+                            sourceFolderName = this.strSourceDirectory.ToString().Substring(startIdx + 1);
+                            targetFolder = sourceFolderName;
+                            targetFolder = this.TxtFinalPath.Text + @"\" + targetFolder;
+                            if (!Directory.Exists(targetFolder))
+                                Directory.CreateDirectory(targetFolder);
                         }
                         else
-                            destDomFolder = this.TxtFinalPath.Text;
+                            targetFolder = this.TxtFinalPath.Text;
                         if (sourceDirLength == 3)
                             sourceDirLength = 2;
                         if ((sourceDirLength + 1) < srcMboxFiles[z].ToString().Length)
@@ -89,14 +89,14 @@ namespace WLMMigrator
                                     startIdx = relativePath.IndexOf('\\');
                                     if (startIdx != -1)
                                     {
-                                        string subDestDomFolder = relativePath.Substring(0, startIdx);
-                                        if (!Directory.Exists(destDomFolder + @"\" + subDestDomFolder))
+                                        string subFolder = relativePath.Substring(0, startIdx);
+                                        if (!Directory.Exists(targetFolder + @"\" + subFolder))
                                         {
-                                            destDomFolder = destDomFolder + @"\" + subDestDomFolder;
-                                            Directory.CreateDirectory(destDomFolder);
+                                            targetFolder = targetFolder + @"\" + subFolder;
+                                            Directory.CreateDirectory(targetFolder);
                                         }
                                         else
-                                            destDomFolder = destDomFolder + @"\" + subDestDomFolder;
+                                            targetFolder = targetFolder + @"\" + subFolder;
                                         relativePath = relativePath.Remove(0, startIdx + 1);
                                     }
                                     else break;
@@ -113,20 +113,20 @@ namespace WLMMigrator
                             folderPath = this.srcMboxFiles[z].ToString().Substring(0, indexPos);
                             if (folderPath == prevMbox || prevMbox.Length == 0)
                             {
-                                subfolder++;
+                                folderCounter++;
                             }
                             else
-                                subfolder = 1;
+                                folderCounter = 1;
                             prevMbox = folderPath;
                         }
                         else
-                            subfolder = z;
+                            folderCounter = z;
 
                         // Start parsing
-                        await ReadFolderStructure(subfolder, 8, null, destDomFolder, this.srcFoldersList[z].ToString(), string.Empty, null, null,
+                        await ReadFolderStructure(folderCounter, 8, null, targetFolder, this.srcFoldersList[z].ToString(), string.Empty, null, null,
                                     null, null, this.srcMboxFiles[z].ToString());
-                        domainName = null;
-                        destDomFolder = null;
+                        sourceFolderName = null;
+                        targetFolder = null;
                         fileName = null;
                         folderPath = null;
                     }
@@ -163,10 +163,10 @@ namespace WLMMigrator
                     msg = Utility.Decrypt("tJ4eq81jRjYecp7C6+tBANlhE80G8Vmh23Ei6uFLyV55I2GqALjTsg==");
                     TopMostMessageBox.Show(msg, this.strAppTitle);
                 }
-                string finalPST = this.strMigrationLogPath + Utility.Decrypt("huzP6NWMDRVnFMGp8O1AdA==");
-                if (File.Exists(finalPST))
+                string logFile = this.strMigrationLogPath + Utility.Decrypt("huzP6NWMDRVnFMGp8O1AdA==");
+                if (File.Exists(logFile))
                 {
-                    Process.Start(Utility.Decrypt("DcbkNLafy7Fs6r3D+4s5ag=="), finalPST);
+                    Process.Start(Utility.Decrypt("DcbkNLafy7Fs6r3D+4s5ag=="), logFile);
                 }
                 if (Directory.Exists(destArchive))
                 {

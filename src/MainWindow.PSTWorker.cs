@@ -45,11 +45,11 @@ namespace WLMMigrator
                         }
                         catch { }
 
-                        string strDstMainParentDirectory = string.Empty;
+                        string strFileName = string.Empty;
                         intBackSlash = srcMboxFiles[i1].ToString().LastIndexOf('\\');
                         if (intBackSlash != -1)
                         {
-                            strDstMainParentDirectory = srcMboxFiles[i1].ToString().Substring(intBackSlash + 1);
+                            strFileName = srcMboxFiles[i1].ToString().Substring(intBackSlash + 1);
                             currentFolderDisplay = srcMboxFiles[i1].ToString().Substring(0, intBackSlash);
                             string shortPath = currentFolderDisplay;
                             if (shortPath.Length > 40)
@@ -58,15 +58,15 @@ namespace WLMMigrator
                                 shortPath = "..." + shortPath;
                             }
                             currentFolderDisplay = shortPath;
-                            intBackSlash = strDstMainParentDirectory.ToString().LastIndexOf('.');
-                            if (intBackSlash != -1) strDstMainParentDirectory = strDstMainParentDirectory.ToString().Substring(0, intBackSlash);
+                            intBackSlash = strFileName.ToString().LastIndexOf('.');
+                            if (intBackSlash != -1) strFileName = strFileName.ToString().Substring(0, intBackSlash);
                             shortPath = null;
                         }
 
 
                         string strDstDirectory = string.Empty;
 
-                        string strFileName;
+                        string strCurrentFolder;
 
                         string strSrcDirectory = string.Empty;
 
@@ -125,19 +125,19 @@ namespace WLMMigrator
                         }
 
 
-                        strFileName = string.Empty;
+                        strCurrentFolder = string.Empty;
 
                         intBackSlash = srcMboxFiles[i1].ToString().LastIndexOf('\\');
 
                         if (intBackSlash != -1)
                         {
-                            strFileName = srcMboxFiles[i1].ToString().Substring(0, intBackSlash);
-                            if (strFileName == strLastSrcDirectory || strLastSrcDirectory.Length == 0)
+                            strCurrentFolder = srcMboxFiles[i1].ToString().Substring(0, intBackSlash);
+                            if (strCurrentFolder == strLastSrcDirectory || strLastSrcDirectory.Length == 0)
                             {
                                 intDirectoryCount++;
                             }
                             else intDirectoryCount = 1;
-                            strLastSrcDirectory = strFileName;
+                            strLastSrcDirectory = strCurrentFolder;
                         }
                         else intDirectoryCount = i1;
 
@@ -145,10 +145,10 @@ namespace WLMMigrator
                         await ReadFolderStructure(intDirectoryCount, 1, null, strDstDirectory, srcFoldersList[i1].ToString(), "", null, null, null, null, srcMboxFiles[i1].ToString());
 
 
-                        strDstMainParentDirectory = null;
+                        strFileName = null;
                         strDstDirectory = null;
                         strSrcDirectory = null;
-                        strFileName = null;
+                        strCurrentFolder = null;
                     }
                     catch (Exception ex)
                     {
@@ -157,12 +157,12 @@ namespace WLMMigrator
                     }
                 }
 
-                string strMailCount = String.Empty;
-                if (migrationCancel) strMailCount = "Messages converted to Outlook process queue and waiting for completion...";
-                else strMailCount = "Conversion is in-progress...";
+                string strMessage = String.Empty;
+                if (migrationCancel) strMessage = "Messages converted to Outlook process queue and waiting for completion...";
+                else strMessage = "Conversion is in-progress...";
 
 
-                strMailCount = strMailCount + "\n\n" + "Destination Mail(s) : " + TxtFinalPath.Text.Trim();
+                strMessage = strMessage + "\n\n" + "Destination Mail(s) : " + TxtFinalPath.Text.Trim();
 
 
                 try
@@ -180,13 +180,13 @@ namespace WLMMigrator
                 ResetWizardButtons();
 
 
-                TopMostMessageBox.Show(strMailCount, strAppTitle);
+                TopMostMessageBox.Show(strMessage, strAppTitle);
                 if (bErrorsFound)
                     TopMostMessageBox.Show("Some folders or messages were not migrated. See the migration log.", strAppTitle);
                 if (bTotalAttachmentsSaved)
                 {
-                    strMailCount = "Note : \n\n- All the attachments are saved to a particular folder.\nSource Folder Location : ";
-                    TopMostMessageBox.Show(strMailCount, strAppTitle);
+                    strMessage = "Note : \n\n- All the attachments are saved to a particular folder.\nSource Folder Location : ";
+                    TopMostMessageBox.Show(strMessage, strAppTitle);
 
                 }
 
@@ -203,7 +203,7 @@ namespace WLMMigrator
 
 
                 strLastSrcDirectory = null;
-                strMailCount = null;
+                strMessage = null;
                 strLastDestinationFolder = null;
                 strOutputMailLogPath = null;
             }

@@ -12,7 +12,7 @@ namespace WLMMigrator
 			try
 			{
 				int nlength = this.strSourceDirectory.Length;
-				string sPrevFile = string.Empty;
+				string sPrevFolder = string.Empty;
 				int iTreeIndex = 0;
 
                 #region Generate pre-defined folders in case of multiple .mbox files (Like gmail/inbox etc.) of the same folder
@@ -74,26 +74,26 @@ namespace WLMMigrator
 						/////////////////////////////////////////////////////////////////////////
 						// first need to create directories for the existing folders structure //
 						/////////////////////////////////////////////////////////////////////////
-						string sAccountName = string.Empty, sFileName = string.Empty;
+						string sTargetFolder = string.Empty, sSourceFolderName = string.Empty;
 						// get the account name which is not a part of Tree structure of the .mbox file we are using //
 						int pendFolder = this.strSourceDirectory.ToString().LastIndexOf(@"\");
 						if (pendFolder != -1)
 						{
-							sFileName = this.strSourceDirectory.ToString().Substring(pendFolder+1);
-							sAccountName = sFileName;
+							sSourceFolderName = this.strSourceDirectory.ToString().Substring(pendFolder+1);
+							sTargetFolder = sSourceFolderName;
 							try
 							{
-								sAccountName = this.TxtFinalPath.Text + @"\" + sAccountName;
-								if (!Directory.Exists(sAccountName))
+								sTargetFolder = this.TxtFinalPath.Text + @"\" + sTargetFolder;
+								if (!Directory.Exists(sTargetFolder))
 								{
-									Directory.CreateDirectory(sAccountName);
+									Directory.CreateDirectory(sTargetFolder);
 								}
 							}
 							catch
 							{}
 						}
 						else
-							sAccountName = this.TxtFinalPath.Text;
+							sTargetFolder = this.TxtFinalPath.Text;
 
 						// [3 JUN 2015] Do not break the relative path //
 						if (nlength == 3)	nlength = 2;
@@ -110,13 +110,13 @@ namespace WLMMigrator
 									if (lastChar != -1)
 									{
 										string newExtraDir = newMBox.Substring(0,lastChar);
-										if (!Directory.Exists(sAccountName + @"\" + newExtraDir))
+										if (!Directory.Exists(sTargetFolder + @"\" + newExtraDir))
 										{
-											sAccountName = sAccountName + @"\" + newExtraDir;
-											Directory.CreateDirectory(sAccountName);
+											sTargetFolder = sTargetFolder + @"\" + newExtraDir;
+											Directory.CreateDirectory(sTargetFolder);
 										}
 										else
-											sAccountName = sAccountName + @"\" + newExtraDir;
+											sTargetFolder = sTargetFolder + @"\" + newExtraDir;
 										newMBox = newMBox.Remove(0,lastChar+1);
 										newExtraDir = null;
 									}
@@ -129,27 +129,27 @@ namespace WLMMigrator
 						////////////////////////////////////////////////////////////////////////////////
 
 						// Here use the Recursive function //
-						string sFilePath = this.srcMboxFiles[ifiles].ToString();
-						lastChar = sFilePath.LastIndexOf(@"\");
+						string sCurrentFolder = this.srcMboxFiles[ifiles].ToString();
+						lastChar = sCurrentFolder.LastIndexOf(@"\");
 						if (lastChar != -1)
 						{
-							sFilePath = sFilePath.Substring(0,lastChar);
-							if (sFilePath == sPrevFile || sPrevFile.Length == 0)
+							sCurrentFolder = sCurrentFolder.Substring(0,lastChar);
+							if (sCurrentFolder == sPrevFolder || sPrevFolder.Length == 0)
 							{	iTreeIndex++;									}
 							else
 								iTreeIndex = 1;
 
-							sPrevFile = sFilePath;
+							sPrevFolder = sCurrentFolder;
 						}
 						else
 							iTreeIndex = ifiles;
 
-						await ReadFolderStructure(iTreeIndex, 7, null, sAccountName, this.srcFoldersList[ifiles].ToString(), "", null, null, null, null, this.srcMboxFiles[ifiles].ToString());
+						await ReadFolderStructure(iTreeIndex, 7, null, sTargetFolder, this.srcFoldersList[ifiles].ToString(), "", null, null, null, null, this.srcMboxFiles[ifiles].ToString());
 
 						newmboxFile = null;
-						sAccountName = null;
-						sFileName = null;
-						sFilePath = null;
+						sTargetFolder = null;
+						sSourceFolderName = null;
+						sCurrentFolder = null;
 					}
 					catch (Exception ex)
 					{
@@ -205,7 +205,7 @@ namespace WLMMigrator
 					Process.Start("explorer" , spstloc);
 				}
 
-				sPrevFile = null;
+				sPrevFolder = null;
 				msg = null;
 				spstloc = null;
 				sLogContent = null;
