@@ -1,6 +1,6 @@
 // Replacement for the CalvaRaOPIM_WLMMigrator library (not available here): only the members WLM Migrator
 // calls. WriteOPIM records a written entry in the archive's manifest: the plain text file manifest.txt in
-// the archive folder (the folder holding archive.cfg, which btnStart_Click writes first), one line per
+// the archive folder (the folder holding archive.cfg, which Fol_PSTandMSGWorkerThreadFunction writes first), one line per
 // entry, "<type><TAB><path relative to the archive folder, '/' between names>".
 using System;
 using System.IO;
